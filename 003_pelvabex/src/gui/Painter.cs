@@ -1,0 +1,131 @@
+using lorlerix.apemap.android;
+
+using pelvabex.apps.common;
+using pelvabex.ext.me.st;
+using util;
+using pelvabex.util;
+
+using javax.microedition.lcdui;
+using lorlerix.apemap.resources;
+using pelvabex.apps.maps;
+using java.util;
+using pelvabex.ext.me.gps;
+using lorlerix.apemap.Tests;
+using pelvabex.gui.@event;
+using java.io;
+using javax.microedition.midlet;
+using java.lang.reflect;
+using pelvabex.gui.sounds.@internal;
+using onyx.microedition.lcdui;
+using pelvabex.ext.me.ui;
+using pelvabex.netmap.gps.@internal.state;
+using pelvabex.mapexplorer.common.Tracks;
+using pelvabex.mapexplorer.common.Tracks.Actions;
+using pelvabex.gui.data;
+using pelvabex.mapexplorer.common.Wayp;
+using pelvabex.mapexplorer.common.utils;
+using pelvabex.gui;
+using pelvabex.gui.urlactions;
+using lorlerix.apemap.actions;
+using lorlerix.apemap.actions.@internal;
+using lorlerix.apemap.data;
+using pelvabex.util.os;
+using lorlerix.apemap.helpers.@internal;
+using lorlerix.apemap.helpers;
+using pelvabex.ext.me;
+using Canvas=pelvabex.gui.Canvas;
+
+namespace pelvabex.gui
+{
+/// <summary>
+/// Base layer whose members all do nothing or return fixed defaults: not shown, no animation, zero
+/// screen size and z-position. Subclasses override the virtual members they need.
+/// </summary>
+public class Painter : Paintable,ILayerPos
+{
+	public Painter(CanvasLayer layer)
+	{
+	}
+	/// <summary>
+	/// Returning false means no native move-in/out animation was set up for the given height.
+	/// </summary>
+	public bool enableNativeMoveInOutAnimation(int animationHeight)
+	{
+		return false;
+	}
+	public bool isShown()
+	{
+		return false;
+	}
+	public void serviceRepaints()
+	{
+	}
+	public void repaintSerially()
+	{
+	}
+	public void repaint()
+	{
+	}
+	public void repaint(int x, int y, int w, int h)
+	{
+	}
+	public virtual void setAnimation(object a)
+	{
+	}
+	/// <summary>
+	/// The layer argument is ignored here, so overriding the one-argument overload also covers this
+	/// one.
+	/// </summary>
+	public virtual void setAnimation(object a, ICanvasLayer l)
+	{
+		setAnimation(a);
+	}
+	public virtual object getCurrentAnimation()
+	{
+		return null;
+	}
+	public virtual bool isAnimationRunning()
+	{
+		return false;
+	}
+	public virtual void stopAnimation()
+	{
+	}
+	/// <summary>
+	/// Defaults to a full repaint, which is itself a no-op in this class.
+	/// </summary>
+	public virtual void repaintAnim()
+	{
+		repaint();
+	}
+	/// <summary>
+	/// Defaults to true, so every painter counts as a view unless a subclass says otherwise.
+	/// </summary>
+	public virtual bool isView()
+	{
+		return true;
+	}
+	public virtual bool hasBg()
+	{
+		return false;
+	}
+	public virtual int getScreenWidth()
+	{
+		return 0;
+	}
+	public virtual int getScreenHeight()
+	{
+		return 0;
+	}
+	public void paint(javax.microedition.lcdui.Graphics gr)
+	{
+	}
+	public void onPaint(javax.microedition.lcdui.Graphics g)
+	{
+	}
+	public int getLayerZPosition()
+	{
+		return 0;
+	}
+}
+}

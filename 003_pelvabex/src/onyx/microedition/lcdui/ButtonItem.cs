@@ -1,0 +1,34 @@
+using java.lang;
+using javax.microedition.lcdui;
+
+namespace onyx.microedition.lcdui
+{
+	public class ButtonItem : StringItem , ItemCommandListener
+	{
+		public ButtonItem(string buttonText) : this("", buttonText)
+		{
+		}
+		
+		/// <summary>
+		/// Appearance mode 8 is passed to StringItem as given; the select command makes the item
+		/// activatable.
+		/// </summary>
+		public ButtonItem(string labelBeforeButton, string buttonText) : base(labelBeforeButton, buttonText, 8)
+		{
+			this.addCommand(List.SELECT_COMMAND);
+			this.setItemCommandListener(this);
+		}
+		
+		public virtual void  setButtonText(string txt)
+		{
+			setText(txt);
+		}
+		
+		/// <summary>
+		/// Does nothing here; subclasses override it to react to a press.
+		/// </summary>
+		public virtual void  commandAction(Command c, Item item)
+		{
+		}
+	}
+}

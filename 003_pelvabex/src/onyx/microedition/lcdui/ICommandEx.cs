@@ -1,0 +1,10 @@
+using javax.microedition.lcdui;
+
+namespace onyx.microedition.lcdui
+{
+	public interface ICommandEx
+	{
+		void setImage(Image img);
+		void setDisplayAsButton(bool f);
+	}
+}

@@ -1,0 +1,14 @@
+namespace onyx.microedition.lcdui
+{
+	using IWidget = pelvabex.gui.widgets.IWidget;
+
+	/// <summary>
+	/// Extras a displayable can offer: its widget and a visualisation mode.
+	/// </summary>
+	public interface IDisplayableEx
+	{
+		IWidget getWidget();
+		void setVisualisationMode(VisualisationMode mode);
+		VisualisationMode getVisualisationMode();
+	}
+}

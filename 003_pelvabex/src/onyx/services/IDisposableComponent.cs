@@ -1,0 +1,10 @@
+namespace onyx.services
+{
+	/// <summary>
+	/// Releases resources held by a component.
+	/// </summary>
+	public interface IDisposableComponent
+	{
+		void disposeComponent();
+	}
+}
