@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace dradevex {
@@ -8,6 +9,7 @@ namespace dradevex {
 	/// so a line needs at least 11 fields.
 	/// </summary>
 	public class NamedLocationProviderSqlExport : NamedLocationProviderLineBased {
+		private static readonly NumberFormatInfo DecimalComma = new NumberFormatInfo { NumberDecimalSeparator = "," };
 
 		public NamedLocationProviderSqlExport(string file)
 			: base(file, Encoding.UTF8) {
@@ -40,8 +42,8 @@ namespace dradevex {
 
 				LocationType type = str2type(strs[4]);
 				string countryCode = strs[5];
-				double lonD = Convert.ToDouble(strs[6].Replace(".", ","));
-				double latD = Convert.ToDouble(strs[7].Replace(".", ","));
+				double lonD = Convert.ToDouble(strs[6].Replace(".", ","), DecimalComma);
+				double latD = Convert.ToDouble(strs[7].Replace(".", ","), DecimalComma);
 				Coordinate c = new Coordinate(lonD, latD, 0d);
 				NamedLocation c2b = new NamedLocation(c, name, admin, type);
 				c2b.mCountryCode = countryCode;
