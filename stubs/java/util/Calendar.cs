@@ -1,0 +1,194 @@
+// Replaces java.util.Calendar (Gregorian, lenient): fields of a point in time in a time zone, months from 0.
+// Time zones are System.TimeZone, as the converter left java.util.TimeZone; TimeZoneJava makes them from Java's ids.
+namespace java.util
+{
+    public class Calendar : java.lang.ObjectJava
+    {
+        public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, DATE = 5, DAY_OF_MONTH = 5, DAY_OF_YEAR = 6,
+            DAY_OF_WEEK = 7, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11, MINUTE = 12, SECOND = 13, MILLISECOND = 14;
+        public const int JANUARY = 0, FEBRUARY = 1, MARCH = 2, APRIL = 3, MAY = 4, JUNE = 5, JULY = 6, AUGUST = 7,
+            SEPTEMBER = 8, OCTOBER = 9, NOVEMBER = 10, DECEMBER = 11;
+        public const int SUNDAY = 1, MONDAY = 2, TUESDAY = 3, WEDNESDAY = 4, THURSDAY = 5, FRIDAY = 6, SATURDAY = 7;
+        public const int AM = 0, PM = 1;
+
+        private long mTime;
+        private System.TimeZone mZone;
+
+        protected Calendar(System.TimeZone zone)
+        {
+            mZone = zone;
+            mTime = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        }
+
+        public static Calendar getInstance()
+        {
+            return new Calendar(System.TimeZone.CurrentTimeZone);
+        }
+
+        public static Calendar getInstance(System.TimeZone zone)
+        {
+            return new Calendar(zone);
+        }
+
+        public virtual Date getTime()
+        {
+            return new Date(mTime);
+        }
+
+        public virtual void setTime(Date date)
+        {
+            mTime = date.getTime();
+        }
+
+        public virtual long getTimeInMillis()
+        {
+            return mTime;
+        }
+
+        public virtual void setTimeInMillis(long millis)
+        {
+            mTime = millis;
+        }
+
+        public virtual System.TimeZone getTimeZone()
+        {
+            return mZone;
+        }
+
+        public virtual void setTimeZone(System.TimeZone zone)
+        {
+            mZone = zone;
+        }
+
+        private static readonly System.DateTime Epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+
+        private System.DateTime local()
+        {
+            System.DateTime utc = Epoch.AddMilliseconds(mTime);
+            return System.DateTime.SpecifyKind(utc + mZone.GetUtcOffset(utc.ToLocalTime()), System.DateTimeKind.Unspecified);
+        }
+
+        public virtual int get(int field)
+        {
+            System.DateTime t = local();
+            switch (field)
+            {
+                case ERA: return 1;
+                case YEAR: return t.Year;
+                case MONTH: return t.Month - 1;
+                case DAY_OF_MONTH: return t.Day;
+                case DAY_OF_YEAR: return t.DayOfYear;
+                case DAY_OF_WEEK: return (int)t.DayOfWeek + 1;
+                case WEEK_OF_YEAR:
+                    return System.Globalization.CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(t,
+                        System.Globalization.CalendarWeekRule.FirstDay, System.DayOfWeek.Sunday);
+                case AM_PM: return t.Hour < 12 ? AM : PM;
+                case HOUR: return t.Hour % 12;
+                case HOUR_OF_DAY: return t.Hour;
+                case MINUTE: return t.Minute;
+                case SECOND: return t.Second;
+                case MILLISECOND: return t.Millisecond;
+            }
+            throw new System.IndexOutOfRangeException("field " + field);
+        }
+
+        /// <summary>Sets one field; out-of-range values roll over into the next larger field, as a lenient Java Calendar does.</summary>
+        public virtual void set(int field, int value)
+        {
+            System.DateTime t = local();
+            int year = t.Year, month = t.Month - 1, day = t.Day, hour = t.Hour, minute = t.Minute, second = t.Second, ms = t.Millisecond;
+            switch (field)
+            {
+                case YEAR: year = value; break;
+                case MONTH: month = value; break;
+                case DAY_OF_MONTH: day = value; break;
+                case HOUR_OF_DAY: hour = value; break;
+                case HOUR: hour = (hour >= 12 ? 12 : 0) + value; break;
+                case AM_PM: hour = hour % 12 + (value == PM ? 12 : 0); break;
+                case MINUTE: minute = value; break;
+                case SECOND: second = value; break;
+                case MILLISECOND: ms = value; break;
+                default: throw new java.lang.IllegalArgumentException("field " + field);
+            }
+            System.DateTime l = new System.DateTime(1, 1, 1).AddYears(year - 1).AddMonths(month).AddDays(day - 1)
+                .AddHours(hour).AddMinutes(minute).AddSeconds(second).AddMilliseconds(ms);
+            // local -> UTC with the offset in force at that local time
+            System.DateTime guess = System.DateTime.SpecifyKind(l, System.DateTimeKind.Utc);
+            System.TimeSpan offset = mZone.GetUtcOffset(guess.ToLocalTime());
+            offset = mZone.GetUtcOffset((guess - offset).ToLocalTime());
+            mTime = (long)((guess - offset) - Epoch).TotalMilliseconds;
+        }
+
+        public override string ToString()
+        {
+            return local().ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>java.util.TimeZone's static part, as the converter left it: the zone for a Java id.</summary>
+    public static class TimeZoneJava
+    {
+        /// <summary>"GMT"/"UTC", "GMT+hh:mm" style ids and the system's zone ids; an unknown id gives GMT, as in Java.</summary>
+        public static System.TimeZone getTimeZone(string id)
+        {
+            if (id == "GMT" || id == "UTC")
+                return new ZoneTimeZone(System.TimeZoneInfo.Utc, id);
+            if (id != null && id.StartsWith("GMT", System.StringComparison.Ordinal) && id.Length > 4 && (id[3] == '+' || id[3] == '-'))
+            {
+                string[] hm = id.Substring(4).Split(':');
+                int h, m = 0;
+                if (int.TryParse(hm[0], out h) && (hm.Length == 1 || int.TryParse(hm[1], out m)))
+                {
+                    var span = new System.TimeSpan(h, m, 0);
+                    if (id[3] == '-') span = span.Negate();
+                    return new ZoneTimeZone(System.TimeZoneInfo.CreateCustomTimeZone(id, span, id, id), id);
+                }
+            }
+            try
+            {
+                if (id != null)
+                    return new ZoneTimeZone(System.TimeZoneInfo.FindSystemTimeZoneById(id), id);
+            }
+            catch (System.TimeZoneNotFoundException)
+            {
+            }
+            catch (System.InvalidTimeZoneException)
+            {
+            }
+            return new ZoneTimeZone(System.TimeZoneInfo.Utc, "GMT");
+        }
+
+        public static System.TimeZone getDefault()
+        {
+            return System.TimeZone.CurrentTimeZone;
+        }
+    }
+
+    /// <summary>A System.TimeZone backed by a TimeZoneInfo. GetUtcOffset takes the local time of this machine's zone,
+    /// like the framework's own zone (Calendar passes it that way).</summary>
+    internal sealed class ZoneTimeZone : System.TimeZone
+    {
+        private readonly System.TimeZoneInfo mInfo;
+        private readonly string mId;
+
+        internal ZoneTimeZone(System.TimeZoneInfo info, string id)
+        {
+            mInfo = info;
+            mId = id;
+        }
+
+        public override string StandardName { get { return mId; } }
+        public override string DaylightName { get { return mId; } }
+
+        public override System.Globalization.DaylightTime GetDaylightChanges(int year)
+        {
+            return new System.Globalization.DaylightTime(System.DateTime.MinValue, System.DateTime.MinValue, System.TimeSpan.Zero);
+        }
+
+        public override System.TimeSpan GetUtcOffset(System.DateTime time)
+        {
+            System.DateTime utc = time.Kind == System.DateTimeKind.Utc ? time : time.ToUniversalTime();
+            return mInfo.GetUtcOffset(utc);
+        }
+    }
+}
