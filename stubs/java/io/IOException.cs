@@ -5,9 +5,6 @@ namespace java.io
     {
         public IOException() { }
         public IOException(string message) : base(message) { }
-        public IOException(string message, System.Exception cause) : base(message, cause) { }
-
-        public virtual string getMessage() { return Message; }
     }
 
     public class EOFException : IOException
@@ -18,7 +15,6 @@ namespace java.io
 
     public class UTFDataFormatException : IOException
     {
-        public UTFDataFormatException() { }
         public UTFDataFormatException(string message) : base(message) { }
     }
 }

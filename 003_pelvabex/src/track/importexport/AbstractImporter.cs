@@ -11,7 +11,7 @@ namespace pelvabex.track.importexport {
     using StringJava = java.lang.StringJava;
     using SAXParserFactory = javax.xml.parsers.SAXParserFactory;
     using SAXParser = javax.xml.parsers.SAXParser;
-    using SAXException = org.xml.sax.SAXException;
+    using SAXException = javax.xml.parsers.SAXException;
 
     using IOException = java.io.IOException;
     using SystemJava = System.SystemJava;
