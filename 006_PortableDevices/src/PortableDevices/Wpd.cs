@@ -128,4 +128,11 @@ namespace PortableDevices
         {
         }
     }
+
+    // The ReleaseComObject calls of this namespace come here: an object that is no COM object has no
+    // COM reference to release (Marshal.ReleaseComObject throws for it).
+    static class Marshal
+    {
+        public static int ReleaseComObject(object o) { return System.Runtime.InteropServices.Marshal.IsComObject(o) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(o) : 0; }
+    }
 }

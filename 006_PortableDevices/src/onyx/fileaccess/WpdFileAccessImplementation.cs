@@ -154,6 +154,7 @@ namespace onyx.fileaccess
             }
             else
             {
+                dirInfo.Object.reset();
                 delete(Path.Combine(remoteFolder, Path.GetFileName(localFile)), null);
             }
             // Reached when the folder still cannot be found after createDirectory.
