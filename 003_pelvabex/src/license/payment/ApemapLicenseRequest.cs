@@ -2,7 +2,6 @@ using java.io;
 using java.lang;
 using java.util;
 using org.xml.sax;
-using org.xml.sax.@ext;
 using org.xml.sax.helpers;
 using pelvabex.apps.common;
 using pelvabex.io;
