@@ -78,9 +78,11 @@ namespace System
 
     public static class ExceptionEx
     {
+        /// <summary>Throwable.getMessage: null for an exception made without a message (.NET then shows its default text).</summary>
         public static string getMessage(Exception e)
         {
-            return e.Message;
+            string message = e.Message;
+            return message == "Exception of type '" + e.GetType().FullName + "' was thrown." ? null : message;
         }
 
         public static void printStackTrace(Exception e)

@@ -25,7 +25,6 @@ public static class JavaRuntimeExtensions
 
     public static double doubleValue(this double d) { return d; }
 
-    public static int length(this string s) { return s.Length; }
     public static char charAt(this string s, int index) { return System.StringEx.charAt(s, index); }
     public static bool startsWith(this string s, string prefix) { return System.StringEx.startsWith(s, prefix); }
     public static bool endsWith(this string s, string suffix) { return System.StringEx.endsWith(s, suffix); }
@@ -36,14 +35,11 @@ public static class JavaRuntimeExtensions
     public static int indexOf(this string s, string str) { return System.StringEx.indexOf(s, str); }
     public static int indexOf(this string s, char ch) { return System.StringEx.indexOf(s, ch); }
     public static int indexOf(this string s, int ch) { return System.StringEx.indexOf(s, ch); }
-    public static int indexOf(this string s, string str, int fromIndex) { return System.StringEx.indexOf(s, str, fromIndex); }
     public static int indexOf(this string s, char ch, int fromIndex) { return System.StringEx.indexOf(s, ch, fromIndex); }
     public static int lastIndexOf(this string s, char ch) { return System.StringEx.lastIndexOf(s, ch); }
     public static int lastIndexOf(this string s, char ch, int fromIndex) { return System.StringEx.lastIndexOf(s, ch, fromIndex); }
-    public static int lastIndexOf(this string s, string str) { return System.StringEx.lastIndexOf(s, str); }
     public static string substring(this string s, int beginIndex) { return System.StringEx.substring(s, beginIndex); }
     public static string substring(this string s, int beginIndex, int endIndex) { return System.StringEx.substring(s, beginIndex, endIndex); }
     public static string toLowerCase(this string s) { return System.StringEx.toLowerCase(s); }
-    public static string toUpperCase(this string s) { return System.StringEx.toUpperCase(s); }
     public static string trim(this string s) { return System.StringEx.trim(s); }
 }

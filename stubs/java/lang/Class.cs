@@ -42,11 +42,6 @@ namespace java.lang
             return mType.FullName.Replace('+', '$');
         }
 
-        public bool isInstance(object obj)
-        {
-            return mType.IsInstanceOfType(obj);
-        }
-
         /// <summary>Calls the public no-argument constructor.</summary>
         public object newInstance()
         {

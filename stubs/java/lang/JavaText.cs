@@ -11,12 +11,30 @@ namespace java.lang
         /// <summary>Double.toString: shortest digits that read back the same; plain between 1e-3 and 1e7, else d.dddEn.</summary>
         internal static string ofDouble(double d)
         {
-            return format(d, d.ToString("R", Inv));
+            if (double.IsNaN(d) || double.IsInfinity(d) || d == 0)
+                return format(d, "0");
+            string r = null;
+            for (int p = 15; p <= 17; p++)
+            {
+                r = d.ToString("E" + (p - 1), Inv);
+                if (double.Parse(r, Inv) == d)
+                    break;
+            }
+            return format(d, r);
         }
 
         internal static string ofFloat(float f)
         {
-            return format(f, f.ToString("R", Inv));
+            if (float.IsNaN(f) || float.IsInfinity(f) || f == 0)
+                return format(f, "0");
+            string r = null;
+            for (int p = 6; p <= 9; p++)
+            {
+                r = f.ToString("E" + (p - 1), Inv);
+                if (float.Parse(r, Inv) == f)
+                    break;
+            }
+            return format(f, r);
         }
 
         private static string format(double d, string r)
@@ -24,6 +42,7 @@ namespace java.lang
             if (double.IsNaN(d)) return "NaN";
             if (double.IsPositiveInfinity(d)) return "Infinity";
             if (double.IsNegativeInfinity(d)) return "-Infinity";
+            if (d == 0) return 1 / d < 0 ? "-0.0" : "0.0";
             bool neg = r.StartsWith("-", System.StringComparison.Ordinal);
             if (neg) r = r.Substring(1);
             int exp = 0;

@@ -97,11 +97,6 @@ namespace java.lang
             return Length();
         }
 
-        public virtual int capacity()
-        {
-            lock (this) return mSb.Capacity;
-        }
-
         public virtual char charAt(int index)
         {
             lock (this)
@@ -184,22 +179,6 @@ namespace java.lang
         public virtual StringBuffer insert(int offset, object obj)
         {
             return insert(offset, JavaText.ofObject(obj));
-        }
-
-        public virtual StringBuffer reverse()
-        {
-            lock (this)
-            {
-                char[] a = mSb.ToString().ToCharArray();
-                System.Array.Reverse(a);
-                mSb.Clear().Append(a);
-            }
-            return this;
-        }
-
-        public virtual int indexOf(string str)
-        {
-            lock (this) return mSb.ToString().IndexOf(str, System.StringComparison.Ordinal);
         }
 
         public override string ToString()

@@ -100,11 +100,6 @@ namespace java.lang
             }
         }
 
-        public static void yield()
-        {
-            System.Threading.Thread.Yield();
-        }
-
         public virtual void interrupt()
         {
             System.Threading.Thread t = mThread;

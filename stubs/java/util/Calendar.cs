@@ -40,16 +40,6 @@ namespace java.util
             mTime = date.getTime();
         }
 
-        public virtual long getTimeInMillis()
-        {
-            return mTime;
-        }
-
-        public virtual void setTimeInMillis(long millis)
-        {
-            mTime = millis;
-        }
-
         public virtual System.TimeZone getTimeZone()
         {
             return mZone;
@@ -156,11 +146,6 @@ namespace java.util
             {
             }
             return new ZoneTimeZone(System.TimeZoneInfo.Utc, "GMT");
-        }
-
-        public static System.TimeZone getDefault()
-        {
-            return System.TimeZone.CurrentTimeZone;
         }
     }
 

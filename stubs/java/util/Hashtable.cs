@@ -96,11 +96,6 @@ namespace java.util
             }
         }
 
-        public virtual bool containsValue(object value)
-        {
-            return contains(value);
-        }
-
         public virtual void clear()
         {
             lock (this) mMap.Clear();

@@ -52,10 +52,5 @@ namespace java.util
             } while (bits - val + (n - 1) < 0);
             return val;
         }
-
-        public virtual long nextLong()
-        {
-            return ((long)next(32) << 32) + next(32);
-        }
     }
 }

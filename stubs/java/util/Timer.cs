@@ -10,7 +10,7 @@ namespace java.util
         internal readonly object mLock = new object();
         internal int mState = VIRGIN;
         internal long mNextExecution;
-        internal long mPeriod; // 0: once; > 0: fixed rate; < 0: fixed delay (-period)
+        internal long mPeriod; // 0: once; else the fixed delay between runs
 
         protected TimerTask()
         {
@@ -27,12 +27,6 @@ namespace java.util
                 mState = CANCELLED;
                 return result;
             }
-        }
-
-        public virtual long scheduledExecutionTime()
-        {
-            lock (mLock)
-                return mPeriod < 0 ? mNextExecution + mPeriod : mNextExecution - mPeriod;
         }
     }
 
@@ -61,23 +55,8 @@ namespace java.util
             add(task, now() + delay, 0);
         }
 
-        public virtual void schedule(TimerTask task, Date time)
-        {
-            add(task, time.getTime(), 0);
-        }
-
         /// <summary>Fixed delay: each run is period ms after the start of the previous one.</summary>
         public virtual void schedule(TimerTask task, long delay, long period)
-        {
-            if (delay < 0)
-                throw new java.lang.IllegalArgumentException("Negative delay.");
-            if (period <= 0)
-                throw new java.lang.IllegalArgumentException("Non-positive period.");
-            add(task, now() + delay, -period);
-        }
-
-        /// <summary>Fixed rate: runs are period ms apart from the first planned run.</summary>
-        public virtual void scheduleAtFixedRate(TimerTask task, long delay, long period)
         {
             if (delay < 0)
                 throw new java.lang.IllegalArgumentException("Negative delay.");
@@ -114,12 +93,6 @@ namespace java.util
                 mQueue.Clear();
                 System.Threading.Monitor.PulseAll(mQueue);
             }
-        }
-
-        public virtual int purge()
-        {
-            lock (mQueue)
-                return mQueue.RemoveAll(t => t.mState == TimerTask.CANCELLED);
         }
 
         private void loop()
@@ -162,7 +135,7 @@ namespace java.util
                             }
                             else
                             {
-                                task.mNextExecution = task.mPeriod < 0 ? now() - task.mPeriod : task.mNextExecution + task.mPeriod;
+                                task.mNextExecution = now() + task.mPeriod;
                             }
                         }
                         break;

@@ -52,32 +52,9 @@ namespace java.util
             lock (this) return elementCount == 0;
         }
 
-        public virtual int capacity()
-        {
-            lock (this) return elementData.Length;
-        }
-
-        public virtual void ensureCapacity(int minCapacity)
-        {
-            lock (this) grow(minCapacity);
-        }
-
         public virtual void trimToSize()
         {
             lock (this) System.Array.Resize(ref elementData, elementCount);
-        }
-
-        public virtual void setSize(int newSize)
-        {
-            lock (this)
-            {
-                if (newSize < 0)
-                    throw new java.lang.ArrayIndexOutOfBoundsException(newSize);
-                grow(newSize);
-                for (int i = newSize; i < elementCount; i++)
-                    elementData[i] = default(T);
-                elementCount = newSize;
-            }
         }
 
         public virtual T elementAt(int index)
