@@ -14,7 +14,6 @@ using lorlerix.apemap.Tests;
 using pelvabex.gui.@event;
 using java.io;
 using javax.microedition.midlet;
-using java.lang.reflect;
 using pelvabex.gui.sounds.@internal;
 using onyx.microedition.lcdui;
 using pelvabex.ext.me.ui;

@@ -348,7 +348,7 @@ namespace pelvabex.io
 
                 // The server echoes the request path back in FeedbackUrl. A different value means
                 // this reply belongs to another request on the shared connection.
-                System.String feedbackUrl = (System.String)((Hashtable)headerProperties).get("FeedbackUrl");
+                System.String feedbackUrl = (System.String)((java.util.Hashtable)headerProperties).get("FeedbackUrl");
 
                 if (feedbackUrl != null
                     && StringHelper.length(feedbackUrl) > 0

@@ -87,7 +87,7 @@ namespace pelvabex.map
                 string groupEntry = this.mNewGroupField.getString();
                 // A non-empty typed name takes priority over any selection in the list of existing
                 // groups.
-                if(groupEntry != null && groupEntry.Length() > 0) {
+                if(groupEntry != null && groupEntry.Length > 0) {
                     //do nothing here (keep value of groupEntry)
 
                 } else {

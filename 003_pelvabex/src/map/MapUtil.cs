@@ -1,6 +1,7 @@
 using java.util;
 using java.lang;
 
+using System;
 using pelvabex.gui;
 using pelvabex.map;
 using pelvabex.location;

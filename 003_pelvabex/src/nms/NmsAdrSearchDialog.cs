@@ -325,7 +325,7 @@ namespace pelvabex.nms
                     {
                         // mSearch ends at the index of the first name starting with the search
                         // text, or at the list size when there is no match.
-                        bool search = (mDialog.mSearchStr != null && mDialog.mSearchStr.Length() != 0);
+                        bool search = (mDialog.mSearchStr != null && mDialog.mSearchStr.Length != 0);
                         if (search)
                         {
                             Enumeration<object> leAdr = mDialog.mAdrList.elements();

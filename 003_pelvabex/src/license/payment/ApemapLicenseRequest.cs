@@ -1,3 +1,4 @@
+using System;
 using java.io;
 using java.lang;
 using java.util;

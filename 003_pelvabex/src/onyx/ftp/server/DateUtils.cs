@@ -70,7 +70,7 @@ namespace onyx.ftp.server
 
 			string temp = StringJava.valueOf(time.get(Calendar.DATE));
 			// The day is right-aligned to width two with a space, e.g. 5 becomes " 5".
-			if (temp.Length() == 1)
+			if (temp.Length == 1)
 			{
 				temp = ' ' + temp;
 			}
