@@ -20,16 +20,23 @@ namespace javax.microedition.io
             return Path.GetFullPath(root);
         }
 
-        /// <summary>file:/// maps to JAVAME_ROOT/files; each subfolder is a file system root.</summary>
+        /// <summary>file:/// maps to JAVAME_ROOT/files; each subfolder is a file system root.
+        /// An empty one gets the root "root1".</summary>
         public static string getFilesDir()
         {
             string dir = Path.Combine(getRoot(), "files");
-            if (!Directory.Exists(dir) || Directory.GetDirectories(dir).Length == 0)
+            if (dir != mCheckedFilesDir || !Directory.Exists(dir))
             {
-                Directory.CreateDirectory(Path.Combine(dir, "root1"));
+                if (!Directory.Exists(dir) || Directory.GetDirectories(dir).Length == 0)
+                {
+                    Directory.CreateDirectory(Path.Combine(dir, "root1"));
+                }
+                mCheckedFilesDir = dir;
             }
             return dir;
         }
+
+        private static string mCheckedFilesDir;
 
         /// <summary>Record stores are files in JAVAME_ROOT/rms.</summary>
         public static string getRmsDir()
