@@ -1,0 +1,270 @@
+// Part of the Java ME user interface stand-in: the one WinForms window that is the phone's display, run on its own UI (event) thread.
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace javax.microedition.lcdui
+{
+    internal sealed class DisplayWindow : System.Windows.Forms.Form
+    {
+        private static readonly object sLock = new object();
+        private static DisplayWindow sWindow;
+        private static Thread sThread;
+        /// <summary>Runs callSerially work in order while there is no window.</summary>
+        private static Task sQueue = Task.FromResult(0);
+
+        /// <summary>Size of the content area: LCDUI_WIDTH x LCDUI_HEIGHT, default 360 x 640; follows the window when resized.</summary>
+        internal static volatile int sWidth = setting("LCDUI_WIDTH", 360), sHeight = setting("LCDUI_HEIGHT", 640);
+        /// <summary>Window title when the displayable has none.</summary>
+        internal static string sAppName = "MIDlet";
+        /// <summary>What closing the window does (the MIDlet runner sets it); none: the window just closes.</summary>
+        internal static Action sOnClose;
+
+        private readonly MenuStrip mMenu = new MenuStrip();
+        private readonly Label mTicker = new Label();
+        private readonly Panel mContent = new Panel();
+        private Displayable mShown;
+
+        private static int setting(string name, int def)
+        {
+            int v;
+            return int.TryParse(Environment.GetEnvironmentVariable(name), out v) && v > 0 ? v : def;
+        }
+
+        private DisplayWindow()
+        {
+            Text = sAppName;
+            ClientSize = new Size(sWidth, sHeight);
+            StartPosition = FormStartPosition.Manual;
+            Location = new Point(0, 0);
+            mContent.Dock = DockStyle.Fill;
+            mTicker.Dock = DockStyle.Top;
+            mTicker.Visible = false;
+            mTicker.BackColor = Color.LightYellow;
+            mTicker.AutoSize = false;
+            mTicker.Height = 20;
+            mMenu.Dock = DockStyle.Top;
+            mMenu.Visible = false;
+            Controls.Add(mContent);
+            Controls.Add(mTicker);
+            Controls.Add(mMenu);
+            MainMenuStrip = mMenu;
+        }
+
+        /// <summary>The window, opened on its own thread the first time it is needed.</summary>
+        private static DisplayWindow get()
+        {
+            lock (sLock)
+            {
+                if (sWindow != null)
+                    return sWindow;
+                var ready = new ManualResetEvent(false);
+                DisplayWindow w = null;
+                sThread = new Thread(() =>
+                {
+                    w = new DisplayWindow();
+                    IntPtr unused = w.Handle;
+                    ready.Set();
+                    Application.Run(w);
+                    lock (sLock)
+                    {
+                        if (sWindow == w)
+                            sWindow = null;
+                    }
+                });
+                sThread.Name = "lcdui event thread";
+                sThread.IsBackground = true;
+                sThread.SetApartmentState(ApartmentState.STA);
+                sThread.Start();
+                ready.WaitOne();
+                sWindow = w;
+                return w;
+            }
+        }
+
+        private static DisplayWindow window()
+        {
+            lock (sLock)
+                return sWindow;
+        }
+
+        /// <summary>Runs a, printing what it throws (as the phone's event thread does).</summary>
+        internal static void safe(Action a)
+        {
+            try
+            {
+                a();
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e);
+            }
+        }
+
+        /// <summary>Queues a for the event thread (the window's thread; while there is none, a queue of its own).</summary>
+        internal static void post(Action a)
+        {
+            DisplayWindow w = window();
+            if (w != null)
+            {
+                try
+                {
+                    w.BeginInvoke((Action)(() => safe(a)));
+                    return;
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
+            lock (sLock)
+                sQueue = sQueue.ContinueWith(t => safe(a));
+        }
+
+        /// <summary>Runs a on the event thread and waits for it.</summary>
+        internal static void invoke(Action a)
+        {
+            DisplayWindow w = window();
+            if (w == null || !w.InvokeRequired)
+            {
+                safe(a);
+                return;
+            }
+            try
+            {
+                w.Invoke((Action)(() => safe(a)));
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
+
+        internal static void show(Displayable d)
+        {
+            DisplayWindow w = get();
+            post(() => w.bind(d));
+        }
+
+        /// <summary>Closes the window and waits for its thread to end.</summary>
+        internal static void shutdown()
+        {
+            Thread t;
+            lock (sLock)
+                t = sThread;
+            DisplayWindow w = window();
+            if (w == null)
+                return;
+            try
+            {
+                w.BeginInvoke((Action)(() => { sOnClose = null; w.Close(); }));
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            if (t != null && t != Thread.CurrentThread)
+                t.Join(5000);
+        }
+
+        internal static void menuChanged(Displayable d)
+        {
+            DisplayWindow w = window();
+            if (w != null)
+                post(() => { if (w.mShown == d) w.updateMenu(); });
+        }
+
+        internal static void titleChanged(Displayable d)
+        {
+            DisplayWindow w = window();
+            if (w != null)
+                post(() => { if (w.mShown == d) w.updateTitle(); });
+        }
+
+        internal static void tickerChanged(Ticker t)
+        {
+            DisplayWindow w = window();
+            if (w != null)
+                post(() => { if (w.mShown != null && w.mShown.getTicker() == t) w.updateTitle(); });
+        }
+
+        /// <summary>Puts d's view into the window (event thread). Only the latest setCurrent is shown.</summary>
+        private void bind(Displayable d)
+        {
+            if (Display.current() != d || IsDisposed)
+                return;
+            bool fresh = mShown != d;
+            if (fresh)
+            {
+                Displayable old = mShown;
+                mShown = null;
+                if (old != null)
+                {
+                    old.mView = null;
+                    safe(old.detached);
+                }
+                Control view = d.createView();
+                view.Dock = DockStyle.Fill;
+                mContent.SuspendLayout();
+                foreach (Control c in mContent.Controls)
+                    c.Dispose();
+                mContent.Controls.Clear();
+                mContent.Controls.Add(view);
+                mContent.ResumeLayout();
+                mShown = d;
+                d.mView = view;
+            }
+            updateMenu();
+            updateTitle();
+            PerformLayout();
+            if (!Visible)
+                Show();
+            Activate();
+            if (fresh)
+            {
+                d.mView.Focus();
+                safe(d.attached);
+            }
+        }
+
+        private void updateTitle()
+        {
+            Displayable d = mShown;
+            string title = d.getTitle();
+            Text = string.IsNullOrEmpty(title) ? sAppName : title;
+            Ticker t = d.getTicker();
+            mTicker.Text = t != null ? t.getString() : "";
+            mTicker.Visible = t != null;
+        }
+
+        /// <summary>The displayable's commands as the menu bar, lowest priority number first.</summary>
+        private void updateMenu()
+        {
+            Displayable d = mShown;
+            Command[] cmds = d.commands();
+            int[] order = new int[cmds.Length];
+            for (int i = 0; i < cmds.Length; i++)
+                order[i] = cmds[i].getPriority() * 1000 + i;
+            Array.Sort(order, cmds);
+            mMenu.Items.Clear();
+            foreach (Command c in cmds)
+            {
+                Command cmd = c;
+                var item = new ToolStripMenuItem(c.getLabel());
+                item.Click += (s, e) => safe(() => d.fireCommand(cmd));
+                mMenu.Items.Add(item);
+            }
+            mMenu.Visible = cmds.Length > 0;
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            Action close = sOnClose;
+            if (close != null && e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                safe(close);
+            }
+        }
+    }
+}
