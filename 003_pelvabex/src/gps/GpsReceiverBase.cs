@@ -2,9 +2,7 @@ namespace pelvabex.gps;
 
 using pelvabex.util;
 using pelvabex.lang;
-using pelvabex.gps.NMEA;
 using pelvabex.protocol;
-using pelvabex.protocol.NMEA;
 using pelvabex.location;
 
 using System;

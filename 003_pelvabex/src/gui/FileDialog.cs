@@ -1,13 +1,9 @@
-using net.wimpi.opensource.customgui2.guilib;
 using onyx.microedition.lcdui;
-using onyx.microedition.lcdui.popup;
 using onyx.services;
 using System;
 using java.lang;
 using javax.microedition.lcdui;
 using javax.microedition.io.file;
-using net.wimpi.opensource.customgui2.view.compactview;
-using onyx.utils;
 using pelvabex.apps.common;
 using pelvabex.io;
 using pelvabex.lang;

@@ -1,7 +1,6 @@
 using System;
 using javax.microedition.lcdui;
 using pelvabex.apps.common;
-using onyx.lcdui;
 using pelvabex.util;
 using java.lang;
 using String = System.String;

@@ -2,12 +2,9 @@ using System;
 using java.lang;
 using pelvabex.util;
 using pelvabex;
-using pelvabex.coding;
 
 using javax.microedition.lcdui;
 using onyx.microedition.lcdui;
-using onyx.microedition.lcdui.@event;
-using onyx.microedition.lcdui.adv;
 using pelvabex.gui;
 
 namespace pelvabex.gui

@@ -1,7 +1,5 @@
 using java.lang;
-using onyx.gps.nmea;
 using javax.microedition.lcdui;
-using pelvabex.os;
 using pelvabex.lang;
 using pelvabex.util;
 using pelvabex.location;

@@ -1,37 +1,13 @@
-using lorlerix.apemap.android;
 
 using pelvabex.apps.common;
-using pelvabex.ext.me.st;
-using util;
 using pelvabex.util;
 
 using javax.microedition.lcdui;
-using lorlerix.apemap.resources;
-using pelvabex.apps.maps;
 using java.util;
-using pelvabex.ext.me.gps;
-using lorlerix.apemap.Tests;
-using pelvabex.gui.@event;
 using java.io;
 using javax.microedition.midlet;
-using pelvabex.gui.sounds.@internal;
 using onyx.microedition.lcdui;
-using pelvabex.ext.me.ui;
-using pelvabex.netmap.gps.@internal.state;
-using pelvabex.mapexplorer.common.Tracks;
-using pelvabex.mapexplorer.common.Tracks.Actions;
-using pelvabex.gui.data;
-using pelvabex.mapexplorer.common.Wayp;
-using pelvabex.mapexplorer.common.utils;
 using pelvabex.gui;
-using pelvabex.gui.urlactions;
-using lorlerix.apemap.actions;
-using lorlerix.apemap.actions.@internal;
-using lorlerix.apemap.data;
-using pelvabex.util.os;
-using lorlerix.apemap.helpers.@internal;
-using lorlerix.apemap.helpers;
-using pelvabex.ext.me;
 using Canvas=pelvabex.gui.Canvas;
 
 namespace pelvabex.gui

@@ -1,5 +1,4 @@
 using System;
-using onyx.lcdui;
 using javax.microedition.lcdui;
 using pelvabex.util;
 namespace pelvabex.gui

@@ -7,7 +7,6 @@ using java.lang;
 using pelvabex.util;
 using pelvabex.apps.common;
 using pelvabex.lang;
-using pelvabex.data;
 
 namespace pelvabex.gui {
 	public class WmImageItem : WmRenderObject {

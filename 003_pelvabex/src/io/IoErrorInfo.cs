@@ -6,7 +6,6 @@ using pelvabex.lang;
 using java.io;
 using javax.microedition.io;
 
-using org.xmlpull.v1;
 
 namespace pelvabex.io
 {

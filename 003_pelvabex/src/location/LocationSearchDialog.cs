@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using j2me;
-using model;
 using pelvabex.db;
 using pelvabex.lang;
 using java.lang;
 using javax.microedition.lcdui;
 using pelvabex.util;
 using onyx.microedition.lcdui;
-using onyx.apemap.data;
 using pelvabex.gui;
 using pelvabex.map;
 

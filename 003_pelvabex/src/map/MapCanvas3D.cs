@@ -2,7 +2,6 @@ using System;
 using pelvabex.location;
 using pelvabex.track;
 using javax.microedition.lcdui;
-using pelvabex.utils;
 using pelvabex.apps.common;
 
 namespace pelvabex.map

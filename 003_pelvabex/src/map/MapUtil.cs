@@ -8,7 +8,6 @@ using pelvabex.location;
 using pelvabex.io;
 using pelvabex.util;
 using pelvabex.track;
-using pelvabex.map.overlay.location;
 
 using pelvabex.apps.common;
 

@@ -5,7 +5,6 @@ using java.util;
 using pelvabex.gui;
 using pelvabex.util;
 using javax.microedition.lcdui;
-using pelvabex.util.hashmap;
 
 namespace pelvabex.nms
 {

@@ -14,7 +14,6 @@ using pelvabex.gui;
 using pelvabex.location;
 using pelvabex.lang;
 using pelvabex.util;
-using pelvabex.pim;
 using javax.wireless.messaging;
 namespace pelvabex.nms
 {

@@ -10,7 +10,6 @@ using javax.microedition.lcdui;
 using pelvabex.util;
 using pelvabex.gui;
 using pelvabex.location;
-using pelvabex.settings;
 using pelvabex.lang;
 
 namespace pelvabex.nms

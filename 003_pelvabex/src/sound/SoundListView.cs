@@ -6,7 +6,6 @@ using java.util;
 using javax.microedition.lcdui;
 
 using onyx.microedition.lcdui;
-using onyx.microedition.midlet;
 using onyx.services;
 
 using pelvabex.gui;

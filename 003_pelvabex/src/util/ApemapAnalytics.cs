@@ -4,7 +4,6 @@ using java.lang;
 using pelvabex.apps.common;
 using java.io;
 using javax.microedition.io;
-using pelvabex.util.thread;
 
 namespace pelvabex.util
 {

@@ -1,13 +1,7 @@
 using java.util;
 
-using pelvabex.apps.maps.common;
-using pelvabex.apps.maps;
-using pelvabex.ext.me.gps.common.states;
-using inet.nmea;
-using pelvabex.apps.maps.common.utils;
 using java.lang;
 using pelvabex.apps.common;
-using pelvabex.ext.os;
 using pelvabex.util;
 
 namespace pelvabex.util

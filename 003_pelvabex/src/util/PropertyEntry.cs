@@ -1,7 +1,6 @@
 using System;
 using pelvabex;
 using pelvabex.util;
-using pelvabex.coding;
 
 using java.lang;
 using java.util;

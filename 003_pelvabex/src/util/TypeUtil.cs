@@ -2,7 +2,6 @@ using pelvabex.util;
 using java.lang;
 using pelvabex.track;
 using pelvabex.location;
-using pelvabex.device;
 using pelvabex.apps.common;
 using System;
 

@@ -2,7 +2,6 @@ using java.io;
 using java.lang;
 
 
-using onyx.ui;
 using onyx.microedition.lcdui;
 
 

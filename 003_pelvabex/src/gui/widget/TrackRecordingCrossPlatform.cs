@@ -5,7 +5,6 @@ using pelvabex.gui.widget;
 using pelvabex.io;
 using pelvabex.location;
 using pelvabex.util;
-using onyx.microedition.lcdui.desktop;
 using pelvabex.statistic;
 using pelvabex.apps.common;
 using onyx.microedition.lcdui;

@@ -1,5 +1,4 @@
 using java.lang;
-using pelvabex.prop;
 using pelvabex.util;
 using pelvabex.license.paymentapp;
 using javax.microedition.rms;

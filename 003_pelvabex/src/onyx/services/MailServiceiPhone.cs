@@ -1,5 +1,4 @@
 using onyx.services;
-using onyxhelper;
 
 
 namespace onyx.services

@@ -4,9 +4,7 @@ using java.lang;
 using pelvabex.location;
 using java.util;
 using pelvabex.track;
-using onyx.services.heartrate;
 using java.io;
-using ikvm.lang;
 using pelvabex.util;
 
 namespace onyx.services

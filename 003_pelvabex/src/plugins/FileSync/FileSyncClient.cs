@@ -1,6 +1,5 @@
 using System;
 using pelvabex.plugins.FileSync;
-using wm.ApmClient;
 using pelvabex.io;
 using pelvabex.util;
 

@@ -2,7 +2,6 @@ using System;
 using pelvabex.apps.common;
 using pelvabex.location;
 using pelvabex.gui;
-using pelvabex.gui.components;
 using pelvabex.util;
 using javax.microedition.lcdui;
 

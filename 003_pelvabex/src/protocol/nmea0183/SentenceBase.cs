@@ -1,6 +1,5 @@
 using System;
 using java.lang;
-using onyx.gps.nmea;
 using pelvabex.lang;
 using pelvabex.util;
 using pelvabex.gps;

@@ -2,7 +2,6 @@ using System;
 
 using pelvabex.apps.common;
 using pelvabex.location;
-using pelvabex.serialization;
 using pelvabex.statistic.filter;
 using pelvabex.util;
 using ILocation = pelvabex.location.ILocation;

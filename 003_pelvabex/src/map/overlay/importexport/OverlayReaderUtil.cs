@@ -2,9 +2,7 @@ namespace pelvabex.map.overlay.importexport {
     using ImportExportPlugin=pelvabex.plugins.ImportExport.ImportExportPlugin;
     using AtlasInfo=pelvabex.map.atlas.AtlasInfo;
     using pelvabex.map.overlay;
-    using geom;
     using io;
-    using locations;
     using util;
     using overlay;
 

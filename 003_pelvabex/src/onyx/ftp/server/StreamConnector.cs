@@ -4,7 +4,6 @@ using Thread = java.lang.Thread;
 using InputStream = java.io.InputStream;
 using OutputStream = java.io.OutputStream;
 using IOException = java.io.IOException;
-using ikvm.lang;
 using java.io;
 using java.lang;
 
