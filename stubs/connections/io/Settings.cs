@@ -59,6 +59,12 @@ namespace javax.microedition.io
             return get("JAVAME_NMEA", "gps.nmea");
         }
 
+        /// <summary>JAVAME_GPS_FIXES: the fixes that the phone's own GPS reports (default JAVAME_ROOT/gps-fixes.txt; missing: no such device).</summary>
+        public static string getGpsFixesFile()
+        {
+            return get("JAVAME_GPS_FIXES", "gps-fixes.txt");
+        }
+
         /// <summary>JAVAME_SMS_INBOX (default JAVAME_ROOT/sms/inbox).</summary>
         public static string getSmsInbox()
         {

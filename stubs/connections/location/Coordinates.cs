@@ -120,25 +120,70 @@ namespace javax.microedition.location
 
     public class QualifiedCoordinates : Coordinates
     {
+        private readonly float mHorizontalAccuracy;
+        private readonly float mVerticalAccuracy;
+
         public QualifiedCoordinates(double latitude, double longitude, float altitude)
-            : base(latitude, longitude, altitude)
+            : this(latitude, longitude, altitude, float.NaN, float.NaN)
         {
         }
+
+        /// <summary>Accuracies in metres, NaN when unknown.</summary>
+        public QualifiedCoordinates(double latitude, double longitude, float altitude, float horizontalAccuracy, float verticalAccuracy)
+            : base(latitude, longitude, altitude)
+        {
+            mHorizontalAccuracy = horizontalAccuracy;
+            mVerticalAccuracy = verticalAccuracy;
+        }
+
+        public float getHorizontalAccuracy() { return mHorizontalAccuracy; }
+        public float getVerticalAccuracy() { return mVerticalAccuracy; }
     }
 
     /// <summary>A fix as a location provider reports it.</summary>
     public class Location
     {
+        /// <summary>Location method bits: satellite, measured by the terminal, unassisted.</summary>
+        public const int MTE_SATELLITE = 0x00000001;
+        public const int MTY_TERMINALBASED = 0x00010000;
+        public const int MTY_NETWORKBASED = 0x00020000;
+        public const int MTA_UNASSISTED = 0x00080000;
+
         private readonly QualifiedCoordinates mCoordinates;
+        private readonly float mSpeed;
+        private readonly float mCourse;
+        private readonly long mTimestamp;
+        private readonly int mMethod;
 
         protected Location(QualifiedCoordinates coordinates)
+            : this(coordinates, float.NaN, float.NaN, 0, 0)
+        {
+        }
+
+        /// <summary>Speed in m/s and course in degrees (NaN when unknown), time in ms since 1970.</summary>
+        internal Location(QualifiedCoordinates coordinates, float speed, float course, long timestamp, int method)
         {
             mCoordinates = coordinates;
+            mSpeed = speed;
+            mCourse = course;
+            mTimestamp = timestamp;
+            mMethod = method;
         }
 
         public QualifiedCoordinates getQualifiedCoordinates()
         {
             return mCoordinates;
         }
+
+        /// <summary>A location without coordinates is invalid (the provider lost the position).</summary>
+        public bool isValid()
+        {
+            return mCoordinates != null;
+        }
+
+        public float getSpeed() { return mSpeed; }
+        public float getCourse() { return mCourse; }
+        public long getTimestamp() { return mTimestamp; }
+        public int getLocationMethod() { return mMethod; }
     }
 }
