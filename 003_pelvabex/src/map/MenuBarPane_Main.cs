@@ -98,12 +98,12 @@ namespace pelvabex.map
         }
 
         /// <summary>
-        /// Order of the array is the on-screen order; the NMS item is created but not placed here.
-        /// The second argument is the last index, 5 for six items.
+        /// Order of the array is the on-screen order; the NMS item shows only while its visible
+        /// flag is set (GuiLayer.initNMSMenu). The second argument is the last index.
         /// </summary>
         public virtual void initButtonsSizeDependent(int width, int height)
         {
-            MenuBarItem[] menuitems = { mHideMenuItem, mSearchItem, mStoreMenuItem, mZoomMenuItem, mTrackMenuItem, mWpMenuItem };
+            MenuBarItem[] menuitems = { mHideMenuItem, mSearchItem, mStoreMenuItem, mZoomMenuItem, mTrackMenuItem, mWpMenuItem, mNmsMenuItem };
             setMenuItems(menuitems, menuitems.Length - 1);
         }
 
