@@ -7,7 +7,7 @@ using pelvabex.util;
 
 namespace pelvabex.gui
 {
-	public class LogoCanvas : Canvas, java.lang.Runnable
+	public class LogoCanvas : onyx.microedition.lcdui.CanvasEx, java.lang.Runnable
 	{
 		public String mImageName;
 	    public String mTxt;

@@ -1,7 +1,5 @@
 namespace onyx.microedition.lcdui
 {
-	using IWidget = pelvabex.gui.widgets.IWidget;
-
 	/// <summary>
 	/// Extended display operations for managing widgets over the current screen.
 	/// </summary>

@@ -1,7 +1,5 @@
 namespace onyx.microedition.lcdui
 {
-	using IWidget = pelvabex.gui.widgets.IWidget;
-
 	/// <summary>
 	/// Extras a displayable can offer: its widget and a visualisation mode.
 	/// </summary>

@@ -8,7 +8,7 @@ namespace onyx.microedition.lcdui
 /// List that can use the extended ListEx features and falls back to plain List calls when they are
 /// absent.
 /// </summary>
-public class RichList : List
+public class RichList : ListEx
 {
 /** Ext/Old version
 * If ListEx exists (IDisplayableEx.hasExtendedSupport()) it is used (mListEx != null),

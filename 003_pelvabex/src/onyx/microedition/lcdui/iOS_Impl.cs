@@ -27,6 +27,12 @@ namespace onyx.microedition.lcdui
 		/// cannot build an equal-looking second instance.
 		/// </summary>
 		public static VisualisationMode TransparentOverlay = new VisualisationMode("TransparentOverlay");
+		public static VisualisationMode DisplayAsWidget = new VisualisationMode("DisplayAsWidget");
+
+		public virtual bool isEqual(VisualisationMode other)
+		{
+			return this == other;
+		}
 	}
 
 	public class ListExImpl

@@ -79,7 +79,7 @@ namespace onyx.microedition.lcdui
 			mScalingCenterSet = false;
 		}
 		
-		public override void  drawPath(pelvabex.gui.Path p, int x, int y)
+		public virtual void  drawPath(pelvabex.gui.Path p, int x, int y)
 		{
 			if (mGraphicsEx != null)
 			{
@@ -91,7 +91,7 @@ namespace onyx.microedition.lcdui
 			}
 		}
 		
-		public override void  drawPath(pelvabex.gui.Path p)
+		public virtual void  drawPath(pelvabex.gui.Path p)
 		{
 			if (mGraphicsEx != null)
 			{
@@ -407,7 +407,7 @@ namespace onyx.microedition.lcdui
 			}
 		}
 		
-		public virtual void  disableScalingOnce()
+		public override void  disableScalingOnce()
 		{
 			mDisableScalingOnce = true;
 		}
