@@ -34,6 +34,12 @@ namespace pelvabex.color {
 			return mSelectedColor;
 		}
 
+		public virtual void setColor(ColorEntry color)
+		{
+			mSelectedColor = color;
+			applyColor(this, color.mColorValue);
+		}
+
 
 		public static void applyColor(javax.microedition.lcdui.Item item, int color)
 		{

@@ -26,6 +26,9 @@ namespace pelvabex.gps
 	public class GpsReceiver : GpsReceiverBase, CommandListener
 	{
 		public new const string mPropertyGpsReader = "gpsreader";
+		/// <summary>Reader modes of createReader: the stored reader when there is one, or always a new one.</summary>
+		public const int AUTO = IGpsReceiverImpl.MODE_NO_SEARCH;
+		public const int CREATE_NEW = IGpsReceiverImpl.MODE_FORCE_SEARCH;
 
 		private void  initMembers()
 		{

@@ -79,12 +79,12 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
         if (reader != null) {
           mState = 2;
           // Listeners get null to learn of a state change that has no position.
-          notifyLocationListeners(null);
+          notifyLocationListeners((ILocation)null);
           startWithReader(reader);
         }
         else {
           mState = 3;
-          notifyLocationListeners(null);
+          notifyLocationListeners((ILocation)null);
         }
       }
     }
@@ -92,7 +92,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
       // Any failure leaves the receiver in state 3, and listeners are told before the exception
       // propagates.
       mState = 3;
-      notifyLocationListeners(null);
+      notifyLocationListeners((ILocation)null);
 
       Log.logErrorNoUi("Open Reader failed!", t);
       throw t;
@@ -232,7 +232,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
       mState = 3;
 
       try {
-        notifyLocationListeners(null);
+        notifyLocationListeners((ILocation)null);
       }
       catch (Exception ex) {
         Log.logErrorNoUi("Close Reader failed!", ex);
@@ -289,7 +289,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
         // reset values
         mState = 3;
 
-        notifyLocationListeners(null);
+        notifyLocationListeners((ILocation)null);
 
         Log.logErrorNoUi("IO failed!", ex);
         errors++;
@@ -303,7 +303,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
 
         // reset values
         mState = 3;
-        notifyLocationListeners(null);
+        notifyLocationListeners((ILocation)null);
 
         parserErrors++;
 
@@ -314,7 +314,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
       catch (Exception ex) {
         // reset values
         mState = 3;
-        notifyLocationListeners(null);
+        notifyLocationListeners((ILocation)null);
 
         Log.logErrorNoUi("readGpsInformation failed!", ex);
         reconnect = true;
@@ -364,7 +364,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
     // Reached on stop or after the last try failed. The thread closes the reader itself and
     // reports state 3.
     mState = 3;
-    notifyLocationListeners(null);
+    notifyLocationListeners((ILocation)null);
 
     mStopRunning = true;
     closeReader();

@@ -25,6 +25,8 @@ namespace pelvabex.gui
 	    public const int MODE_DURATION_FRAMES      = 1;
 	    public const int MODE_DURATION_MILLISECONDS = 2;
 	    public const int MODE_DIRECT               = 3;
+	    /// <summary> Neither a frame count nor a time ends it; the subclass keeps it alive until it is stopped. </summary>
+	    public const int DURATION_ALWAYS           = 4;
 	    
 	    
 	    public int mX, mY, mWidth, mHeight, mBorder;

@@ -8,7 +8,6 @@ using java.io;
 using javax.microedition.midlet;
 using onyx.microedition.lcdui;
 using pelvabex.gui;
-using Canvas=pelvabex.gui.Canvas;
 
 namespace pelvabex.gui
 {
@@ -101,6 +100,14 @@ public class Painter : Paintable,ILayerPos
 	public int getLayerZPosition()
 	{
 		return 0;
+	}
+	public bool isVisible()
+	{
+		return false;
+	}
+	public bool isClosed()
+	{
+		return false;
 	}
 }
 }

@@ -46,7 +46,7 @@ namespace pelvabex.gui {
 		//
 		// Constructors
 		//
-		public StartMenu(bool voting, bool start) : base(StringTable.mApeMapInfos,1) {
+		public StartMenu(bool voting, bool start) : base(StringTable.mRalriVelInfos,1) {
 			
 			initMembers();
 			

@@ -8,6 +8,12 @@ namespace pelvabex.io
 	/// </summary>
 	public class FileInputStream : java.io.InputStream
 	{
+		/// <summary>File modes of FileDB.getFile: plain, in a package, encrypted; SEAL_NOKIA is added to each.</summary>
+		public const int SEAL_NORMAL = 0;
+		public const int SEAL_MOHAMED = 2;
+		public const int SEAL_CRYPTED = 4;
+		public const int SEAL_NOKIA = 8;
+
 		public FileConnection mFc;
 		public java.io.InputStream mIs;
 		public java.io.DataInput mDi;

@@ -285,7 +285,7 @@ namespace pelvabex.io
 
             // A missing Transfer-Encoding header falls through to the Content-Length path,
             // assuming toLowerCase copes with null.
-            bool chunkedFormat = StringHelper.toLowerCase(headerProperties.getString("Transfer-Encoding")).Equals("chunked");
+            bool chunkedFormat = StringEx.toLowerCase(headerProperties.getString("Transfer-Encoding")).Equals("chunked");
             if (chunkedFormat)
             {
                 ByteArrayOutputStream baos = new ByteArrayOutputStream();
@@ -322,7 +322,7 @@ namespace pelvabex.io
             lock (this)
             {
                 // A full URL may switch host or port. setServer then closes the current socket.
-                if (StringHelper.startsWith(uri, "http://"))
+                if (StringEx.startsWith(uri, "http://"))
                 {
                     System.String[] hostAndRequestString = splitUrl(uri);
 
@@ -351,7 +351,7 @@ namespace pelvabex.io
                 System.String feedbackUrl = (System.String)((java.util.Hashtable)headerProperties).get("FeedbackUrl");
 
                 if (feedbackUrl != null
-                    && StringHelper.length(feedbackUrl) > 0
+                    && StringEx.Length(feedbackUrl) > 0
                     && (!uri.Equals(feedbackUrl)))
                 {
                         throw new System.Exception("FeedbackUrl check failed: requested URL: \"" + uri + "\" got-feedback: \"" + feedbackUrl + "\"!");
@@ -395,7 +395,7 @@ namespace pelvabex.io
                     ret[i] = new Response();
                     ret[i].mUri = uri;
 
-                    if (StringHelper.startsWith(uri, "http://"))
+                    if (StringEx.startsWith(uri, "http://"))
                     {
                         System.String[] hostAndRequestString = splitUrl(uri);
 
@@ -429,7 +429,7 @@ namespace pelvabex.io
                     System.String feedbackUrl = (System.String)response.mResponseProperties.get("FeedbackUrl");
 
                     if (feedbackUrl != null 
-                        && StringHelper.length(feedbackUrl) > 0 
+                        && StringEx.Length(feedbackUrl) > 0 
                         && (!response.mUri.Equals(feedbackUrl)))
                     {
                         throw new System.Exception("Multi - FeedbackUrl check failed: requested URL: \"" + response.mUri + "\" got-feedback: \"" + feedbackUrl + "\"!");
@@ -559,11 +559,11 @@ namespace pelvabex.io
 
             int port = 80;
 
-            int iPort = StringHelper.indexOf(srv, ":");
+            int iPort = StringEx.indexOf(srv, ":");
             if (iPort >= 0)
             {
-                port = IntegerJava.valueOf(StringHelper.substring(srv, iPort + 1)).intValue();
-                srv = StringHelper.substring(srv, 0, iPort);
+                port = IntegerJava.valueOf(StringEx.substring(srv, iPort + 1)).intValue();
+                srv = StringEx.substring(srv, 0, iPort);
             }
 
             if (mPort != port)
@@ -588,17 +588,17 @@ namespace pelvabex.io
 
         public static System.String[] splitUrl(System.String url)
         {
-            if (!StringHelper.startsWith(url, "http://"))
+            if (!StringEx.startsWith(url, "http://"))
             {
                 throw (new Exception("Unkown protcol, must start with http://!"));
             }
-            int slashIndex = StringHelper.indexOf(url, "/", 7);
+            int slashIndex = StringEx.indexOf(url, "/", 7);
             if (slashIndex <= 0)
             {
                 throw (new Exception("Could not extract host from url \"" + url + "\""));
             }
-            System.String[] ret = {StringHelper.toLowerCase(StringHelper.substring(url, 7, slashIndex)),
-					   StringHelper.substring(url, slashIndex)};
+            System.String[] ret = {StringEx.toLowerCase(StringEx.substring(url, 7, slashIndex)),
+					   StringEx.substring(url, slashIndex)};
             return ret;
         }
 
@@ -649,7 +649,7 @@ namespace pelvabex.io
             request.append("\r\n");
 
             request.append("\r\n");
-            ostr.write(StringHelper.getBytes(request.ToString()));
+            ostr.write(StringEx.getBytes(request.ToString()));
             if (data != null)
             {
                 ostr.write(data);
@@ -713,8 +713,8 @@ namespace pelvabex.io
             int version_1_1 = 11;
             
             
-            int httpversion = StringHelper.startsWith(line, "HTTP/1.1") ? version_1_1 : 
-                StringHelper.startsWith(line, "HTTP/1.0") ? version_1_0 : 
+            int httpversion = StringEx.startsWith(line, "HTTP/1.1") ? version_1_1 : 
+                StringEx.startsWith(line, "HTTP/1.0") ? version_1_0 : 
                 version_unkown;
             if (httpversion == version_unkown)
             {
@@ -723,9 +723,9 @@ namespace pelvabex.io
 
             // The status code is fixed at columns 9 to 11 of "HTTP/1.x NNN text". The reason text
             // starts at column 13.
-            int code = IntegerJava.valueOf(StringHelper.substring(line, 9, 12)).intValue();
+            int code = IntegerJava.valueOf(StringEx.substring(line, 9, 12)).intValue();
 
-            System.String info = StringHelper.substring(line, 13);
+            System.String info = StringEx.substring(line, 13);
 
             headerProperties.put("responsecode", "" + code);
             headerProperties.put("responseinfo", info);
@@ -733,10 +733,10 @@ namespace pelvabex.io
 
             while ((line = readLineHeader(istr)) != null)
             {
-                if (StringHelper.length(line) == 0) break;
+                if (StringEx.Length(line) == 0) break;
                 // A line with no colon gives -1 here.
-                int di = StringHelper.indexOf(line, ":");
-                headerProperties.put(StringHelper.substring(line, 0, di), StringHelper.trim(StringHelper.substring(line, di + 1)));
+                int di = StringEx.indexOf(line, ":");
+                headerProperties.put(StringEx.substring(line, 0, di), StringEx.trim(StringEx.substring(line, di + 1)));
             }
             return headerProperties;
         }

@@ -137,7 +137,7 @@ namespace pelvabex.io
 						return seal;
 
 					case CRYPT_MODE_LICENSE_SPECIFIC:
-						return pelvabex.license.LicenseManager.me().setupSeal(seal, content_id);
+						return (pelvabex.util.Seal)pelvabex.license.LicenseManager.me().setupSeal(seal, content_id);
 					default:
 						return null;
 

@@ -16,7 +16,7 @@ namespace pelvabex.lang
         /// </summary>
         public StringTableImpl_EN()
         {
-            StringTable.m3D_ApemapProRequired = "The 3D view is 'ape @ map Pro with 3D' required.";
+            StringTable.m3D_RalrivelProRequired = "The 3D view is 'ape @ map Pro with 3D' required.";
             StringTable.m3D_MapLicenseRequired = "A license for the current card is required.";
             // The language code and name are stored as the literal values shown here and are not
             // worked out from the texts below. Code that picks or shows the active language reads
@@ -25,7 +25,7 @@ namespace pelvabex.lang
             StringTable.mLanguageName = "German";
 
             // AboutMgr
-            StringTable.mApeMapInfos = "ape @ map information";
+            StringTable.mRalriVelInfos = "ape @ map information";
 
             // Common buttons
             StringTable.mCancel = "Break off";
@@ -79,7 +79,7 @@ namespace pelvabex.lang
             // Strings
             StringTable.mLicenseS = "Standard version";
             StringTable.mLicenseV = "Full Version";
-            StringTable.mApemapDir = "Select Map Directory";
+            StringTable.mRalrivelDir = "Select Map Directory";
             StringTable.mSearchResult = "Search Results";
             StringTable.mSearchTerm = "Keyword";
             StringTable.mHelp = "Relief";
@@ -1337,7 +1337,7 @@ namespace pelvabex.lang
             StringTable.mChoiceCopyOldDirUsed = "The old directory is maintained! <br>";
             // Three pieces that are meant to be put together around other text. Their order in the
             // array decides the sentence order.
-            StringTable.mChoiceApemapDir = new String[] { "Apemap directory", "onto", ". modify" };
+            StringTable.mChoiceRalrivelDir = new String[] { "Apemap directory", "onto", ". modify" };
             // Title first, then the refuse and agree labels. Code that reads these by index
             // depends on this order.
             StringTable.mChoiceTermsOfUse = new String[] { "Terms of Use", "Refuse", "Agree" };

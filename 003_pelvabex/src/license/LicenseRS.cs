@@ -88,7 +88,7 @@ namespace pelvabex.license
 			// the first 20 bytes are left unencrypted; only the rest is transformed with the
 			// device id, so records from another device do not decode.
 			int num = 20;
-			data = LicenseRequest.encrypt(encrypt: false, data, num, data.Length - num, ApplicationKeyBase.getDeviceId());
+			data = LicenseRequest.encrypt(false, data, num, data.Length - num, ApplicationKeyBase.getDeviceId());
 			bool flag = data.Length >= MinLicenseDataLengthForVersion;
 			java.io.DataInputStream dataInputStream = ApplicationKeyBase.convert2datainputstream(new ByteArrayInputStream(data));
 			mContentId = new byte[20];
@@ -146,7 +146,7 @@ namespace pelvabex.license
 			byte[] array = byteArrayOutputStream.toByteArray();
 			// same 20-byte plain prefix as in the reading constructor so the two stay symmetric.
 			int num = 20;
-			array = LicenseRequest.encrypt(encrypt: true, array, num, array.Length - num, ApplicationKeyBase.getDeviceId());
+			array = LicenseRequest.encrypt(true, array, num, array.Length - num, ApplicationKeyBase.getDeviceId());
 			return array;
 		}
 

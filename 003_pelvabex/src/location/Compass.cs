@@ -10,6 +10,9 @@ namespace pelvabex.location
     /// </summary>
     public class Compass : ObjectJava
     {
+        /// <summary>The unrotated orientation (no offset): north is up.</summary>
+        public const int NORTH = 4;
+        public const int ORIENTATION_360 = NORTH;
         public const int ANGLE_TOL = 30;
         public const int ANGLE_TOL2 = 45;
         public const int BEST_EVAL = 1;

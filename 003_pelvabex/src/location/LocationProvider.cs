@@ -64,6 +64,10 @@ public abstract class LocationProvider : ObjectJava, IPropertyListener, IProvide
 	/// <summary>gps state out of service</summary>
 	public const int OUT_OF_SERVICE = 3;
 
+	/// <summary>The provider states as the satellite icon shows them: a fix, or still starting.</summary>
+	public const int STATUS_AVAILABLE = AVAILABLE;
+	public const int STATUS_CONNECTING = TEMPORARILY_UNAVAILABLE;
+
 	/// <summary>gps state started</summary>
 	public const int GPS_STARTED = 5;
 
@@ -244,7 +248,7 @@ public abstract class LocationProvider : ObjectJava, IPropertyListener, IProvide
 		// set only after startImpl returns; if startImpl throws, the provider stays stopped and a
 		// later start retries.
 		mStarted = true;
-		RalrivelAnalytics.values().mConnectGPSCount++;
+		ApemapAnalytics.values().mConnectGPSCount++;
 	}
 
 	public virtual void start(int mode)
@@ -366,7 +370,7 @@ public abstract class LocationProvider : ObjectJava, IPropertyListener, IProvide
 					type = 1;
 					break;
 				case 4:
-					This = new GpsReceiver("comm:AT5;baudrate=9600", connect: true);
+					This = new GpsReceiver("comm:AT5;baudrate=9600", true);
 					break;
 			}
 			if (This != null)

@@ -10,6 +10,9 @@ namespace pelvabex.map {
     public int getLayerZPosition() {
       return 0;
     }
+    public bool isClosed() {
+      return mDestroyed;
+    }
 
     public void initAtlas(MapAtlas atlas, int zoom) {
     }

@@ -17,6 +17,8 @@ namespace pelvabex.map
 		public const int DRAW_NO_LOADING_INFO = 3;
 		public const int NEXT_MAP = 4;
 		public const int SKIP = 2;
+		// The key codes that keyAction reads: fire (select) and the four scroll directions.
+		public const int KEY_DRAG = 1, KEY_UP = 2, KEY_DOWN = 3, KEY_LEFT = 4, KEY_RIGHT = 8;
 		public const System.String PROPERTY_MAP_ROTATION = "map rotation";
 		public const System.String PROPERTY_MAP_BLOCKING = "map blocking";
 		public const System.String PROPERTY_MAP_NEXT = "map next";

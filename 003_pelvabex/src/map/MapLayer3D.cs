@@ -1027,7 +1027,7 @@ namespace pelvabex.map
                     !a1 ? ILicenseManagerImpl.ContentIdApemap : null,
                     a2 ? mrc : null
                     }, StringHelper.concatStrings2(
-                        !a1 ? StringTable.m3D_ApemapProRequired : "",
+                        !a1 ? StringTable.m3D_RalrivelProRequired : "",
                         a2 ? StringTable.m3D_MapLicenseRequired : "", "\n\n"), blocked);
             }
             return !blocked;

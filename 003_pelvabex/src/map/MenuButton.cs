@@ -1,6 +1,6 @@
 namespace pelvabex.map
 {
-    using Vector = pelvabex.util.Vector;
+    using Vector = java.util.Vector;
     using Icons = pelvabex.util.Icons;
     using Defines = pelvabex.util.Defines;
     using IGraphicsEx = onyx.microedition.lcdui.IGraphicsEx;

@@ -87,12 +87,12 @@ namespace pelvabex.map
                 String f = pkfile + file;
                 // "atlas.mf" does not end in "map.mf", so the two tests never both match one
                 // entry.
-                if (StringHelper.endsWith(file, "map.mf"))
+                if (StringEx.endsWith(file, "map.mf"))
                 {
                     MapDescriptor descMap = new MapDescriptor(f, false);
                     maps_db.addElement(descMap);
                 }
-                else if (StringHelper.endsWith(file, "atlas.mf"))
+                else if (StringEx.endsWith(file, "atlas.mf"))
                 {
                     MapAtlas descAtlas = new MapAtlas(f);
                     atlases_db.addElement(descAtlas);

@@ -76,8 +76,17 @@ namespace pelvabex.plugins
 			// Datenaustausch
 			new PluginInitializerMyClassFileSync (FileSyncFtp.FileSyncFtp.getPluginName(), PhoneInfo.isVendor(9), false);
 			
+			// Live Tracking
+			if(0 != (pluginSupports & PLUGIN_LIFETRACKING))
+			{
+				new PluginInitializerMyClassLifeTracking(LifeTracking.LifeTracking.getPluginName(), true, false);
+			}
+			
 			// Historie
 			new PluginInitializerMyClassHistory(History.History.getPluginName(), true, false);
+			
+			// Herzfrequenz
+			new PluginInitializerMyClassHeartRate(HeartRate.HeartRate.getPluginName(), true, false);
             
 			// Steuerung
 			new PluginInitializerMyClassOverlay(Overlay.Overlay.getPluginName(), true, false, ILicenseManagerImpl.PluginOverlay);
@@ -285,6 +294,28 @@ namespace pelvabex.plugins
 			public override void init()
 			{
 				History.History.init(mApp);
+			}
+		}
+		
+		public class PluginInitializerMyClassLifeTracking : PluginInitializer {
+			public PluginInitializerMyClassLifeTracking (String name, bool enabled, bool deactivatable) : base (name, enabled, deactivatable)
+			{
+			}
+			
+			public override void init()
+			{
+				LifeTracking.LifeTracking.init(mApp);
+			}
+		}
+		
+		public class PluginInitializerMyClassHeartRate : PluginInitializer {
+			public PluginInitializerMyClassHeartRate (String name, bool enabled, bool deactivatable) : base (name, enabled, deactivatable)
+			{
+			}
+			
+			public override void init()
+			{
+				HeartRate.HeartRate.init(mApp);
 			}
 		}
 		

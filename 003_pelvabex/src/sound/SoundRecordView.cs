@@ -78,6 +78,39 @@ namespace pelvabex.sound {
 
         public abstract void onFileRecorded(string fileName);
 
+        /// <summary>
+        /// Records into the sounds folder under the typed name, with the recorder's own extension;
+        /// the timer task shows the progress every second.
+        /// </summary>
+        public virtual void startRecord() {
+            IMediaRecorderService recorder = ServiceManager.me().getMediaRecorderService();
+            mRecorderFile = Application.getInstance().getDirectory(Application.DIR_SOUNDS) + mSoundFile.getString()
+                + "." + ServiceManager.me().getSoundService().getDefaultRecordingFileExtension();
+            recorder.prepareRecording(mRecorderFile);
+            recorder.play();
+            mRecorder = recorder;
+            mRecordStartTime = SystemJava.currentTimeMillis();
+            mTimerTask = new TimerTaskAnonymous(this);
+            mTimer.schedule(mTimerTask, 1000, 1000);
+            mButtonStartStop.setText(StringTable.SoundRecordStop);
+        }
+
+        /// <summary>
+        /// Does nothing when no recording runs; otherwise ends it and hands on the recorded file.
+        /// </summary>
+        public virtual void stopRecord() {
+            if (mRecordStartTime == 0) {
+                return;
+            }
+            mRecordStartTime = 0;
+            mTimerTask.cancel();
+            mRecorder.stop();
+            mRecorder.dispose();
+            mRecorder = null;
+            mButtonStartStop.setText(StringTable.SoundRecordStart);
+            onFileRecorded(mRecorderFile);
+        }
+
         // CommandListener
         public virtual void commandAction(Command c, Displayable disp) {
             if (ReferenceEquals(c, GuiMaster.BACK_CMD)) {

@@ -33,7 +33,7 @@ namespace pelvabex.track
             mThis = this;
             // The graph height leaves room for two small text lines and a 3 pixel gap below the
             // title bar in the upper half.
-            this.mGraph = new TrackGraph(track, 0, 0, -1, this.getHeight() / 2 - GuiMaster.FONT_SMALL.getHeight() * 2 - 3, this.getWidth() - 8, (ILocation)null);
+            this.mGraph = new TrackGraph(track, 0, 0, -1, this.getHeight() / 2 - GuiMaster.FONT_SMALL.getHeight() * 2 - 3, this.getWidth() - 8, (string)null);
         }
 
         public static void initStatic()

@@ -314,21 +314,21 @@ public abstract class TrackManagementDialog : java.lang.ObjectJava
             // accept integers from 10 to 100000.
             PropertyValidatorInteger validatorIntMetersXSmall = new PropertyValidatorInteger(10,100000, false);
             PropertyManagerMe.getInstance().setPropertyTypeInfo("use filter", "false", 
-                                 new PropertyTypeInfo(PropertyTypeInfo.PERSISTENT, PropertyTypeInfo.PERSISTENT, 10, 
+                                 new PropertyTypeInfo(PropertyTypeInfo.GRP_TRACK, PropertyTypeInfo.TYPE_BOOLEAN, 10, 
                                  					  StringTable.mPropTrackFilter,
                                  					  StringTable.mPropTrackFilterInfo));
 			PropertyManagerMe.getInstance().setPropertyTypeInfo("record intervall meters", "20", 
-					 new PropertyTypeInfo(PropertyTypeInfo.PERSISTENT, PropertyTypeInfo.APP_START, 
+					 new PropertyTypeInfo(PropertyTypeInfo.GRP_TRACK, PropertyTypeInfo.TYPE_INTEGER, 
 					 					  2, StringTable.mPropTrackRecordIntervallMeters, StringTable.mPropTrackRecordIntervallMetersInfo,
 					 					  validatorIntMetersXSmall));
 			
 			PropertyManagerMe.getInstance().setPropertyTypeInfo("auto track length", "50", 
-					 new PropertyTypeInfo(PropertyTypeInfo.PERSISTENT, PropertyTypeInfo.APP_START, 
+					 new PropertyTypeInfo(PropertyTypeInfo.GRP_TRACK, PropertyTypeInfo.TYPE_INTEGER, 
 	 					  10, StringTable.mPropAutoTrackLength, StringTable.mPropAutoTrackLengthInfo,
 	 					  validatorIntMetersXSmall));
 
 			PropertyManagerMe.getInstance().setPropertyTypeInfo("auto track mode", "1", 
-					 new PropertyTypeInfo(PropertyTypeInfo.PERSISTENT, PropertyTypeInfo.APP_START, 
+					 new PropertyTypeInfo(PropertyTypeInfo.GRP_TRACK, PropertyTypeInfo.TYPE_INTEGER, 
 	 					  10, StringTable.mPropAutoTrackMode, StringTable.mPropAutoTrackModeInfo,
 	 					  new PropertyValidatorChoice(StringTable.mPropAutoTrackMode_Modes)));
 			
@@ -689,7 +689,7 @@ public abstract class TrackManagementDialog : java.lang.ObjectJava
 		public override void show() {
         	if(mErr == null)
         	{
-        		dlg.show(PropertyViewerMe.PROP_TYPE_TRACK, false, StringTable.mPropertiesTrack);
+        		dlg.show(PropertyTypeInfo.GRP_TRACK, false, StringTable.mPropertiesTrack);
 			}
         	else
         		Log.logError(StringTable.mError_0099, mErr);

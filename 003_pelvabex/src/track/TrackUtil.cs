@@ -30,7 +30,7 @@ namespace pelvabex.track
             if (track.getProperties() != null)
             {
                 String documentFile = track.getProperties().getString("doc");
-                if (documentFile != null && documentFile.Length() > 0)
+                if (documentFile != null && documentFile.Length > 0)
                 {
                     return StringHelper.ensureSlashAtTheEnd(track.getDirectory()) + documentFile;
                 }

@@ -24,6 +24,8 @@ namespace pelvabex.util
 		/// </summary>
 		public const int VL_DETAILED = 30;
 		public const int VL_VERY_DETAILED = 70;
+		public const int DEBUG_EXTRA_INFO_LEVEL = VL_VERY_DETAILED;
+		public const int WARNING_LEVEL = VL_BASE;
 		
 		//When the file is larger than this value, it is renamed and a new file
 		//is happily created :)

@@ -14,6 +14,11 @@ namespace pelvabex.util
 			mRunnableWithParams = runnable;
 			mParam = param;
 		}
+		/// <summary> The parameters are handed on as one array, in this order. </summary>
+		public Runnable2RunnableWithParams(RunnableWithParams runnable, System.Object param1, System.Object param2, System.Object param3)
+			: this(runnable, new System.Object[] { param1, param2, param3 })
+		{
+		}
 		public virtual void  run()
 		{
 			if (mRunnableWithParams != null)

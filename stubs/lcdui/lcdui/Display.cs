@@ -73,6 +73,18 @@ namespace javax.microedition.lcdui
         }
 
         /// <summary>There is no vibrator: always false.</summary>
+        /// <summary>The display's colours (0xRRGGBB): 0 background, 1 foreground, 2 highlighted background,
+        /// 3 highlighted foreground, 4 border, 5 highlighted border; the window's are black on white.</summary>
+        public virtual int getColor(int colorSpecifier)
+        {
+            switch (colorSpecifier)
+            {
+                case 1: case 4: return 0x000000;
+                case 2: case 5: return 0x3399FF;
+                default: return 0xFFFFFF;
+            }
+        }
+
         public virtual bool vibrate(int duration)
         {
             return false;

@@ -117,10 +117,10 @@ namespace javax.microedition.lcdui
             mStateListener = iListener;
         }
 
-        internal void fireItemState(Item item)
+        internal void fireItemState(Item item, ItemStateListener told)
         {
             ItemStateListener l = mStateListener;
-            if (l != null)
+            if (l != null && l != told)
                 l.itemStateChanged(item);
         }
 

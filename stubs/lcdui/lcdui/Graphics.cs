@@ -70,7 +70,7 @@ namespace javax.microedition.lcdui
                 mPen.DashStyle = DashStyle.Dot;
         }
 
-        public void setColor(int red, int green, int blue)
+        public virtual void setColor(int red, int green, int blue)
         {
             setColor(((red & 0xFF) << 16) | ((green & 0xFF) << 8) | (blue & 0xFF));
         }
@@ -81,23 +81,23 @@ namespace javax.microedition.lcdui
             setColor(red, green, blue);
         }
 
-        public int getColor()
+        public virtual int getColor()
         {
             return mColor;
         }
 
-        public void setStrokeStyle(int style)
+        public virtual void setStrokeStyle(int style)
         {
             mStroke = style;
             setColor(mColor);
         }
 
-        public int getStrokeStyle()
+        public virtual int getStrokeStyle()
         {
             return mStroke;
         }
 
-        public void setFont(Font font)
+        public virtual void setFont(Font font)
         {
             mFont = font ?? Font.getDefaultFont();
         }
@@ -107,43 +107,43 @@ namespace javax.microedition.lcdui
             return mFont;
         }
 
-        public void translate(int x, int y)
+        public virtual void translate(int x, int y)
         {
             mTx += x;
             mTy += y;
         }
 
-        public int getTranslateX()
+        public virtual int getTranslateX()
         {
             return mTx;
         }
 
-        public int getTranslateY()
+        public virtual int getTranslateY()
         {
             return mTy;
         }
 
-        public int getClipX()
+        public virtual int getClipX()
         {
             return mClipX - mTx;
         }
 
-        public int getClipY()
+        public virtual int getClipY()
         {
             return mClipY - mTy;
         }
 
-        public int getClipWidth()
+        public virtual int getClipWidth()
         {
             return mClipW;
         }
 
-        public int getClipHeight()
+        public virtual int getClipHeight()
         {
             return mClipH;
         }
 
-        public void setClip(int x, int y, int width, int height)
+        public virtual void setClip(int x, int y, int width, int height)
         {
             mClipX = x + mTx;
             mClipY = y + mTy;
@@ -152,7 +152,7 @@ namespace javax.microedition.lcdui
             applyClip();
         }
 
-        public void clipRect(int x, int y, int width, int height)
+        public virtual void clipRect(int x, int y, int width, int height)
         {
             Rectangle r = Rectangle.Intersect(new Rectangle(mClipX, mClipY, mClipW, mClipH),
                 new Rectangle(x + mTx, y + mTy, System.Math.Max(0, width), System.Math.Max(0, height)));
@@ -171,7 +171,7 @@ namespace javax.microedition.lcdui
 
         // ---- shapes ----
 
-        public void drawLine(int x1, int y1, int x2, int y2)
+        public virtual void drawLine(int x1, int y1, int x2, int y2)
         {
             lineImpl(x1, y1, x2, y2);
         }
@@ -194,7 +194,7 @@ namespace javax.microedition.lcdui
             mG.FillRectangle(mBrush, x + mTx, y + mTy, width, height);
         }
 
-        public void drawRect(int x, int y, int width, int height)
+        public virtual void drawRect(int x, int y, int width, int height)
         {
             if (mG == null || width < 0 || height < 0)
                 return;
@@ -206,7 +206,7 @@ namespace javax.microedition.lcdui
             mG.DrawRectangle(mPen, x + mTx, y + mTy, width, height);
         }
 
-        public void drawRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
+        public virtual void drawRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
         {
             if (mG == null || width <= 0 || height <= 0)
                 return;
@@ -214,7 +214,7 @@ namespace javax.microedition.lcdui
                 mG.DrawPath(mPen, p);
         }
 
-        public void fillRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
+        public virtual void fillRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
         {
             if (mG == null || width <= 0 || height <= 0)
                 return;
@@ -241,7 +241,7 @@ namespace javax.microedition.lcdui
         }
 
         // Java's angles run counter-clockwise from 3 o'clock, System.Drawing's clockwise.
-        public void drawArc(int x, int y, int width, int height, int startAngle, int arcAngle)
+        public virtual void drawArc(int x, int y, int width, int height, int startAngle, int arcAngle)
         {
             if (mG == null || width <= 0 || height <= 0 || arcAngle == 0)
                 return;
@@ -285,12 +285,12 @@ namespace javax.microedition.lcdui
             mG.DrawString(str, mFont.mFont, mBrush, x + mTx, y + mTy, Font.sFormat);
         }
 
-        public void drawSubstring(string str, int offset, int len, int x, int y, int anchor)
+        public virtual void drawSubstring(string str, int offset, int len, int x, int y, int anchor)
         {
             drawString(str.Substring(offset, len), x, y, anchor);
         }
 
-        public void drawChar(char character, int x, int y, int anchor)
+        public virtual void drawChar(char character, int x, int y, int anchor)
         {
             drawString(character.ToString(), x, y, anchor);
         }
@@ -332,7 +332,7 @@ namespace javax.microedition.lcdui
                 y -= h;
         }
 
-        public void drawRegion(Image src, int x_src, int y_src, int width, int height, int transform, int x_dest, int y_dest, int anchor)
+        public virtual void drawRegion(Image src, int x_src, int y_src, int width, int height, int transform, int x_dest, int y_dest, int anchor)
         {
             if (src == null)
                 throw new java.lang.NullPointerException();
@@ -346,7 +346,7 @@ namespace javax.microedition.lcdui
             }
         }
 
-        public void drawRGB(int[] rgbData, int offset, int scanlength, int x, int y, int width, int height, bool processAlpha)
+        public virtual void drawRGB(int[] rgbData, int offset, int scanlength, int x, int y, int width, int height, bool processAlpha)
         {
             if (rgbData == null)
                 throw new java.lang.NullPointerException();
@@ -409,7 +409,7 @@ namespace javax.microedition.lcdui
         }
 
         /// <summary>Sets the width of lines and returns the one before.</summary>
-        public int setPenSize(int penSize)
+        public virtual int setPenSize(int penSize)
         {
             return (int)setPenSize((float)penSize);
         }
@@ -435,20 +435,20 @@ namespace javax.microedition.lcdui
         // Path mode: a line from the start point through every point moved to.
         private int mPathX, mPathY;
 
-        public void startPathMode(int x, int y)
+        public virtual void startPathMode(int x, int y)
         {
             mPathX = x;
             mPathY = y;
         }
 
-        public void movePath(int x, int y)
+        public virtual void movePath(int x, int y)
         {
             drawLine(mPathX, mPathY, x, y);
             mPathX = x;
             mPathY = y;
         }
 
-        public void endPathMode()
+        public virtual void endPathMode()
         {
         }
     }

@@ -137,12 +137,23 @@ namespace javax.microedition.lcdui
             return Font.getDefaultFont().getHeight() + 8;
         }
 
-        /// <summary>Tells the form's ItemStateListener that the item changed.</summary>
+        private ItemStateListener mItemStateListener;
+
+        /// <summary>A listener of this item alone, told of its changes before the form's.</summary>
+        public virtual void setItemStateListener(ItemStateListener iListener)
+        {
+            mItemStateListener = iListener;
+        }
+
+        /// <summary>Tells the item's own and the form's ItemStateListener that the item changed.</summary>
         public void notifyStateChanged()
         {
+            ItemStateListener own = mItemStateListener;
+            if (own != null)
+                own.itemStateChanged(this);
             Form f = mOwner;
             if (f != null)
-                f.fireItemState(this);
+                f.fireItemState(this, own);
         }
 
         internal Command[] commands()
@@ -168,9 +179,7 @@ namespace javax.microedition.lcdui
         /// <summary>A change made by the user in the item's control (event thread).</summary>
         internal void userChanged()
         {
-            Form f = mOwner;
-            if (f != null)
-                f.fireItemState(this);
+            notifyStateChanged();
         }
 
         /// <summary>A change made by the program: the shown control is made again.</summary>

@@ -5,6 +5,7 @@ namespace pelvabex.apps.common
 {
     public class Application : java.lang.ObjectJava
     {
+        public const int TRACK_OPENED = IApplicationCallbackImpl.REASON_TRACK_OPENED;
         public const string DIR_APP = "app";
         public const string DIR_MAPS = "maps";
         public const string DIR_ATLAS = "atlas";

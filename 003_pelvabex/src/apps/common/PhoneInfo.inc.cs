@@ -55,6 +55,7 @@ namespace pelvabex.apps.common
         public const int FLAG_TRACK_SEARCH_DONT_SWITCH_TO_CANVAS = 512; // no auto switch to map after using track search
         public const int FLAG_NO_EXIT_BUTTON = 1024; // no exit button
         public const int FLAG_HAS_FREE_LICENSE = 2048; // app has a free evaluation license
+        public const int TS500_BLOCKDRAW = 4096; // phone draws slowly: animations use the shorter delay
 
         // hacked licence flags
         public const int FLAG_LICENSE_INCLUDE_KOMPASS_MAP = 0x01; // license also includes kompass map

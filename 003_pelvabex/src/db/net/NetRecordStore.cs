@@ -16,10 +16,10 @@ namespace pelvabex.db.net
     /// Fetches records for a key from a search service and then acts as a cursor over them. Each
     /// instance is either the fetcher or the returned result.
     /// </summary>
-    public class NetRecordStore : global::java.lang.ObjectJava, global::pelvabex.db.net.FileRecordEnumeration
+    public class NetRecordStore : global::java.lang.ObjectJava, global::pelvabex.db.FileRecordEnumeration
     {
 
-        public virtual global::pelvabex.db.net.FileRecordEnumeration getRecords(string key)
+        public virtual global::pelvabex.db.FileRecordEnumeration getRecords(string key)
         {
             // The key is sent as hex of its UTF-8 bytes, so no URL escaping is needed.
             string url = global::pelvabex.db.net.NetRecordStore.BaseUrl + global::pelvabex.util.StringHelper.bytes2hex(global::pelvabex.io.InputStreamReaderUtf8.getBytesUtf8(key));
@@ -168,13 +168,13 @@ namespace pelvabex.db.net
         /// <summary>
         /// There is no bounds check. Call hasNextElement first, or elementAt throws.
         /// </summary>
-        public virtual global::pelvabex.db.net.FileRecord getNextRecord()
+        public virtual global::pelvabex.db.FileRecord getNextRecord()
         {
             this.mPos++;
             return (FileRecord)this.mValues.elementAt(this.mPos);
         }
 
-        public virtual global::pelvabex.db.net.FileRecord getPreviousRecord()
+        public virtual global::pelvabex.db.FileRecord getPreviousRecord()
         {
             this.mPos--;
             return (FileRecord)this.mValues.elementAt(this.mPos);

@@ -69,7 +69,7 @@ namespace pelvabex.license.product
 			
 			this.append(new BuyButton(StringTable.mProdcutButtonBuy, this));
 			
-			if(mProduct.mInfoUrl!=null && mProduct.mInfoUrl.Length()>0)
+			if(mProduct.mInfoUrl!=null && mProduct.mInfoUrl.Length>0)
 			{
 				this.append(new MoreInfoButton(StringTable.mProdcutButtonMoreInfo, this));
 			}

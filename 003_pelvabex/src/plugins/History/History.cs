@@ -53,12 +53,11 @@ namespace pelvabex.plugins.History
 		}
 		
 		/// <summary>
-		/// Opens a TrackRecordingCrossPlatform widget rather than HistoryList.
+		/// Opens the history list.
 		/// </summary>
 		public virtual void onMenuItemSelected(System.Object context)
 		{
-            TrackRecordingCrossPlatform trc = new TrackRecordingCrossPlatform();
-            GuiMaster.requestShowAsWidget(trc);
+            new HistoryList().show();
 		}
 		
 		public override System.String ToString()

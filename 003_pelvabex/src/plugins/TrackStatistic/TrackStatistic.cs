@@ -380,7 +380,7 @@ namespace pelvabex.plugins.TrackStatistic{
 		}
 		public virtual void  keyPressedUnhandled(int k){
 			int game_action=getGameAction(k);
-			if (game_action==UP) {
+			if (game_action==MapBase.KEY_UP) {
 				hide();
 				return ;
 			}

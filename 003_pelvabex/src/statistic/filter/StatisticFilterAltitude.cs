@@ -1,3 +1,4 @@
+using System;
 using pelvabex.util;
 using pelvabex.statistic.helper;
 using pelvabex.location;

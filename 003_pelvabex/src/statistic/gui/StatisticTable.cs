@@ -1,6 +1,6 @@
 using pelvabex.gui.widget;
 using pelvabex.util;
-using AStatisticValue = pelvabex.statistic.values.AStatisticValue;
+using AStatisticValue = pelvabex.statistic.AStatisticValue;
 
 namespace pelvabex.statistic.gui
 {

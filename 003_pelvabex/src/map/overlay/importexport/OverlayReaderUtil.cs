@@ -1,6 +1,4 @@
 namespace pelvabex.map.overlay.importexport {
-    using ImportExportPlugin=pelvabex.plugins.ImportExport.ImportExportPlugin;
-    using AtlasInfo=pelvabex.map.atlas.AtlasInfo;
     using pelvabex.map.overlay;
     using io;
     using util;

@@ -1,0 +1,7 @@
+namespace pelvabex.crypto
+{
+    /// <summary>Marks the parameters (keys) a cipher is initialised with.</summary>
+    public interface CipherParameters
+    {
+    }
+}

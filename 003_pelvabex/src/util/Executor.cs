@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace pelvabex.util
+{
+	/// <summary>
+	/// Runs tasks off the GUI thread. Each executor id has its own worker thread that runs its tasks
+	/// one after the other in the order they came; id 0 is the default executor.
+	/// A UITask is handed its executor id through shouldExecute; after its create() step it goes on
+	/// with init() on the same worker unless it waits for manualNext().
+	/// </summary>
+	public class Executor : java.lang.ObjectJava
+	{
+		public static Dictionary<int, Executor> mExecutors = new Dictionary<int, Executor>();
+
+		public int mId;
+		public LinkedList<java.lang.Runnable> mQueue = new LinkedList<java.lang.Runnable>();
+		public Thread mThread;
+
+		public Executor(int id)
+		{
+			mId = id;
+			mThread = new Thread(loop);
+			mThread.IsBackground = true;
+			mThread.Name = "Executor " + id;
+			mThread.Start();
+		}
+
+		public static void exec(java.lang.Runnable task)
+		{
+			exec(task, 0, 0, true);
+		}
+
+		public static void exec(java.lang.Runnable task, int executorId)
+		{
+			exec(task, executorId, 0, true);
+		}
+
+		/// <summary>
+		/// delay: milliseconds to wait before the task is queued.
+		/// </summary>
+		public static void exec(java.lang.Runnable task, int executorId, int delay)
+		{
+			exec(task, executorId, delay, true);
+		}
+
+		/// <summary>
+		/// allowDuplicates false: a task that already waits in the queue of that executor is not
+		/// queued a second time (a run works off all that was requested).
+		/// </summary>
+		public static void exec(java.lang.Runnable task, int executorId, int delay, bool allowDuplicates)
+		{
+			if (task == null)
+			{
+				return;
+			}
+			if (delay > 0)
+			{
+				Timer t = null;
+				t = new Timer(delegate(object o) { t.Dispose(); get(executorId).enqueue(task, allowDuplicates); }, null, delay, Timeout.Infinite);
+				return;
+			}
+			get(executorId).enqueue(task, allowDuplicates);
+		}
+
+		/// <summary>
+		/// The last argument is the time the caller allows the task to wait in the queue; the
+		/// queue is worked off in order, so it does not change when the task runs.
+		/// </summary>
+		public static void exec(java.lang.Runnable task, int executorId, int delay, bool allowDuplicates, int maxWait)
+		{
+			exec(task, executorId, delay, allowDuplicates);
+		}
+
+		public static Executor get(int executorId)
+		{
+			lock (mExecutors)
+			{
+				Executor e;
+				if (!mExecutors.TryGetValue(executorId, out e))
+				{
+					e = new Executor(executorId);
+					mExecutors[executorId] = e;
+				}
+				return e;
+			}
+		}
+
+		public virtual void enqueue(java.lang.Runnable task, bool allowDuplicates)
+		{
+			lock (mQueue)
+			{
+				if (!allowDuplicates && mQueue.Contains(task))
+				{
+					return;
+				}
+				mQueue.AddLast(task);
+				Monitor.PulseAll(mQueue);
+			}
+		}
+
+		public virtual void loop()
+		{
+			while (true)
+			{
+				java.lang.Runnable task;
+				lock (mQueue)
+				{
+					while (mQueue.Count == 0)
+					{
+						Monitor.Wait(mQueue);
+					}
+					task = mQueue.First.Value;
+					mQueue.RemoveFirst();
+				}
+				try
+				{
+					if (task is UITask)
+					{
+						UITask ut = (UITask) task;
+						ut.shouldExecute(mId);
+						// create() ran; init() follows here unless the task waits for manualNext().
+						if (ut.mRunState == UITask.RunStateCreate && !ut.mManualNext)
+						{
+							ut.shouldExecute(mId);
+						}
+					}
+					else
+					{
+						task.run();
+					}
+				}
+				catch (Exception e)
+				{
+					Log.logErrorNoUi("Executor " + mId, e);
+				}
+			}
+		}
+	}
+}

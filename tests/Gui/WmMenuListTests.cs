@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using pelvabex.apps.common;
+using pelvabex.gui;
+using Xunit;
+
+namespace Tests.Gui
+{
+    [Collection("Gui")]
+    public class WmMenuListTests
+    {
+        private class Plugin : IMenuCallback
+        {
+            public readonly List<object> Selected = new List<object>();
+
+            public void init(IMenu menu)
+            {
+                // as the plug-ins fill the app's menus (Overlay, History, TrackStatistic)
+                menu.addMenuItem("Overlays", "info_track.png", null, this, "overlays");
+                menu.addMenuItem("Verlauf", "history.png", null, this, 7);
+                menu.updateItems();
+            }
+
+            public void onMenuItemSelected(object context) { Selected.Add(context); }
+        }
+
+        [Fact]
+        public void PluginEntriesCallBackWithTheirContextWhenChosen()
+        {
+            GuiFixture.Master();
+            var menu = new WmMenuList();
+            var plugin = new Plugin();
+            plugin.init(menu);
+            Assert.Equal(2, menu.size());
+            Assert.Equal("Verlauf", menu.getString(1));
+            Assert.Equal(7, menu.getContext(1));
+
+            // keys: down moves, fire chooses and gives the item's index so the bar closes
+            menu.setEnabled(true);
+            Assert.Equal(0, menu.getSelectedIndex());
+            Assert.Equal(WmMenuList.KEY_USED, menu.keyAction(WmMenuList.KEY_DOWN));
+            Assert.Empty(plugin.Selected);
+            Assert.Equal(1, menu.keyAction(WmMenuList.KEY_FIRE));
+            Assert.Equal(new object[] { 7 }, plugin.Selected);
+            // left and right stay with the menu bar
+            Assert.Equal(-1, menu.keyAction(4));
+
+            // a tap: press and release on the first item chooses it
+            menu.draw(0, 0, javax.microedition.lcdui.Image.createImage(200, 200).getGraphics());
+            WmRenderObject first = menu.getChild(0);
+            int x = first.mLastDrawX + first.mX + 2, y = first.mLastDrawY + first.mY + 2;
+            Assert.True(menu.pointerPressed(x, y));
+            Assert.True(menu.pointerReleased(x, y));
+            Assert.True(menu.shouldHideMenu());
+            Assert.Equal(new object[] { 7, "overlays" }, plugin.Selected);
+            // outside the menu nothing is chosen
+            Assert.False(menu.pointerPressed(500, 500));
+        }
+
+        [Fact]
+        public void ASelectListenerDecidesInsteadOfTheCallbacks()
+        {
+            GuiFixture.Master();
+            var menu = new WmMenuList();
+            var plugin = new Plugin();
+            plugin.init(menu);
+            var heard = new List<string>();
+            menu.setItemSelectListener(new Listener(heard));
+            menu.setEnabled(true);
+            // in select-item mode the listener also hears of each new selection
+            menu.mSelectItemMode = true;
+            menu.keyAction(WmMenuList.KEY_DOWN);
+            menu.keyAction(WmMenuList.KEY_FIRE);
+            Assert.Equal(new[] { "False 1", "True 1" }, heard);
+            Assert.Empty(plugin.Selected);
+        }
+
+        private class Listener : IWmItemSelectListener
+        {
+            private readonly List<string> mHeard;
+            public Listener(List<string> heard) { mHeard = heard; }
+            public bool onItemSelected(bool executed, object item, int idx)
+            {
+                mHeard.Add(executed + " " + idx);
+                return true;
+            }
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Drawing;
+using System.IO;
+using pelvabex.apps.common;
+using pelvabex.location;
+using pelvabex.map;
+using Xunit;
+
+namespace Tests.Map
+{
+    /// <summary>
+    /// Atlases, tiles, overlays and the zoom licence through the program's map classes, on the
+    /// map tree that MapFixture writes.
+    /// </summary>
+    public class MapTests : IDisposable
+    {
+        private readonly MapFixture mFix = new MapFixture();
+
+        public void Dispose()
+        {
+            mFix.Dispose();
+        }
+
+        [Fact]
+        public void AtlasListsLevelsAndFindsMapsByCoordinate()
+        {
+            MapDescriptorBase[] all = MapAtlas.getMaps(MapDescriptorBase.TYPE_MAP | MapDescriptorBase.TYPE_ATLAS);
+            // the atlas and the single map; the atlas levels are not listed alone
+            Assert.Equal(2, all.Length);
+            MapAtlas atlas = mFix.findAtlas();
+            Assert.Equal("TestAtlas", atlas.getName());
+            Assert.Equal(3, atlas.size());
+            MapReference[] refs = atlas.getMapReferences();
+            Assert.Equal("1:25000", refs[0].mMapType);
+            Assert.Equal("z2", atlas.getMapDescriptor(2).mMapNickName);
+            Assert.Equal(2, atlas.getMapDescriptor(2).mMapZoomIndex);
+
+            Coordinate inAtlas = new Coordinate(47.005, 11.007, 0f);
+            Coordinate inOther = new Coordinate(47.005, 11.022, 0f);
+            MapDescriptorBase[] hits = MapAtlas.filterMaps(all, inAtlas);
+            Assert.Single(hits);
+            Assert.Equal(atlas, hits[0]);
+            Assert.Equal(0, atlas.containsLocationIdx(inAtlas));
+            Assert.Equal(-1, atlas.containsLocationIdx(inOther));
+
+            // zoom steps stop at the levels' ends
+            atlas.setCurrentMapIdx(999999);
+            Assert.Equal(2, atlas.getCurrentMapIdx());
+            Assert.False(atlas.incCurrentMapIndex(1));
+            Assert.True(atlas.incCurrentMapIndex(-1));
+            Assert.Equal("1:50000", atlas.getCurrentMapName());
+
+            // leaving the atlas eastwards: the next map is the single map there
+            MapDescriptorBase next = MapAtlas.findNextMap(atlas.getMapDescriptor(0), inOther, all);
+            Assert.NotNull(next);
+            Assert.Equal("Other", next.getName());
+            Assert.Null(MapAtlas.findNextMap(atlas.getMapDescriptor(0), new Coordinate(48.0, 11.0, 0f), all));
+        }
+
+        [Fact]
+        public void MapDrawsTheTilesAroundThePosition()
+        {
+            MapAtlas atlas = mFix.findAtlas();
+            MapDescriptor z0 = atlas.getMapDescriptor(0);
+            pelvabex.map.Map map = new pelvabex.map.Map(new TestHost(), z0, null);
+            map.setAnimationMode(true);
+            // the 200x200 view centred on the corner of the four tiles of z0
+            map.setLocation(256, 256);
+            Assert.True(map.hasMapView());
+            javax.microedition.lcdui.Image img = javax.microedition.lcdui.Image.createImage(200, 200);
+            map.draw(img.getGraphics());
+            Assert.True(MapFixture.near(MapFixture.pixel(img, 20, 20), MapFixture.TileColors[0]));
+            Assert.True(MapFixture.near(MapFixture.pixel(img, 180, 20), MapFixture.TileColors[1]));
+            Assert.True(MapFixture.near(MapFixture.pixel(img, 20, 180), MapFixture.TileColors[2]));
+            Assert.True(MapFixture.near(MapFixture.pixel(img, 180, 180), MapFixture.TileColors[3]));
+        }
+
+        [Fact]
+        public void OvlOverlayIsDrawnIntoTheTile()
+        {
+            // a blue line (Col 3) west to east through the upper left tile of z0, 128 px down
+            string ovl = Path.Combine(mFix.Files, "overlays", "line.ovl");
+            File.WriteAllText(ovl, "[Symbol 1]\nTyp=3\nGroup=1\nCol=3\nZoom=1\nSize=103\nArt=1\nPunkte=2\n" +
+                "XKoord0=10.999\nYKoord0=47.0075\nXKoord1=11.016\nYKoord1=47.0075\n[Overlay]\nSymbols=1\n");
+            TiledMapPostprocessorManager.initStatic();
+            TiledMapPostprocessorManager.getInstance().openOverlayFilesInternal(new string[] { "file:///root1/overlays/line.ovl" });
+
+            MapDescriptor z0 = mFix.findAtlas().getMapDescriptor(0);
+            TiledMap tiles = new TiledMap(256, 256, true, false, z0);
+            javax.microedition.lcdui.Image tile = tiles.getTile(0, 0);
+            Assert.NotNull(tile);
+            int[] xy = z0.toXyPoint(new Coordinate(47.0075, 11.005, 0f));
+            Assert.True(MapFixture.near(MapFixture.pixel(tile, xy[0], xy[1]), Color.Blue));
+            Assert.True(MapFixture.near(MapFixture.pixel(tile, xy[0], 20), MapFixture.TileColors[0]));
+        }
+
+        [Fact]
+        public void UnlicensedMapIsBlockedAboveZoomLevelOne()
+        {
+            MapAtlas atlas = mFix.findAtlas();
+            Permissions.reset();
+            // a map without content id needs the main licence for the levels above 1
+            Assert.False(Permissions.getPERMISSION_isMapAnchorBlocked(atlas.getMapDescriptor(1), atlas.getMapDescriptor(1).mMapZoomIndex, 10, 10));
+            Assert.True(Permissions.getPERMISSION_isMapAnchorBlocked(atlas.getMapDescriptor(2), atlas.getMapDescriptor(2).mMapZoomIndex, 10, 10));
+        }
+    }
+}
