@@ -40,12 +40,14 @@ namespace Tests.Map
             Directory.CreateDirectory(Path.Combine(Files, "overlays"));
             App = new TestApp();
             Application.setInstance(App);
-            MapComponentAdapter.init(200, 200);
+            // the screen size and the view centre that the map components share
+            MapComponentAdapter.init(200, 200, null);
         }
 
         public void Dispose()
         {
             TiledMapPostprocessorManager.initStatic();
+            MapComponentAdapter.initStatic();
             Application.setInstance(null);
             Environment.SetEnvironmentVariable("JAVAME_ROOT", null);
             try { Directory.Delete(Root, true); } catch (Exception) { }

@@ -64,6 +64,8 @@ namespace Tests.Map
             MapDescriptor z0 = atlas.getMapDescriptor(0);
             pelvabex.map.Map map = new pelvabex.map.Map(new TestHost(), z0, null);
             map.setAnimationMode(true);
+            // tiles are read at once, so the views hold their images when drawn
+            map.setBlockingMode(true);
             // the 200x200 view centred on the corner of the four tiles of z0
             map.setLocation(256, 256);
             Assert.True(map.hasMapView());

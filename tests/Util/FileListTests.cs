@@ -29,12 +29,14 @@ namespace Tests.Util
                 Assert.Equal("c.trk", all.getFile("2010/c.trk").getFileName());
 
                 // the file dialog's listing: this folder only, folders included, sorted
+                // (the order modes start descending; the dialog picks the direction)
                 var dir = new FileList(0, new[] { "file:///root1/tracks" }, 1);
-                var byName = dir.getEntriesSorted(FileListOrderMode.OrderByName).Select(e => e.getFileName()).ToArray();
+                var byName = dir.getEntriesSorted(FileListOrderMode.OrderByName.getAscending(true)).Select(e => e.getFileName()).ToArray();
                 Assert.Equal(new[] { "2010", "A.trk", "b.trk" }, byName);
                 Assert.True(dir.getFile("2010/").mIsDirectory);
-                var byDate = dir.getEntriesSorted(FileListOrderMode.OrderByChangeDate).Where(e => !e.mIsDirectory).Select(e => e.getFileName()).ToArray();
-                Assert.Equal(new[] { "b.trk", "A.trk" }, byDate);
+                // the dialog's default: newest first
+                var byDate = dir.getEntriesSorted(FileListOrderMode.OrderByChangeDate.getAscending(false)).Where(e => !e.mIsDirectory).Select(e => e.getFileName()).ToArray();
+                Assert.Equal(new[] { "A.trk", "b.trk" }, byDate);
             }
         }
 

@@ -59,11 +59,12 @@ namespace pelvabex.map
 			java.util.Vector refs = new java.util.Vector();
 			for (int i = 0; ; i++)
 			{
+				// getString gives "" for a missing key: the first empty name ends the list
 				string name = properties.getString(MAP_NAME + i);
-				if (name == null)
+				if (name.Length == 0)
 					break;
 				string type = properties.getString(MAP_TYPE_NAME + i);
-				refs.addElement(new MapReference(this, type != null ? type : name, name));
+				refs.addElement(new MapReference(this, type.Length != 0 ? type : name, name));
 			}
 			mMapReferences = new MapReference[refs.size()];
 			for (int i = 0; i < mMapReferences.Length; i++)

@@ -641,7 +641,7 @@ namespace pelvabex.track
             return mPreviewed;
         }
 
-        public virtual int hashCode()
+        public override int hashCode()
         {
             return mTrackData.hashCode();
         }

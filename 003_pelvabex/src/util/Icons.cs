@@ -7,7 +7,8 @@ namespace pelvabex.util
 	/// <summary>
 	/// The program's images by file name ("track.png"), read from the folder "res" beside the
 	/// program and kept once loaded. A name prefixed with "a" is the selected look of an icon,
-	/// with "d_" its disabled look; where such a variant does not ship, the plain icon is used.
+	/// with "d_" its disabled look, with "e_"/"d_"/"ae_"/"ad_" a menu bar state; where such a
+	/// variant does not ship, the plain icon is used.
 	/// </summary>
 	public class Icons : java.lang.ObjectJava
 	{
@@ -87,10 +88,11 @@ namespace pelvabex.util
 					return img;
 				}
 			}
-			byte[] data = getIconBytes(name, logMissing);
+			byte[] data = getIconBytes(name, logMissing && getPlainName(name) == null);
 			if (data == null)
 			{
-				return null;
+				string plain = getPlainName(name);
+				return plain != null ? load(plain, logMissing, cache) : null;
 			}
 			Image res = Image.createImage(data, 0, data.Length);
 			if (cache)
@@ -101,6 +103,24 @@ namespace pelvabex.util
 				}
 			}
 			return res;
+		}
+
+		/// <summary>
+		/// The plain icon of a state variant ("e_", "d_", "ae_", "ad_" + name, as MenuBarItem
+		/// builds them), else null.
+		/// </summary>
+		private static string getPlainName(string name)
+		{
+			int pos = name.IndexOf('_');
+			if (pos > 0)
+			{
+				string prefix = name.Substring(0, pos);
+				if (prefix == "e" || prefix == "d" || prefix == "ae" || prefix == "ad")
+				{
+					return name.Substring(pos + 1);
+				}
+			}
+			return null;
 		}
 
 		public static Image getDialogIcon(string name)

@@ -67,9 +67,8 @@ namespace pelvabex.map.overlay
                 // addresses.
                 for (long addr = addressStart; addr <= addressEnd; addr++)
                 {
-                    // The autoboxed long key has to hash and compare equal to the java.lang.Long
-                    // keys stored by addOverlayToCluster, or every lookup misses.
-                    global::pelvabex.map.overlay.OverlaySet set = (global::pelvabex.map.overlay.OverlaySet)curClusterAddressHash.get(addr);
+                    // Looked up as a java.lang.Long, the key type addOverlayToCluster stores.
+                    global::pelvabex.map.overlay.OverlaySet set = (global::pelvabex.map.overlay.OverlaySet)curClusterAddressHash.get(new global::java.lang.Long(addr));
                     if (set != null)
                     {
                         arr[idx] = set;

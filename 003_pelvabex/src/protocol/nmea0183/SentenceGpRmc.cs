@@ -92,8 +92,8 @@ namespace pelvabex.protocol.nmea0183
 		{
 			if (mTime == null || mDate == null)
 				return;
-			// Two-digit years are taken as 2000..2099.
-			DateTime t = new DateTime(2000 + mDate[2], mDate[1], mDate[0], mTime[0], mTime[1], mTime[2], DateTimeKind.Utc);
+			// Two-digit years: 80..99 are 1980..1999 (GPS time starts in 1980), 00..79 are 2000..2079.
+			DateTime t = new DateTime((mDate[2] < 80 ? 2000 : 1900) + mDate[2], mDate[1], mDate[0], mTime[0], mTime[1], mTime[2], DateTimeKind.Utc);
 			mTimeStamp = (long)(t - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 		}
 
