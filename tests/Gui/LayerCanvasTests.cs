@@ -45,6 +45,8 @@ namespace Tests.Gui
         public void PaintsLayersInZOrderAndHandsTapsDownToTheFirstThatTakesThem()
         {
             LayerCanvas canvas = GuiFixture.Master().mLayerCanvas;
+            foreach (CanvasLayer left in canvas.getLayers())
+                left.removeThisLayer();
             var log = new List<string>();
             var gui = new RecordingLayer("gui", 2, false, log);
             var map = new RecordingLayer("map", 1, true, log);
