@@ -46,8 +46,8 @@ namespace pelvabex.crypto
             N v = N.Zero;
             for (int i = 0; i < s.Length; i++)
             {
-                int d = System.Convert.ToInt32(s[i].ToString(), 36);
-                if (d >= radix)
+                int d = "0123456789abcdefghijklmnopqrstuvwxyz".IndexOf(System.Char.ToLowerInvariant(s[i]));
+                if (d < 0 || d >= radix)
                 {
                     throw new java.lang.NumberFormatException("Illegal digit: " + s[i]);
                 }

@@ -131,6 +131,8 @@ namespace javax.microedition.io
             {
                 if (mStream is System.Net.Sockets.NetworkStream)
                     return ((System.Net.Sockets.NetworkStream)mStream).DataAvailable ? 1 : 0;
+                if (mStream is NmeaConnection.PacedStream)
+                    return ((NmeaConnection.PacedStream)mStream).available();
                 if (mStream.CanSeek) return (int)Math.Min(int.MaxValue, mStream.Length - mStream.Position);
             }
             catch (Exception) { }
