@@ -116,6 +116,7 @@ namespace pelvabex.gui {
 					hide();
 				}
 				else if (c == CONTINUING) {
+					hide();
 				}
 				else if (c == List.SELECT_COMMAND) {
 					int selectedIndex = getSelectedIndex();
