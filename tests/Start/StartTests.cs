@@ -88,6 +88,7 @@ namespace Tests.Start
             Assert.True(master.mLayerCanvas.contains(app.mMap2D), "the map layer is on the canvas");
             Assert.Same(app.mMainMenu, app.mGui.getMainMenu().getHideMenuItem().getMenu());
             Assert.True(StartMenu.isHidden());
+            Assert.IsAssignableFrom<pelvabex.gui.IKeyHandler>(app.findComponent("KeyAssign"));
 
             // MENU > Gps opens the GPS dialog.
             int gps = -1;

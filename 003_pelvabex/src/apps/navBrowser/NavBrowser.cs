@@ -505,9 +505,12 @@ namespace pelvabex.apps.navBrowser
 		/// <summary>
 		/// No components are registered by name.
 		/// </summary>
+		/// <summary>
+		/// The application listener that goes by this name (KeyAssign compares by its name).
+		/// </summary>
 		public virtual Component findComponent(string name)
 		{
-			return null;
+			return Application.getApplicationListener(name) as Component;
 		}
 
 		/// <summary>
