@@ -216,7 +216,7 @@ namespace javax.microedition.io
 
         public object nextElement()
         {
-            if (mPos >= mItems.Count) throw new InvalidOperationException("No more elements");
+            if (mPos >= mItems.Count) throw new java.util.NoSuchElementException();
             return mItems[mPos++];
         }
     }

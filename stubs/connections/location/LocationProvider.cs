@@ -63,8 +63,8 @@ namespace javax.microedition.location
         private readonly List<Location> mFixes;
         private readonly object mLock = new object();
         private int mState;
-        private Thread mThread;
-        private bool mStop;
+        // each listener set starts a new reporting round; an older round ends at its next step
+        private int mRound;
 
         internal FileLocationProvider(List<Location> fixes)
         {
@@ -102,46 +102,39 @@ namespace javax.microedition.location
 
         public override void setLocationListener(LocationListener listener, int interval, int timeout, int maxAge)
         {
-            Thread old;
+            int round;
             lock (mLock)
             {
-                old = mThread;
-                mStop = true;
+                round = ++mRound;
                 Monitor.PulseAll(mLock);
             }
-            if (old != null && old != Thread.CurrentThread) old.Join();
             if (listener == null) return;
             int intervalMs = interval < 0 ? 1000 : interval * 1000;
-            Thread t = new Thread(delegate () { report(listener, intervalMs); });
+            Thread t = new Thread(delegate () { report(listener, intervalMs, round); });
             t.IsBackground = true;
-            lock (mLock)
-            {
-                mStop = false;
-                mThread = t;
-            }
             t.Start();
         }
 
-        private void report(LocationListener listener, int intervalMs)
+        private void report(LocationListener listener, int intervalMs, int round)
         {
             if (intervalMs == 0) return;
             foreach (Location fix in mFixes)
             {
                 lock (mLock)
                 {
-                    if (mStop) return;
+                    if (mRound != round) return;
                 }
                 Location now = new Location(fix.getQualifiedCoordinates(), fix.getSpeed(), fix.getCourse(), System.SystemJava.currentTimeMillis(), fix.getLocationMethod());
                 listener.locationUpdated(this, now);
                 lock (mLock)
                 {
-                    if (!mStop) Monitor.Wait(mLock, intervalMs);
-                    if (mStop) return;
+                    if (mRound == round) Monitor.Wait(mLock, intervalMs);
+                    if (mRound != round) return;
                 }
             }
             lock (mLock)
             {
-                if (mStop || mState == TEMPORARILY_UNAVAILABLE) return;
+                if (mRound != round || mState == TEMPORARILY_UNAVAILABLE) return;
                 mState = TEMPORARILY_UNAVAILABLE;
             }
             listener.providerStateChanged(this, TEMPORARILY_UNAVAILABLE);

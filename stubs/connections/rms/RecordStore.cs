@@ -82,7 +82,7 @@ namespace javax.microedition.rms
             lock (mOpen)
             {
                 RecordStore rs;
-                if (!mOpen.TryGetValue(recordStoreName, out rs))
+                if (!mOpen.TryGetValue(file, out rs))
                 {
                     if (!File.Exists(file))
                     {
@@ -95,7 +95,7 @@ namespace javax.microedition.rms
                         rs = new RecordStore(recordStoreName, file);
                         rs.load();
                     }
-                    mOpen[recordStoreName] = rs;
+                    mOpen[file] = rs;
                 }
                 rs.mOpenCount++;
                 return rs;
@@ -108,7 +108,7 @@ namespace javax.microedition.rms
             string file = fileOf(recordStoreName);
             lock (mOpen)
             {
-                if (mOpen.ContainsKey(recordStoreName)) throw new RecordStoreException("Record store is open: " + recordStoreName);
+                if (mOpen.ContainsKey(file)) throw new RecordStoreException("Record store is open: " + recordStoreName);
                 if (!File.Exists(file)) throw new RecordStoreNotFoundException(recordStoreName);
                 File.Delete(file);
             }
@@ -119,7 +119,7 @@ namespace javax.microedition.rms
             lock (mOpen)
             {
                 checkOpen();
-                if (--mOpenCount == 0) mOpen.Remove(mName);
+                if (--mOpenCount == 0) mOpen.Remove(mFile);
             }
         }
 

@@ -72,7 +72,6 @@ namespace javax.microedition.lcdui
             return false;
         }
 
-        /// <summary>There is no vibrator: always false.</summary>
         /// <summary>The display's colours (0xRRGGBB): 0 background, 1 foreground, 2 highlighted background,
         /// 3 highlighted foreground, 4 border, 5 highlighted border; the window's are black on white.</summary>
         public virtual int getColor(int colorSpecifier)
@@ -85,6 +84,7 @@ namespace javax.microedition.lcdui
             }
         }
 
+        /// <summary>There is no vibrator: always false.</summary>
         public virtual bool vibrate(int duration)
         {
             return false;
