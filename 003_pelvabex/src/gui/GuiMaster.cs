@@ -158,8 +158,7 @@ namespace pelvabex.gui
 		/// </summary>
 		public static void callSeriallyDelayed(java.lang.Runnable task, int delay)
 		{
-			System.Threading.Timer t = null;
-			t = new System.Threading.Timer(delegate(object o) { t.Dispose(); callSerially(task); }, null, Math.Max(0, delay), System.Threading.Timeout.Infinite);
+			Executor.after(delay, delegate { callSerially(task); });
 		}
 
 		public static void soundInfo(AlertType type, bool vibrate)

@@ -416,9 +416,10 @@ namespace pelvabex.gui
 			mLastPointerPressedLocationX = x;
 			mLastPointerPressedLocationY = y;
 			mTouchSpeedCalculator.pointerPressed(x, y);
-			if (isAnimationExclusive())
+			Animation a = mAnimationRunning;
+			if (a != null && a.mSuppressKeyAndMouseEventsWhenRunning)
 			{
-				mAnimationRunning.pointerPressed(x, y);
+				a.pointerPressed(x, y);
 				return;
 			}
 			foreach (CanvasLayer l in getLayersTopDown())
@@ -433,9 +434,10 @@ namespace pelvabex.gui
 		public override void pointerDragged(int x, int y)
 		{
 			mTouchSpeedCalculator.pointerDragged(x, y);
-			if (isAnimationExclusive())
+			Animation a = mAnimationRunning;
+			if (a != null && a.mSuppressKeyAndMouseEventsWhenRunning)
 			{
-				mAnimationRunning.pointerDragged(x, y);
+				a.pointerDragged(x, y);
 				return;
 			}
 			foreach (CanvasLayer l in getLayersTopDown())
@@ -450,9 +452,10 @@ namespace pelvabex.gui
 		public override void pointerReleased(int x, int y)
 		{
 			mTouchSpeedCalculator.pointerReleased(x, y);
-			if (isAnimationExclusive())
+			Animation a = mAnimationRunning;
+			if (a != null && a.mSuppressKeyAndMouseEventsWhenRunning)
 			{
-				mAnimationRunning.pointerReleased(x, y);
+				a.pointerReleased(x, y);
 				return;
 			}
 			foreach (CanvasLayer l in getLayersTopDown())

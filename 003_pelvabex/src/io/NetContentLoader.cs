@@ -108,8 +108,8 @@ namespace pelvabex.io
 
 		/// <summary>
 		/// The file's bytes from the cache, fetched first when it is not there; null when it
-		/// cannot be had. maxSize and flags are the caller's limits (0 for none); a file larger
-		/// than maxSize is not kept.
+		/// cannot be had. maxSize and flags are the caller's limits (0 for none); for a file larger
+		/// than maxSize null is returned (the fetched file stays in the cache).
 		/// </summary>
 		public virtual byte[] downloadFile(string localPath, int maxSize, int flags)
 		{

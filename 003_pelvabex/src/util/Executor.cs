@@ -49,6 +49,31 @@ namespace pelvabex.util
 		/// allowDuplicates false: a task that already waits in the queue of that executor is not
 		/// queued a second time (a run works off all that was requested).
 		/// </summary>
+		private static readonly HashSet<Timer> sTimers = new HashSet<Timer>();
+
+		/// <summary>
+		/// Runs action once, delay milliseconds from now, on a pool thread; the timer is held until
+		/// it has fired.
+		/// </summary>
+		public static void after(int delay, Action action)
+		{
+			Timer t = null;
+			t = new Timer(delegate(object o)
+			{
+				lock (sTimers)
+				{
+					sTimers.Remove(t);
+				}
+				t.Dispose();
+				action();
+			}, null, Timeout.Infinite, Timeout.Infinite);
+			lock (sTimers)
+			{
+				sTimers.Add(t);
+			}
+			t.Change(Math.Max(0, delay), Timeout.Infinite);
+		}
+
 		public static void exec(java.lang.Runnable task, int executorId, int delay, bool allowDuplicates)
 		{
 			if (task == null)
@@ -57,8 +82,7 @@ namespace pelvabex.util
 			}
 			if (delay > 0)
 			{
-				Timer t = null;
-				t = new Timer(delegate(object o) { t.Dispose(); get(executorId).enqueue(task, allowDuplicates); }, null, delay, Timeout.Infinite);
+				after(delay, delegate { get(executorId).enqueue(task, allowDuplicates); });
 				return;
 			}
 			get(executorId).enqueue(task, allowDuplicates);

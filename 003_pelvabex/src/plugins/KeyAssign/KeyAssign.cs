@@ -364,5 +364,10 @@ namespace pelvabex.plugins.KeyAssign
 			if (obj == null) return false;
 			return this.ToString().Equals(obj.ToString());
 		}
+
+		public override int GetHashCode()
+		{
+			return ToString().GetHashCode();
+		}
 	}
 }

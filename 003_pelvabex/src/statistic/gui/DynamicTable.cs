@@ -10,7 +10,7 @@ namespace pelvabex.statistic.gui
     /// </summary>
     public class DynamicTable : RichForm, ItemCommandListener
     {
-        public static Command CMD_OPTIONS = new Command("Optionen", Command.ITEM, 1);
+        public static Command CMD_OPTIONS = new Command(pelvabex.lang.StringTable.mWmList_Options, Command.ITEM, 1);
 
         public java.util.Vector mItems = new java.util.Vector();
         public bool mAdded;
