@@ -8,7 +8,7 @@ using pelvabex.location;
 using pelvabex.gui.doc;
 using java.lang;
 using pelvabex.gui;
-using MapCanvas = pelvabex.map.MapBase; // the key codes, now kept in MapBase
+using MapCanvas = pelvabex.map.MapBase; // the key codes (MapBase)
 
 
 namespace pelvabex.map

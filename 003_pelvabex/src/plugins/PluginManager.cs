@@ -42,8 +42,8 @@ namespace pelvabex.plugins
 		
 		/// <summary>
 		/// Each initializer does its work in its constructor, so creating the object is the whole
-		/// registration; the instances are not kept. Keys, file sync, history, overlay and start
-		/// navigation do not depend on the plugin-support bits.
+		/// registration; the instances are not kept. Keys, file sync, history, heart rate, overlay and
+		/// start navigation do not depend on the plugin-support bits.
 		/// </summary>
 		public static void init(IApplication app)
 		{
