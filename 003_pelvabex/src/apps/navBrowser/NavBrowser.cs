@@ -35,7 +35,6 @@ namespace pelvabex.apps.navBrowser
 		public const int EVT_TRACK_LOADED = 5;
 		public const int EVT_PAUSE_RECORD = 6;
 
-		public const string NMS_PORT = "7500";
 		public const string PROPERTY_LAST_MAP = "last map";
 		public const string DATA_FOLDER = "pelvabex";
 
@@ -136,7 +135,7 @@ namespace pelvabex.apps.navBrowser
 				{
 					try
 					{
-						mNmsManager = new AppNmsManager(NMS_PORT, this);
+						mNmsManager = new AppNmsManager(null, this); // NmsManager.DEFAULT_PORT
 						mNmsManager.start();
 					}
 					catch (Exception e)
