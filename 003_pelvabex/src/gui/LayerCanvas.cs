@@ -43,7 +43,8 @@ namespace pelvabex.gui
 		// ---- layers
 
 		/// <summary>
-		/// Adds the layer at its z position (a layer already there stays where it is).
+		/// Adds the layer at its z position (a layer already there stays where it is); on a canvas
+		/// that has its size already the layer gets it at once.
 		/// </summary>
 		public virtual void addLayer(CanvasLayer layer)
 		{
@@ -60,6 +61,10 @@ namespace pelvabex.gui
 					i--;
 				}
 				mLayers.Insert(i, layer);
+			}
+			if (mScreenWidth > 0 && mScreenHeight > 0)
+			{
+				layer.initSize();
 			}
 		}
 
@@ -178,9 +183,12 @@ namespace pelvabex.gui
 			return false;
 		}
 
+		/// <summary>
+		/// No native view stands behind this display: the layers paint through the canvas.
+		/// </summary>
 		public virtual bool isView()
 		{
-			return true;
+			return false;
 		}
 
 		public virtual int getScreenWidth()

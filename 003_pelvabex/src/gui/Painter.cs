@@ -73,11 +73,11 @@ public class Painter : Paintable,ILayerPos
 		repaint();
 	}
 	/// <summary>
-	/// Defaults to true, so every painter counts as a view unless a subclass says otherwise.
+	/// No native view backs this painter, so the canvas stays the layer's painter.
 	/// </summary>
 	public virtual bool isView()
 	{
-		return true;
+		return false;
 	}
 	public virtual bool hasBg()
 	{

@@ -5,7 +5,8 @@ namespace onyx.microedition.lcdui
 	/// <summary>
 	/// The maker's List with rich rows (ListItem) and an overlay mode. A row shows its text and
 	/// icon, and its item commands join the list's menu, acting on the selected row. Shown as an
-	/// overlay (showTopAnimated) the list takes the display until hideAnimated gives it back.
+	/// overlay (showTopAnimated) the list takes the display until hideAnimated gives it back. The
+	/// style bits are the rich list's own; a row is chosen by selecting it (IMPLICIT).
 	/// </summary>
 	public class ListEx : List, IDisplayableEx
 	{
@@ -15,7 +16,7 @@ namespace onyx.microedition.lcdui
 		/// </summary>
 		public Displayable mOverlayParent;
 
-		public ListEx(string title, int listType) : base(title, listType)
+		public ListEx(string title, int style) : base(title, IMPLICIT)
 		{
 		}
 
