@@ -76,6 +76,8 @@ namespace Tests.Connections
                     Assert.Equal(11 + 31.0 / 60, fix.getLocation().getLongitude(), 4);
                     Assert.Equal(545f, fix.getLocation().getAltitude(), 0);
                     Assert.Equal(22.4f * 0.514444f, fix.getSpeed(), 2);
+                    // 23 March 1994 12:35:10-19 UTC
+                    Assert.InRange(fix.getTimeStamp(), 764426110000L, 764426119000L);
                     Assert.Equal(LocationProvider.AVAILABLE, receiver.getState());
                 }
                 finally

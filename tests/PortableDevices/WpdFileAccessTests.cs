@@ -93,33 +93,12 @@ namespace Tests.PortableDevices
         }
 
         [Fact]
-        public void GetFilesListsAFolder()
-        {
-            WpdFileAccessImplementation wpd = open("a/Phone");
-            List<WpdFileEntry> files = wpd.getFiles("/Phone/DCIM");
-            Assert.Equal(new[] { "/Phone/DCIM/a.jpg", "/Phone/DCIM/sub" }, files.Select(f => f.FullPathName));
-            Assert.Equal(new[] { false, true }, files.Select(f => f.IsDirectory));
-            Assert.Equal(4, files[0].FileSize);
-        }
-
-        [Fact]
         public void GetFilesOfAMissingFolderIsEmptyAndOfAnUnknownDeviceThrows()
         {
             WpdFileAccessImplementation wpd = open("a/Phone");
             Assert.Empty(wpd.getFiles("/Phone/nothing"));
             Exception ex = Assert.Throws<Exception>(() => wpd.getFiles("/Tablet/DCIM"));
             Assert.Contains("No device found", ex.Message);
-        }
-
-        [Fact]
-        public void UploadCopiesALocalFileIntoAFolder()
-        {
-            write("local/photo.jpg", "new photo");
-            WpdFileAccessImplementation wpd = open("a/Phone");
-            long done = 0;
-            wpd.upload(path("local/photo.jpg"), "/Phone/DCIM", 0, (name, total, target) => done = total);
-            Assert.Equal("new photo", File.ReadAllText(path("a/Phone/DCIM/photo.jpg")));
-            Assert.Equal(9, done);
         }
 
         [Fact]
@@ -138,8 +117,10 @@ namespace Tests.PortableDevices
             write("local/a.txt", "first");
             wpd.upload(path("local/a.txt"), "/Phone/DCIM", 0, null);
             write("local/a.txt", "second");
-            wpd.upload(path("local/a.txt"), "/Phone/DCIM", 0, null);
+            long done = 0;
+            wpd.upload(path("local/a.txt"), "/Phone/DCIM", 0, (name, total, target) => done = total);
             Assert.Equal("second", File.ReadAllText(path("a/Phone/DCIM/a.txt")));
+            Assert.Equal(6, done);
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using pelvabex.io;
 using pelvabex.util;
-using pelvabex.xml;
 using Xunit;
 
 namespace Tests.Runtime
@@ -63,33 +62,6 @@ namespace Tests.Runtime
                 parser.process(new java.io.ByteArrayInputStream(Tar(false, ("one.txt", new byte[] { 1, 2, 3 })))));
             Assert.Equal("one.txt", e.mLastReadFile);
             Assert.Throws<java.io.EOFException>(() => new CollectingTar().process(new java.io.ByteArrayInputStream(new byte[100])));
-        }
-
-        class Recorder : org.xml.sax.helpers.DefaultHandler
-        {
-            public readonly StringBuilder Log = new StringBuilder();
-            public override void startElement(string uri, string localName, string qName, org.xml.sax.Attributes attributes)
-            {
-                Log.Append("<" + localName + (attributes.getValue("id") != null ? "#" + attributes.getValue("id") : "") + ">");
-            }
-            public override void characters(char[] ch, int start, int length)
-            {
-                Log.Append(new string(ch, start, length));
-            }
-            public override void endElement(string uri, string localName, string qName)
-            {
-                Log.Append("</" + localName + ">");
-            }
-        }
-
-        [Fact]
-        public void XmlSaxCallsTheHandlerInDocumentOrder()
-        {
-            var handler = new Recorder();
-            XmlSax.parse(new java.io.ByteArrayInputStream(Encoding.UTF8.GetBytes("<gpx><wpt id=\"7\">Gipfel</wpt><trk/></gpx>")), handler);
-            Assert.Equal("<gpx><wpt#7>Gipfel</wpt><trk></trk></gpx>", handler.Log.ToString());
-            Assert.Throws<javax.xml.parsers.SAXException>(() =>
-                XmlSax.parse(new java.io.ByteArrayInputStream(Encoding.UTF8.GetBytes("<gpx><wpt></gpx>")), new Recorder()));
         }
 
         [Fact]

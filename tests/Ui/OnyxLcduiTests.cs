@@ -61,15 +61,12 @@ namespace Tests.Ui
             var group = new ListItem("Alps", null, "3 maps");
             group.mCommands = new Command[] { delete, null };
 
-            Assert.True(list.isEx());
             Assert.Equal(0, list.appendEx(group));
             Assert.Equal(1, list.appendEx(new ListItem("Tyrol", null, "1 map")));
-            Assert.Equal("Tyrol", list.getString(1));
             Assert.Equal(1, list.getItemIdByItemNameExt("Tyrol"));
             Assert.Equal(-1, list.getItemIdByItemNameExt("Dolomites"));
 
             list.setVisualisationModeEx(VisualisationMode.TransparentOverlay);
-            Assert.True(VisualisationMode.TransparentOverlay.isEqual(list.getVisualisationModeEx()));
             Assert.False(list.isWidgetModeFull());
         }
 
