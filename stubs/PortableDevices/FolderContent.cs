@@ -164,8 +164,6 @@ namespace PortableDeviceApiLib
                     throw new COMException("The device object cannot be deleted", unchecked((int)0x80070005));
                 if (File.Exists(file))
                     File.Delete(file);
-                else if (options == (uint)PORTABLE_DEVICE_DELETE_OPTION.PORTABLE_DEVICE_DELETE_WITH_RECURSION)
-                    Directory.Delete(file, true);
                 else if (Directory.GetFileSystemEntries(file).Length > 0)
                     throw new COMException("Folder \"" + objectId + "\" is not empty", unchecked((int)0x80070091));
                 else

@@ -101,10 +101,6 @@ namespace System
         public static long min(long a, long b) { return Math.Min(a, b); }
         public static float min(float a, float b) { return Math.Min(a, b); }
         public static double min(double a, double b) { return Math.Min(a, b); }
-        public static int max(int a, int b) { return Math.Max(a, b); }
-        public static long max(long a, long b) { return Math.Max(a, b); }
-        public static float max(float a, float b) { return Math.Max(a, b); }
-        public static double max(double a, double b) { return Math.Max(a, b); }
         public static double ceil(double a) { return Math.Ceiling(a); }
         public static double floor(double a) { return Math.Floor(a); }
         public static double sqrt(double a) { return Math.Sqrt(a); }

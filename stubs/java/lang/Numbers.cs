@@ -7,7 +7,6 @@ namespace java.lang
     public abstract class Number : ObjectJava
     {
         public abstract int intValue();
-        public abstract long longValue();
         public abstract double doubleValue();
 
         public virtual float floatValue()
@@ -34,7 +33,6 @@ namespace java.lang
         }
 
         public override int intValue() { return mValue; }
-        public override long longValue() { return mValue; }
         public override double doubleValue() { return mValue; }
 
         public override bool Equals(object obj)
@@ -86,7 +84,6 @@ namespace java.lang
         }
 
         public override int intValue() { return (int)mValue; }
-        public override long longValue() { return mValue; }
         public override double doubleValue() { return mValue; }
 
         public override bool Equals(object obj)
@@ -244,11 +241,6 @@ namespace java.lang
             return System.BitConverter.Int64BitsToDouble(bits);
         }
 
-        public static long doubleToLongBits(double d)
-        {
-            return double.IsNaN(d) ? 0x7ff8000000000000L : System.BitConverter.DoubleToInt64Bits(d);
-        }
-
         public static string ToString(double d)
         {
             return JavaText.ofDouble(d);
@@ -318,11 +310,6 @@ namespace java.lang
         public static char toUpperCase(char c)
         {
             return char.ToUpperInvariant(c);
-        }
-
-        public static bool isDigit(char c)
-        {
-            return char.IsDigit(c);
         }
 
         /// <summary>Character.digit: the value of c in the radix, or -1.</summary>

@@ -136,24 +136,9 @@ namespace java.lang
             }
         }
 
-        public void setPriority(int newPriority)
-        {
-            if (newPriority < MIN_PRIORITY || newPriority > MAX_PRIORITY)
-                throw new IllegalArgumentException();
-            mPriority = newPriority;
-            System.Threading.Thread t = mThread;
-            if (t != null && t.IsAlive)
-                t.Priority = toDotNet(newPriority);
-        }
-
         public int getPriority()
         {
             return mPriority;
-        }
-
-        public string getName()
-        {
-            return mName;
         }
 
         public override string ToString()

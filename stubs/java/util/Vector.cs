@@ -310,11 +310,6 @@ namespace java.util
                 return elementAt(size() - 1);
             }
         }
-
-        public virtual bool empty()
-        {
-            return size() == 0;
-        }
     }
 
     public class EmptyStackException : java.lang.RuntimeException

@@ -36,11 +36,6 @@ namespace javax.microedition.lcdui
             return 3000;
         }
 
-        public virtual int getTimeout()
-        {
-            return mTimeout;
-        }
-
         public virtual void setTimeout(int time)
         {
             mTimeout = time;

@@ -95,11 +95,6 @@ namespace javax.microedition.lcdui
         {
         }
 
-        public bool isDoubleBuffered()
-        {
-            return true;
-        }
-
         public bool hasPointerEvents()
         {
             return true;

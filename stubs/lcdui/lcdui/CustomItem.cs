@@ -79,11 +79,6 @@ namespace javax.microedition.lcdui
         {
         }
 
-        public int getInteractionModes()
-        {
-            return KEY_PRESS | KEY_RELEASE | KEY_REPEAT | POINTER_PRESS | POINTER_RELEASE | POINTER_DRAG;
-        }
-
         public int getGameAction(int keyCode)
         {
             switch (keyCode)

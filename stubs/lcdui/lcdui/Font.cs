@@ -24,7 +24,6 @@ namespace javax.microedition.lcdui
         private static readonly System.Collections.Generic.Dictionary<int, Font> sFonts = new System.Collections.Generic.Dictionary<int, Font>();
 
         internal readonly SD.Font mFont;
-        private readonly int mFace, mStyle, mSize;
         private readonly int mHeight, mAscent;
 
         private static StringFormat makeFormat()
@@ -36,9 +35,6 @@ namespace javax.microedition.lcdui
 
         private Font(int face, int style, int size)
         {
-            mFace = face;
-            mStyle = style;
-            mSize = size;
             FontFamily family = face == FACE_MONOSPACE ? FontFamily.GenericMonospace : FontFamily.GenericSansSerif;
             FontStyle fs = FontStyle.Regular;
             if ((style & STYLE_BOLD) != 0) fs |= FontStyle.Bold;
@@ -73,41 +69,6 @@ namespace javax.microedition.lcdui
             return getFont(FACE_SYSTEM, STYLE_PLAIN, SIZE_MEDIUM);
         }
 
-        public int getFace()
-        {
-            return mFace;
-        }
-
-        public int getStyle()
-        {
-            return mStyle;
-        }
-
-        public int getSize()
-        {
-            return mSize;
-        }
-
-        public bool isBold()
-        {
-            return (mStyle & STYLE_BOLD) != 0;
-        }
-
-        public bool isItalic()
-        {
-            return (mStyle & STYLE_ITALIC) != 0;
-        }
-
-        public bool isPlain()
-        {
-            return mStyle == STYLE_PLAIN;
-        }
-
-        public bool isUnderlined()
-        {
-            return (mStyle & STYLE_UNDERLINED) != 0;
-        }
-
         public int getHeight()
         {
             return mHeight;
@@ -126,19 +87,9 @@ namespace javax.microedition.lcdui
                 return (int)System.Math.Ceiling(sMeasure.MeasureString(str, mFont, PointF.Empty, sFormat).Width);
         }
 
-        public int substringWidth(string str, int offset, int len)
-        {
-            return stringWidth(str.Substring(offset, len));
-        }
-
         public int charWidth(char ch)
         {
             return stringWidth(ch.ToString());
-        }
-
-        public int charsWidth(char[] ch, int offset, int length)
-        {
-            return stringWidth(new string(ch, offset, length));
         }
 
         /// <summary>Height of the text wrapped to width pixels (for the form views).</summary>

@@ -38,21 +38,11 @@ namespace javax.microedition.lcdui
             changed();
         }
 
-        public virtual int getMaxValue()
-        {
-            return mMax;
-        }
-
         public virtual void setMaxValue(int maxValue)
         {
             mMax = maxValue;
             setValueImpl(mValue);
             changed();
-        }
-
-        public virtual bool isInteractive()
-        {
-            return mInteractive;
         }
 
         internal override Control createBody(int width)

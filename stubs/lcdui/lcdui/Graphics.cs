@@ -22,7 +22,6 @@ namespace javax.microedition.lcdui
         private int mTx, mTy;
         private int mClipX, mClipY, mClipW, mClipH; // absolute (untranslated) pixels
         private int mColor;
-        private int mStroke;
         private float mPenSize = 1f;
         private Font mFont;
         private SolidBrush mBrush;
@@ -66,8 +65,6 @@ namespace javax.microedition.lcdui
                 mPen.Dispose();
             mBrush = new SolidBrush(c);
             mPen = new Pen(c, System.Math.Max(1f, mPenSize));
-            if (mStroke == DOTTED)
-                mPen.DashStyle = DashStyle.Dot;
         }
 
         public virtual void setColor(int red, int green, int blue)
@@ -84,17 +81,6 @@ namespace javax.microedition.lcdui
         public virtual int getColor()
         {
             return mColor;
-        }
-
-        public virtual void setStrokeStyle(int style)
-        {
-            mStroke = style;
-            setColor(mColor);
-        }
-
-        public virtual int getStrokeStyle()
-        {
-            return mStroke;
         }
 
         public virtual void setFont(Font font)
@@ -149,17 +135,6 @@ namespace javax.microedition.lcdui
             mClipY = y + mTy;
             mClipW = System.Math.Max(0, width);
             mClipH = System.Math.Max(0, height);
-            applyClip();
-        }
-
-        public virtual void clipRect(int x, int y, int width, int height)
-        {
-            Rectangle r = Rectangle.Intersect(new Rectangle(mClipX, mClipY, mClipW, mClipH),
-                new Rectangle(x + mTx, y + mTy, System.Math.Max(0, width), System.Math.Max(0, height)));
-            mClipX = r.X;
-            mClipY = r.Y;
-            mClipW = r.Width;
-            mClipH = r.Height;
             applyClip();
         }
 
@@ -283,16 +258,6 @@ namespace javax.microedition.lcdui
             else if ((anchor & BOTTOM) != 0)
                 y -= mFont.getHeight();
             mG.DrawString(str, mFont.mFont, mBrush, x + mTx, y + mTy, Font.sFormat);
-        }
-
-        public virtual void drawSubstring(string str, int offset, int len, int x, int y, int anchor)
-        {
-            drawString(str.Substring(offset, len), x, y, anchor);
-        }
-
-        public virtual void drawChar(char character, int x, int y, int anchor)
-        {
-            drawString(character.ToString(), x, y, anchor);
         }
 
         /// <summary>Text at a size and angle; a plain Graphics draws it unscaled and unturned.</summary>

@@ -127,11 +127,6 @@ namespace javax.microedition.lcdui
             return new Graphics(mBitmap);
         }
 
-        public bool isMutable()
-        {
-            return mMutable;
-        }
-
         public int getWidth()
         {
             return mBitmap.Width;

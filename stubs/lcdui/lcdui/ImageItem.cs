@@ -8,7 +8,6 @@ namespace javax.microedition.lcdui
     {
         private Image mImage;
         private string mAltText;
-        private readonly int mAppearance;
 
         public ImageItem(string label, Image img, int layout, string altText)
             : this(label, img, layout, altText, PLAIN)
@@ -20,7 +19,6 @@ namespace javax.microedition.lcdui
         {
             mImage = image;
             mAltText = altText;
-            mAppearance = appearanceMode;
             setLayout(layout);
         }
 
@@ -33,22 +31,6 @@ namespace javax.microedition.lcdui
         {
             mImage = img;
             changed();
-        }
-
-        public virtual string getAltText()
-        {
-            return mAltText;
-        }
-
-        public virtual void setAltText(string text)
-        {
-            mAltText = text;
-            changed();
-        }
-
-        public virtual int getAppearanceMode()
-        {
-            return mAppearance;
         }
 
         internal override bool bodyIsButton()

@@ -15,13 +15,6 @@ namespace javax.microedition.lcdui
             mMinH = minHeight;
         }
 
-        public virtual void setMinimumSize(int minWidth, int minHeight)
-        {
-            mMinW = minWidth;
-            mMinH = minHeight;
-            changed();
-        }
-
         internal override int contentHeight(int width)
         {
             return mMinH;

@@ -7,7 +7,6 @@ namespace javax.microedition.lcdui
     public class StringItem : Item
     {
         private string mText;
-        private readonly int mAppearance;
         private Font mFont;
         private int mBackground = -1;
 
@@ -20,7 +19,6 @@ namespace javax.microedition.lcdui
             : base(label)
         {
             mText = text;
-            mAppearance = appearanceMode;
         }
 
         public virtual string getText()
@@ -32,11 +30,6 @@ namespace javax.microedition.lcdui
         {
             mText = text;
             changed();
-        }
-
-        public virtual int getAppearanceMode()
-        {
-            return mAppearance;
         }
 
         public virtual Font getFont()

@@ -63,17 +63,6 @@ namespace javax.microedition.lcdui
             return mMaxSize;
         }
 
-        public virtual int setMaxSize(int maxSize)
-        {
-            if (maxSize <= 0)
-                throw new java.lang.IllegalArgumentException("maxSize must be > 0");
-            mMaxSize = maxSize;
-            if (mText.Length > maxSize)
-                mText = mText.Substring(0, maxSize);
-            changed();
-            return maxSize;
-        }
-
         public virtual int getConstraints()
         {
             return mConstraints;

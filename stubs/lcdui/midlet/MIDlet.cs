@@ -45,10 +45,6 @@ namespace javax.microedition.midlet
             sDestroyed.Set();
         }
 
-        public void notifyPaused()
-        {
-        }
-
         /// <summary>
         /// The start: reads the application properties ("key: value" or "key=value" lines; # starts a comment)
         /// from propertiesFile (relative to the program's folder; the variable MIDLET_PROPERTIES overrides it),
