@@ -81,12 +81,6 @@ namespace javax.microedition.io
             return d;
         }
 
-        /// <summary>JAVAME_CONTACTS (default JAVAME_ROOT/contacts.txt; missing: no contacts).</summary>
-        public static string getContactsFile()
-        {
-            return get("JAVAME_CONTACTS", "contacts.txt");
-        }
-
         private static string get(string name, string defaultUnderRoot)
         {
             string v = Environment.GetEnvironmentVariable(name);
