@@ -1,3 +1,4 @@
+// The listener of the compass stand-in (SensorManagerEx): the device's callback, which this machine never makes.
 namespace pelvabex.map
 {
 	/// <summary>

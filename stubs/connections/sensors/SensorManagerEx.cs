@@ -1,9 +1,6 @@
+// Stand-in for the phone's orientation (compass) sensor: this machine has none, so registered listeners are kept but never called.
 namespace pelvabex.map
 {
-	/// <summary>
-	/// Device stand-in: the phone's orientation (compass) sensor. This machine has none, so
-	/// registered listeners are kept but never called.
-	/// </summary>
 	public class SensorManagerEx : java.lang.ObjectJava
 	{
 		public java.util.Vector mListeners = new java.util.Vector();

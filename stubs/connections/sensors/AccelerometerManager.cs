@@ -1,9 +1,6 @@
+// Stand-in for the phone's accelerometer: this machine has none, so isSupported is false and no listener is ever called.
 namespace pelvabex.map
 {
-	/// <summary>
-	/// Device stand-in: the accelerometer of a phone. This machine has none, so isSupported is
-	/// false and no listener is ever called.
-	/// </summary>
 	public class AccelerometerManager : java.lang.ObjectJava
 	{
 		public static AccelerometerListener mListener;

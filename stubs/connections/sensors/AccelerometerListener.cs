@@ -1,3 +1,4 @@
+// The listener of the accelerometer stand-in (AccelerometerManager): the device's callback, which this machine never makes.
 namespace pelvabex.map
 {
 	/// <summary>
