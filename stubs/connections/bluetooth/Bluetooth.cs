@@ -64,7 +64,8 @@ namespace javax.bluetooth
 
     public class LocalDevice
     {
-        internal const string LOCAL_ADDRESS = "000000000001";
+        /// <summary>This machine's own address: 12 hex digits of a hash of /etc/machine-id, else of the host name.</summary>
+        internal static readonly string LOCAL_ADDRESS = machineAddress();
         internal const string GPS_ADDRESS = "000000000002";
         internal const string GPS_NAME = "NMEA GPS";
         private static LocalDevice mLocal;
@@ -86,6 +87,14 @@ namespace javax.bluetooth
         public string getBluetoothAddress()
         {
             return LOCAL_ADDRESS;
+        }
+
+        private static string machineAddress()
+        {
+            string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : "";
+            if (id.Length == 0) id = Environment.MachineName;
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+                return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(id)), 0, 6).Replace("-", "");
         }
 
         public DiscoveryAgent getDiscoveryAgent()
