@@ -51,17 +51,6 @@ namespace pelvabex.gui
 			}
 		}
 
-		/// <summary>
-		/// The commands given with the entry, or null.
-		/// </summary>
-		public virtual Command[] getCommands(int idx)
-		{
-			lock (mContexts)
-			{
-				return idx >= 0 && idx < mCommands.size() ? (Command[]) mCommands.elementAt(idx) : null;
-			}
-		}
-
 		public override void deleteAll()
 		{
 			lock (mContexts)

@@ -23,10 +23,6 @@ namespace pelvabex.io
 	public class FileDB : java.lang.ObjectJava
 	{
 		/// <summary>
-		/// Mode bit: the path is in a package.
-		/// </summary>
-		public const int MODE_PACKAGE = 2;
-		/// <summary>
 		/// Mode bit: a file that is missing here is fetched from the net (NetContentLoader).
 		/// </summary>
 		public const int MODE_NET = 16;

@@ -37,11 +37,6 @@ namespace pelvabex.io
 			return mInstance;
 		}
 
-		public static void initStatic()
-		{
-			mInstance = null;
-		}
-
 		/// <summary>
 		/// The local net cache, with a trailing '/'.
 		/// </summary>

@@ -15,8 +15,6 @@ namespace pelvabex.statistic
     {
         /// <summary>getStatistcValues criterion: the enabled values only</summary>
         public const int CRITERION_ENABLED = 1;
-        /// <summary>getStatistcValues criterion: all values</summary>
-        public const int CRITERION_ALL = 2;
 
         public static StatisticProvider mInstance;
 

@@ -21,7 +21,6 @@ namespace pelvabex.crypto.params2
             this.qInv = qInv;
         }
 
-        public virtual BigInteger getPublicExponent() { return e; }
         public virtual BigInteger getP() { return p; }
         public virtual BigInteger getQ() { return q; }
         public virtual BigInteger getDP() { return dP; }
