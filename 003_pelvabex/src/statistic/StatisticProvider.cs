@@ -203,32 +203,31 @@ namespace pelvabex.statistic
 
         public virtual void updateValues(ILocation location, int state)
         {
+            updateValues(location, null, state);
+        }
+
+        public virtual void update(Coordinate coor)
+        {
+            updateValues(null, coor, mStarted ? (mPaused ? AStatisticValue.PAUSE : AStatisticValue.AVAILABLE) : AStatisticValue.DIRECT_SET);
+        }
+
+        /// <summary>Hands the point (coor when given, else location) to every value, then tells the listeners.</summary>
+        public virtual void updateValues(ILocation location, Coordinate coor, int state)
+        {
             for (int i = 0; i < mValues.size(); i++)
             {
                 AStatisticValue v = (AStatisticValue)mValues.elementAt(i);
                 // One failing value must not keep the others from their update.
                 try
                 {
-                    v.update(location, state);
-                }
-                catch (System.Exception e)
-                {
-                    Log.logErrorNoUi("Statistic value " + v.getName(), e);
-                }
-            }
-            mNewValue = true;
-            fireChange(0);
-        }
-
-        public virtual void update(Coordinate coor)
-        {
-            int state = mStarted ? (mPaused ? AStatisticValue.PAUSE : AStatisticValue.AVAILABLE) : AStatisticValue.DIRECT_SET;
-            for (int i = 0; i < mValues.size(); i++)
-            {
-                AStatisticValue v = (AStatisticValue)mValues.elementAt(i);
-                try
-                {
-                    v.update(coor, state);
+                    if (coor != null)
+                    {
+                        v.update(coor, state);
+                    }
+                    else
+                    {
+                        v.update(location, state);
+                    }
                 }
                 catch (System.Exception e)
                 {

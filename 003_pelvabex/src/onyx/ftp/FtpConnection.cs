@@ -211,14 +211,7 @@ namespace onyx.ftp
 
 		public virtual void doRETR(FtpRequest request, FtpWriter writer)
 		{
-			string physicalName = request.hasArgument() ? mVirtualDirectory.getPhysicalName(request.getArgument()) : null;
-			if (physicalName == null || !mVirtualDirectory.hasReadPermission(physicalName, true))
-			{
-				reply(writer, 550, request, null);
-				return;
-			}
-			FileConnection file = (FileConnection) Connector.open(physicalName, Connector.READ);
-			try
+			withFile(request, writer, Connector.READ, false, delegate(FileConnection file, string physicalName)
 			{
 				if (!file.exists() || file.isDirectory())
 				{
@@ -230,11 +223,7 @@ namespace onyx.ftp
 					mListener.onBeforeRetr(physicalName);
 				}
 				transfer(request, writer, file.openInputStream(), null);
-			}
-			finally
-			{
-				file.close();
-			}
+			});
 		}
 
 		/// <summary>
@@ -242,14 +231,7 @@ namespace onyx.ftp
 		/// </summary>
 		public virtual void doSTOR(FtpRequest request, FtpWriter writer)
 		{
-			string physicalName = request.hasArgument() ? mVirtualDirectory.getPhysicalName(request.getArgument()) : null;
-			if (physicalName == null || !mVirtualDirectory.hasWritePermission(physicalName, true))
-			{
-				reply(writer, 550, request, null);
-				return;
-			}
-			FileConnection file = (FileConnection) Connector.open(physicalName, Connector.READ_WRITE);
-			try
+			withFile(request, writer, Connector.READ_WRITE, false, delegate(FileConnection file, string physicalName)
 			{
 				if (file.exists())
 				{
@@ -262,6 +244,36 @@ namespace onyx.ftp
 				}
 				file.create();
 				transfer(request, writer, null, file.openOutputStream());
+			});
+		}
+
+		/// <summary>
+		/// What a file command does with the opened file of its argument.
+		/// </summary>
+		public delegate void FileCommand(FileConnection file, string physicalName);
+
+		/// <summary>
+		/// Resolves the command's argument (a folder when dir), checks the permission (create for a
+		/// folder, else read or write by mode), opens it and hands it to command, closing it after;
+		/// replies 550 when the name or the permission is missing.
+		/// </summary>
+		public virtual void withFile(FtpRequest request, FtpWriter writer, int mode, bool dir, FileCommand command)
+		{
+			string physicalName = request.hasArgument() ? mVirtualDirectory.getPhysicalName(request.getArgument()) : null;
+			if (physicalName == null || !(dir ? mVirtualDirectory.hasCreatePermission(physicalName, true)
+				: mode == Connector.READ ? mVirtualDirectory.hasReadPermission(physicalName, true) : mVirtualDirectory.hasWritePermission(physicalName, true)))
+			{
+				reply(writer, 550, request, null);
+				return;
+			}
+			if (dir && !physicalName.EndsWith("/"))
+			{
+				physicalName = physicalName + "/";
+			}
+			FileConnection file = (FileConnection) Connector.open(physicalName, mode);
+			try
+			{
+				command(file, physicalName);
 			}
 			finally
 			{
@@ -299,14 +311,7 @@ namespace onyx.ftp
 
 		public virtual void doDELE(FtpRequest request, FtpWriter writer)
 		{
-			string physicalName = request.hasArgument() ? mVirtualDirectory.getPhysicalName(request.getArgument()) : null;
-			if (physicalName == null || !mVirtualDirectory.hasWritePermission(physicalName, true))
-			{
-				reply(writer, 550, request, null);
-				return;
-			}
-			FileConnection file = (FileConnection) Connector.open(physicalName, Connector.READ_WRITE);
-			try
+			withFile(request, writer, Connector.READ_WRITE, false, delegate(FileConnection file, string physicalName)
 			{
 				if (!file.exists() || file.isDirectory())
 				{
@@ -315,27 +320,12 @@ namespace onyx.ftp
 				}
 				file.delete();
 				reply(writer, 250, request, null);
-			}
-			finally
-			{
-				file.close();
-			}
+			});
 		}
 
 		public virtual void doMKD(FtpRequest request, FtpWriter writer)
 		{
-			string physicalName = request.hasArgument() ? mVirtualDirectory.getPhysicalName(request.getArgument()) : null;
-			if (physicalName == null || !mVirtualDirectory.hasCreatePermission(physicalName, true))
-			{
-				reply(writer, 550, request, null);
-				return;
-			}
-			if (!physicalName.EndsWith("/"))
-			{
-				physicalName = physicalName + "/";
-			}
-			FileConnection dir = (FileConnection) Connector.open(physicalName, Connector.READ_WRITE);
-			try
+			withFile(request, writer, Connector.READ_WRITE, true, delegate(FileConnection dir, string physicalName)
 			{
 				string name = mVirtualDirectory.getVirtualName(physicalName);
 				if (dir.exists())
@@ -345,11 +335,7 @@ namespace onyx.ftp
 				}
 				dir.mkdir();
 				reply(writer, 257, request, new string[] { name });
-			}
-			finally
-			{
-				dir.close();
-			}
+			});
 		}
 	}
 }
