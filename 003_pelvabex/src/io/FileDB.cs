@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Threading;
 using javax.microedition.io;
 using javax.microedition.io.file;
@@ -27,10 +26,10 @@ namespace pelvabex.io
 		/// </summary>
 		public const int MODE_NET = 16;
 
-		public static Dictionary<string, FileDB> mPackages = new Dictionary<string, FileDB>();
+		public static java.util.Hashtable<string, FileDB> mPackages = new java.util.Hashtable<string, FileDB>();
 
 		public string mPath;
-		public Dictionary<string, int[]> mTable = new Dictionary<string, int[]>();
+		public java.util.Hashtable<string, int[]> mTable = new java.util.Hashtable<string, int[]>();
 		public bool Open;
 		public int mCurAdr;
 		public java.io.InputStream mStream;
@@ -54,7 +53,7 @@ namespace pelvabex.io
 						string name = din.readUTF();
 						int offset = din.readInt();
 						int length = din.readInt();
-						mTable[name] = new int[] { offset, length };
+						mTable.put(name, new int[] { offset, length });
 					}
 				}
 				finally
@@ -73,8 +72,8 @@ namespace pelvabex.io
 		/// </summary>
 		public virtual byte[] read(string name)
 		{
-			int[] e;
-			if (!mTable.TryGetValue(name.TrimStart('/'), out e))
+			int[] e = mTable.get(name.TrimStart('/'));
+			if (e == null)
 			{
 				return null;
 			}
@@ -136,11 +135,11 @@ namespace pelvabex.io
 		{
 			lock (mPackages)
 			{
-				foreach (FileDB db in mPackages.Values)
+				for (java.util.Enumeration<FileDB> e = mPackages.elements(); e.hasMoreElements(); )
 				{
-					db.close();
+					e.nextElement().close();
 				}
-				mPackages.Clear();
+				mPackages.clear();
 			}
 		}
 
@@ -148,11 +147,11 @@ namespace pelvabex.io
 		{
 			lock (mPackages)
 			{
-				FileDB db;
-				if (!mPackages.TryGetValue(packagePath, out db))
+				FileDB db = mPackages.get(packagePath);
+				if (db == null)
 				{
 					db = new FileDB(packagePath);
-					mPackages[packagePath] = db;
+					mPackages.put(packagePath, db);
 				}
 				return db;
 			}

@@ -12,7 +12,7 @@ namespace pelvabex.util
 	/// </summary>
 	public class Executor : java.lang.ObjectJava
 	{
-		public static Dictionary<int, Executor> mExecutors = new Dictionary<int, Executor>();
+		public static java.util.Hashtable<java.lang.Integer, Executor> mExecutors = new java.util.Hashtable<java.lang.Integer, Executor>();
 
 		public int mId;
 		public LinkedList<java.lang.Runnable> mQueue = new LinkedList<java.lang.Runnable>();
@@ -101,11 +101,11 @@ namespace pelvabex.util
 		{
 			lock (mExecutors)
 			{
-				Executor e;
-				if (!mExecutors.TryGetValue(executorId, out e))
+				Executor e = mExecutors.get(executorId);
+				if (e == null)
 				{
 					e = new Executor(executorId);
-					mExecutors[executorId] = e;
+					mExecutors.put(executorId, e);
 				}
 				return e;
 			}
