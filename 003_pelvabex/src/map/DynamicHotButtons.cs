@@ -157,9 +157,9 @@ namespace pelvabex.map
 					g.drawRoundRect(r[0], r[1], r[2], r[2], r[2] / 4, r[2] / 4);
 					Image icon = Icons.getIcon(cmd.getHelpInfo().getIconName(), false);
 					if (icon != null)
-						g.drawImage(icon, r[0] + r[2] / 2, r[1] + r[2] / 2, 3);
+						g.drawImage(icon, r[0] + r[2] / 2, r[1] + r[2] / 2, Graphics.HCENTER | Graphics.VCENTER);
 					else
-						g.drawString(cmd.getHelpInfo().getName(), r[0] + r[2] / 2, r[1] + r[2] / 2, 17);
+						g.drawString(cmd.getHelpInfo().getName(), r[0] + r[2] / 2, r[1] + r[2] / 2, Graphics.HCENTER | Graphics.TOP);
 				}
 			}
 			g.setColor(old);

@@ -101,7 +101,7 @@ namespace pelvabex.map
 		{
 			if (POINT_BLUE == null)
 				init(0);
-			g.drawImage(POINT_BLUE, x, y, 3);
+			g.drawImage(POINT_BLUE, x, y, Graphics.HCENTER | Graphics.VCENTER);
 		}
 
 		/// <summary>

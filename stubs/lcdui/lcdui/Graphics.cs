@@ -7,12 +7,14 @@ namespace javax.microedition.lcdui
 {
     public class Graphics
     {
-        public const int HCENTER = 1;
-        public const int VCENTER = 2;
-        public const int LEFT = 4;
-        public const int RIGHT = 8;
-        public const int TOP = 16;
-        public const int BOTTOM = 32;
+        // The anchor bits of the platform the program was converted for, whose values its code
+        // passes as numbers (5 is LEFT | TOP, 9 LEFT | BOTTOM, 48 HCENTER | VCENTER).
+        public const int LEFT = 1;
+        public const int RIGHT = 2;
+        public const int TOP = 4;
+        public const int BOTTOM = 8;
+        public const int HCENTER = 16;
+        public const int VCENTER = 32;
         public const int BASELINE = 64;
         public const int SOLID = 0;
         public const int DOTTED = 1;
@@ -257,6 +259,8 @@ namespace javax.microedition.lcdui
                 y -= mFont.getBaselinePosition();
             else if ((anchor & BOTTOM) != 0)
                 y -= mFont.getHeight();
+            else if ((anchor & VCENTER) != 0)
+                y -= mFont.getHeight() / 2;
             mG.DrawString(str, mFont.mFont, mBrush, x + mTx, y + mTy, Font.sFormat);
         }
 
