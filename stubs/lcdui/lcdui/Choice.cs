@@ -14,10 +14,12 @@ namespace javax.microedition.lcdui
         public const int TEXT_WRAP_OFF = 2;
     }
 
-    /// <summary>Strings, images and selection flags; in a single-choice type one entry is always selected.</summary>
+    /// <summary>Strings, images and selection flags; in a single-choice type one entry is always selected.
+    /// A ChoiceGroup of type 3 (IMPLICIT) is a row of on/off boxes: each entry toggles on its own.</summary>
     internal sealed class ChoiceModel
     {
         internal readonly int mType;
+        internal bool mToggles;
         private readonly List<string> mStrings = new List<string>();
         private readonly List<Image> mImages = new List<Image>();
         private readonly List<bool> mSelected = new List<bool>();
@@ -29,7 +31,7 @@ namespace javax.microedition.lcdui
 
         internal bool multiple
         {
-            get { return mType == Choice.MULTIPLE; }
+            get { return mType == Choice.MULTIPLE || mToggles; }
         }
 
         private void fixSingle()
@@ -131,7 +133,7 @@ namespace javax.microedition.lcdui
         internal int getSelectedIndex()
         {
             lock (this)
-                return multiple ? -1 : mSelected.IndexOf(true);
+                return mType == Choice.MULTIPLE ? -1 : mSelected.IndexOf(true);
         }
 
         internal void setSelectedIndex(int n, bool selected)

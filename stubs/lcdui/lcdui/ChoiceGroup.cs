@@ -1,4 +1,5 @@
-// Stands in for javax.microedition.lcdui.ChoiceGroup (Java ME): radio buttons, check boxes or a drop-down list in a Form.
+// Stands in for javax.microedition.lcdui.ChoiceGroup (Java ME): radio buttons, check boxes or a drop-down list in a Form;
+// as on the platform the program was written for, type 3 (IMPLICIT) makes on/off boxes, and an entry may have no label.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -22,13 +23,14 @@ namespace javax.microedition.lcdui
             : base(label)
         {
             mModel = new ChoiceModel(choiceType);
+            mModel.mToggles = choiceType == IMPLICIT;
             for (int i = 0; i < stringElements.Length; i++)
                 mModel.append(stringElements[i], imageElements != null ? imageElements[i] : null);
         }
 
         public virtual int append(string stringPart, Image imagePart)
         {
-            int n = mModel.append(stringPart, imagePart);
+            int n = mModel.append(stringPart ?? "", imagePart);
             changed();
             return n;
         }
