@@ -241,11 +241,25 @@ namespace pelvabex.gui
 
 		/// <summary>
 		/// Shows the form as a widget; this display has no widget area, so it becomes the
-		/// current screen.
+		/// current screen, and a form that does not listen to its own commands gets Back, which
+		/// hides it again.
 		/// </summary>
 		public static void requestShowAsWidget(Displayable form)
 		{
+			if (!(form is CommandListener))
+			{
+				form.addCommand(BACK_CMD);
+				form.setCommandListener(new HideWidgetListener());
+			}
 			getDefaultDisplay().setCurrent(form);
+		}
+
+		public class HideWidgetListener : java.lang.ObjectJava, CommandListener
+		{
+			public virtual void commandAction(Command c, Displayable d)
+			{
+				requestHideWidget(d);
+			}
 		}
 
 		/// <summary>

@@ -125,7 +125,7 @@ namespace pelvabex.plugins.HeartRate {
                  , services, serviceChoice, currentValue
                  , This_xx_HeartRate_0) );
             main.append(new SimpleButton__2(StringTable.mStop, This_xx_HeartRate_0) );
-            GuiMaster.getDefaultDisplay().setCurrent(main);
+            GuiMaster.requestShowAsWidget(main);
             //########################################
             //END show heart rate form
             //########################################
