@@ -60,16 +60,17 @@ namespace pelvabex.gui
 		}
 
 		/// <summary>
-		/// Puts the item at that index (0 = top); an item already in the menu moves there.
+		/// Puts the item at that index counted from the bottom (0 = last, after the items already
+		/// there); an item already in the menu moves there.
 		/// </summary>
 		public virtual void add(WmImageItem item, int index)
 		{
 			mChildren.removeElement(item);
 			if (index < 0 || index > mChildren.size())
 			{
-				index = mChildren.size();
+				index = 0;
 			}
-			mChildren.insertElementAt(item, index);
+			mChildren.insertElementAt(item, mChildren.size() - index);
 			item.mParent = this;
 			item.setStyle(mStyle);
 		}
