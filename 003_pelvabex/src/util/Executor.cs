@@ -8,7 +8,7 @@ namespace pelvabex.util
 	/// Runs tasks off the GUI thread. Each executor id has its own worker thread that runs its tasks
 	/// one after the other in the order they came; id 0 is the default executor.
 	/// A UITask is handed its executor id through shouldExecute; after its create() step it goes on
-	/// with init() on the same worker unless it waits for manualNext().
+	/// with init() on the same worker unless shouldExecute gives false (it waits for manualNext()).
 	/// </summary>
 	public class Executor : java.lang.ObjectJava
 	{
@@ -143,11 +143,11 @@ namespace pelvabex.util
 					if (task is UITask)
 					{
 						UITask ut = (UITask) task;
-						ut.shouldExecute(mId);
-						// create() ran; init() follows here unless the task waits for manualNext().
-						if (ut.mRunState == UITask.RunStateCreate && !ut.mManualNext)
+						// create() ran (or had run) when shouldExecute says so: init() follows here;
+						// false holds the task until its manualNext().
+						if (ut.shouldExecute(mId) && ut.mRunState == UITask.RunStateCreate)
 						{
-							ut.shouldExecute(mId);
+							ut.run();
 						}
 					}
 					else
