@@ -74,6 +74,19 @@ namespace Tests.Gui
             Assert.Empty(plugin.Selected);
         }
 
+        [Fact]
+        public void MapScreenOptionsMenuOffersSaveBeforeBack()
+        {
+            using (new Tests.Map.MapFixture())
+            {
+                GuiFixture.Master();
+                // the edit, route-search and area handlers take entry 0 as their action
+                WmMenuList options = new pelvabex.map.GuiLayer().mMainOptionsMenu;
+                Assert.Equal(new[] { pelvabex.lang.StringTable.mSave, pelvabex.lang.StringTable.mBack },
+                    new[] { options.getString(0), options.getString(1) });
+            }
+        }
+
         private class Listener : IWmItemSelectListener
         {
             private readonly List<string> mHeard;
