@@ -19,21 +19,11 @@ public partial class SunTimeChoice : onyx.microedition.lcdui.IWidget {
 
     public static Command CMD_OK = new Command(StringTable.mOk, Command.OK, 1);
 
-    public Form mForm;
-    public TextField mDate;
-    public TextField mTime;
+    public SunTimeForm mForm;
 
     public void addWidget() {
         if (mForm == null) {
-            DateTime now = DateTime.UtcNow;
-            mForm = new Form(StringTable.mShadowtime + " (UTC)");
-            mDate = new TextField("yyyy-mm-dd", now.ToString("yyyy-MM-dd"), 10, TextField.ANY);
-            mTime = new TextField("hh:mm", now.ToString("HH:mm"), 5, TextField.ANY);
-            mForm.append(mDate);
-            mForm.append(mTime);
-            mForm.addCommand(CMD_OK);
-            mForm.addCommand(GuiMaster.BACK_CMD);
-            mForm.setCommandListener(new FormListener(this));
+            mForm = new SunTimeForm(this);
         }
     }
 
@@ -54,30 +44,39 @@ public partial class SunTimeChoice : onyx.microedition.lcdui.IWidget {
         return mForm != null && mForm.isShown() ? 2 : 0;
     }
 
-    public virtual void onCommand(Command c) {
-        if (c == CMD_OK) {
-            try {
-                string[] date = mDate.getString().Trim().Split('-');
-                string[] time = mTime.getString().Trim().Split(':');
-                DateTime t = new DateTime(int.Parse(date[0]), int.Parse(date[1]), int.Parse(date[2]), int.Parse(time[0]), int.Parse(time[1]), 0);
-                processDateTimeEvent(t.Year, t.Month, t.Day, t.Hour, t.Minute);
-            } catch (Exception e) {
-                Log.logError(StringTable.mShadowtime, e);
-                return;
-            }
-        }
-        hideWidget();
-    }
-
-    public class FormListener : java.lang.ObjectJava, CommandListener {
+    /// <summary>
+    /// The form listens to its own commands, so it keeps them when shown as a widget.
+    /// </summary>
+    public class SunTimeForm : Form, CommandListener {
         private SunTimeChoice mOwner;
+        public TextField mDate;
+        public TextField mTime;
 
-        public FormListener(SunTimeChoice owner) {
+        public SunTimeForm(SunTimeChoice owner) : base(StringTable.mShadowtime + " (UTC)") {
             mOwner = owner;
+            DateTime now = DateTime.UtcNow;
+            mDate = new TextField("yyyy-mm-dd", now.ToString("yyyy-MM-dd"), 10, TextField.ANY);
+            mTime = new TextField("hh:mm", now.ToString("HH:mm"), 5, TextField.ANY);
+            append(mDate);
+            append(mTime);
+            addCommand(CMD_OK);
+            addCommand(GuiMaster.BACK_CMD);
+            setCommandListener(this);
         }
 
         public virtual void commandAction(Command c, Displayable d) {
-            mOwner.onCommand(c);
+            if (c == CMD_OK) {
+                try {
+                    string[] date = mDate.getString().Trim().Split('-');
+                    string[] time = mTime.getString().Trim().Split(':');
+                    DateTime t = new DateTime(int.Parse(date[0]), int.Parse(date[1]), int.Parse(date[2]), int.Parse(time[0]), int.Parse(time[1]), 0);
+                    mOwner.processDateTimeEvent(t.Year, t.Month, t.Day, t.Hour, t.Minute);
+                } catch (Exception e) {
+                    Log.logError(StringTable.mShadowtime, e, false);
+                    return;
+                }
+            }
+            mOwner.hideWidget();
         }
     }
 }
