@@ -93,7 +93,7 @@ namespace pelvabex.apps.navBrowser
 				PropertyManagerMe.getInstance();
 				PhoneInfo.getPhone();
 				PropertyManagerMe.getInstance().setPropertyTypeInfo(NMS.PROPERTY_USE_NMS, PhoneInfo.getPhone().PropertyUseNmsDefault,
-					new PropertyTypeInfo(PropertyTypeInfo.GRP_COM, PropertyTypeInfo.TYPE_BOOLEAN, PropertyTypeInfo.FLAG_REQUIRES_RESTART, StringTable.mPropUseNMS, StringTable.mPropUseNMSInfo));
+					new PropertyTypeInfo(PropertyTypeInfo.GRP_GPS, PropertyTypeInfo.TYPE_BOOLEAN, PropertyTypeInfo.FLAG_REQUIRES_RESTART, StringTable.mPropUseNMS, StringTable.mPropUseNMSInfo));
 				GuiMaster.setDisplay(Display.getDisplay(this));
 				GuiMaster.getDefaultDisplay().setCurrent(new StartLogo(this));
 			}
