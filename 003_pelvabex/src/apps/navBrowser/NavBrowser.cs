@@ -135,6 +135,7 @@ namespace pelvabex.apps.navBrowser
 				{
 					try
 					{
+						new NmsDialog(this);
 						mNmsManager = new AppNmsManager(null, this); // NmsManager.DEFAULT_PORT
 						mNmsManager.start();
 					}
@@ -1045,6 +1046,45 @@ namespace pelvabex.apps.navBrowser
 					return true;
 				}
 				return mOwner.openMap(map, point, IMapLayerImpl.EMapType.MAP_TYPE_2D);
+			}
+		}
+
+		/// <summary>
+		/// The stored position messages and templates (NMS menu, send dialog); it keeps itself in
+		/// NmsManagementDialog.This.
+		/// </summary>
+		public class NmsDialog : NmsManagementDialog
+		{
+			private readonly NavBrowser mOwner;
+
+			public NmsDialog(NavBrowser app)
+			{
+				mOwner = app;
+			}
+
+			public override void hide()
+			{
+				GuiMaster.setLayerCanvasDisplay();
+			}
+
+			/// <summary>
+			/// The chosen map opens at the message's position.
+			/// </summary>
+			public override bool openMap(MapDescriptorBase map, NMS nms)
+			{
+				return mOwner.openMap(map, nms.getLocation(), IMapLayerImpl.EMapType.MAP_TYPE_2D);
+			}
+
+			/// <summary>
+			/// openMap leaves nothing of the message on the map, so there is nothing to close.
+			/// </summary>
+			public override void closeNMS()
+			{
+			}
+
+			public override MapDescriptorBase getOpenedMap()
+			{
+				return mOwner.mMapLayer.getOpenedMap();
 			}
 		}
 
