@@ -4,8 +4,9 @@ namespace java.util
 {
     public class Calendar : java.lang.ObjectJava
     {
-        public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, DATE = 5, DAY_OF_MONTH = 5, DAY_OF_YEAR = 6,
-            DAY_OF_WEEK = 7, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11, MINUTE = 12, SECOND = 13, MILLISECOND = 14;
+        public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, WEEK_OF_MONTH = 4, DATE = 5, DAY_OF_MONTH = 5, DAY_OF_YEAR = 6,
+            DAY_OF_WEEK = 7, DAY_OF_WEEK_IN_MONTH = 8, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11, MINUTE = 12, SECOND = 13, MILLISECOND = 14,
+            ZONE_OFFSET = 15, DST_OFFSET = 16;
         public const int JANUARY = 0, FEBRUARY = 1, MARCH = 2, APRIL = 3, MAY = 4, JUNE = 5, JULY = 6, AUGUST = 7,
             SEPTEMBER = 8, OCTOBER = 9, NOVEMBER = 10, DECEMBER = 11;
         public const int SUNDAY = 1, MONDAY = 2, TUESDAY = 3, WEDNESDAY = 4, THURSDAY = 5, FRIDAY = 6, SATURDAY = 7;
@@ -72,6 +73,12 @@ namespace java.util
                 case WEEK_OF_YEAR:
                     return System.Globalization.CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(t,
                         System.Globalization.CalendarWeekRule.FirstDay, System.DayOfWeek.Sunday);
+                // weeks start on Sunday and the first week may have one day, as for WEEK_OF_YEAR
+                case WEEK_OF_MONTH: return (t.Day - 1 + (int)t.AddDays(1 - t.Day).DayOfWeek) / 7 + 1;
+                case DAY_OF_WEEK_IN_MONTH: return (t.Day - 1) / 7 + 1;
+                case ZONE_OFFSET: return (int)((t - Epoch.AddMilliseconds(mTime)).TotalMilliseconds - get(DST_OFFSET));
+                case DST_OFFSET:
+                    return mZone.IsDaylightSavingTime(Epoch.AddMilliseconds(mTime).ToLocalTime()) ? (int)mZone.GetDaylightChanges(t.Year).Delta.TotalMilliseconds : 0;
                 case AM_PM: return t.Hour < 12 ? AM : PM;
                 case HOUR: return t.Hour % 12;
                 case HOUR_OF_DAY: return t.Hour;
