@@ -1187,7 +1187,11 @@ namespace pelvabex.map {
         mAutoHideMenuTimer.start();    
 		bool ret=false;
 		int act=getGameAction(keyCode);
-		if (mMenu.isEnabled()) {
+		// A key that has a command assigned (KeyAssign plug-in) runs it before any other use.
+		IKeyHandler keyHandler = pelvabex.apps.common.Application.getInstance().findComponent("KeyAssign") as IKeyHandler;
+		if (keyHandler != null && keyHandler.keyAction(keyCode) != 0) {
+			ret=true;
+		} else if (mMenu.isEnabled()) {
 			int id=mMenu.keyAction(act,keyCode);
 			// Only a non-negative id from keyAction, meaning an item was chosen, closes the menu.
 			if (id>=0) {
