@@ -186,7 +186,8 @@ namespace pelvabex.io
 
 		/// <summary>
 		/// The net package of map descriptors ("net.pk" in the cache), fetched when missing unless
-		/// the flags say DontDownloadIfNotExists.
+		/// the flags say DontDownloadIfNotExists; the net properties that go with it are fetched
+		/// alike.
 		/// </summary>
 		public virtual string getPropertiesPkFileFullPath(int flags)
 		{
@@ -195,6 +196,7 @@ namespace pelvabex.io
 			{
 				downloadFileMarker(path, null, -1, null);
 			}
+			getProperties(flags);
 			return path;
 		}
 
