@@ -99,6 +99,10 @@ namespace pelvabex.gui
 		{
 			initMembers();
 			this.addCommand(CMD_BACK);
+			this.addCommand(CMD_PROFIL_SAVE);
+			this.addCommand(CMD_PROFIL_LOAD);
+			this.addCommand(CMD_ABOUT);
+			this.addCommand(CMD_SEND_LOG);
 			setSelectCommand(CMD_SEL);
 			this.setCommandListener(this);
 			initPropertyType();
