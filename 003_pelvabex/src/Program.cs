@@ -5,8 +5,8 @@ namespace pelvabex
 {
 	/// <summary>
 	/// The program's start: the MIDlet stand-in creates NavBrowser with the application properties
-	/// and runs its window until the MIDlet ends. The phone's storage defaults to the data folders
-	/// shipped beside the program.
+	/// and runs its window until the MIDlet ends. The phone's storage defaults to the folder javame
+	/// beside the program.
 	/// </summary>
 	public static class Program
 	{

@@ -43,22 +43,10 @@ namespace Tests.Start
             return Display.getDisplay(null).getCurrent();
         }
 
-        static void copyDir(string src, string dst)
-        {
-            Directory.CreateDirectory(dst);
-            foreach (string d in Directory.GetDirectories(src))
-                copyDir(d, Path.Combine(dst, Path.GetFileName(d)));
-            foreach (string f in Directory.GetFiles(src))
-                File.Copy(f, Path.Combine(dst, Path.GetFileName(f)));
-        }
-
         [Fact]
         public void StartShowsMapScreenMenuEntryRunsAndExitEnds()
         {
             string root = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "javame");
-            if (Directory.Exists(shipped))
-                copyDir(shipped, root);
             Environment.SetEnvironmentVariable("JAVAME_ROOT", root);
 
             var runner = new Thread(() => javax.microedition.midlet.MIDlet.run(typeof(NavBrowser), pelvabex.Program.PROPERTIES_FILE));

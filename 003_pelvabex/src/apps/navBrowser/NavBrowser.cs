@@ -110,6 +110,17 @@ namespace pelvabex.apps.navBrowser
 		{
 			try
 			{
+				// The first start (no data folder yet) makes the folders an install brings; the
+				// entry "net" of the db folder offers the online location search.
+				if (!pelvabex.io.FileIo.exists(getDirectory(Application.DIR_APP)))
+				{
+					string[] dirs = { Application.DIR_MAPS, Application.DIR_ATLAS, Application.DIR_TRACKS, Application.DIR_TOUR, Application.DIR_NMS,
+						Application.DIR_POIS, Application.DIR_SOUNDS, Application.DIR_OVERLAY, Application.DIR_NET_LOCATION_DB, Application.DIR_DB + "/net" };
+					for (int i = 0; i < dirs.Length; i++)
+					{
+						pelvabex.io.FileIo.createDirectoryRecursive(mRoot + dirs[i] + "/");
+					}
+				}
 				Log.setLogFile(getDirectory(Application.DIR_APP) + "log.txt");
 				LicenseManager.me().requestImportApemapLicense();
 				Application.initPermissions(false);
