@@ -343,8 +343,9 @@ namespace pelvabex.gui {
 			}
 
 			public override object execute(IAppCommand cmd) {
-				if (mParentCollection is WmMenuList) {
-					WmMenuList menuList = (WmMenuList) mParentCollection;
+				// The item's menu as it is now: the command is made before the item is added to it.
+				if (mItem.mParent is WmMenuList) {
+					WmMenuList menuList = (WmMenuList) mItem.mParent;
 					menuList.onItemSelected(true, mItem, 0);
 				}
 				return null;
