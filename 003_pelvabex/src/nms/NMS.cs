@@ -671,8 +671,8 @@ namespace pelvabex.nms {
             mChanged = true;
             try
             {
-                // A new file name is built from the current time. If that file already exists, it
-                // is deleted and a suffix "+key" is tried, up to 99 attempts before giving up.
+                // A new file name is built from the current time. If that file already exists, a
+                // suffix "+key" is tried, up to 99 attempts before giving up.
                 if (mNmsFilePath==null) {
                     int key  = 0;
                     while(true) {
@@ -691,7 +691,6 @@ namespace pelvabex.nms {
                         }
                         else {
                             // unusual... but must be handled 
-                            fc.delete();
                             key++;
                             if (key==100) {
                                 throw new IOException("max NMS Files reached");
