@@ -46,6 +46,8 @@ namespace javax.microedition.lcdui
             mTicker.AutoSize = false;
             mTicker.Height = 20;
             mMenu.Dock = DockStyle.Top;
+            // commands that do not fit the width go on to a further row instead of out of sight
+            mMenu.LayoutStyle = ToolStripLayoutStyle.Flow;
             mMenu.Visible = false;
             Controls.Add(mContent);
             Controls.Add(mTicker);
