@@ -29,7 +29,7 @@ namespace Tests.Start
         }
 
         /// Runs a on the display's event thread and waits for it.
-        static void onUi(Action a)
+        internal static void onUi(Action a)
         {
             var call = new UiCall { mAction = a };
             Display.getDisplay(null).callSerially(call);
@@ -38,7 +38,7 @@ namespace Tests.Start
                 throw new Exception("on the UI thread", call.mError);
         }
 
-        static Displayable current()
+        internal static Displayable current()
         {
             return Display.getDisplay(null).getCurrent();
         }

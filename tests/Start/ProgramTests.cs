@@ -1,0 +1,368 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using javax.microedition.lcdui;
+using pelvabex.apps.navBrowser;
+using pelvabex.gui;
+using pelvabex.lang;
+using pelvabex.nms;
+using pelvabex.plugins.KeyAssign;
+using pelvabex.plugins.LifeTracking;
+using pelvabex.plugins.TrackSearch;
+using pelvabex.util;
+using Xunit;
+using Path = System.IO.Path;
+
+namespace Tests.Start
+{
+    /// <summary>
+    /// The servers the program reaches through JAVAME_PROXY, on a port of its own: the net maps
+    /// (an empty net package and the net properties) and the tour search (the tours' URLs, one a
+    /// line); any other path gets an empty answer. Each request's method, host, path and
+    /// headers are kept.
+    /// </summary>
+    public class Hosts : IDisposable
+    {
+        public class Request
+        {
+            public string mMethod, mHost, mPath;
+            public Dictionary<string, string> mHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        }
+
+        public const string TOUR = "http://search.example/tours/Alpha_1_2_3_800_12_180_471609112414_0.trk";
+        public readonly List<Request> mRequests = new List<Request>();
+        private readonly TcpListener mListener = new TcpListener(IPAddress.Loopback, 0);
+
+        public Hosts()
+        {
+            mListener.Start();
+            new Thread(accept) { IsBackground = true }.Start();
+        }
+
+        public int port()
+        {
+            return ((IPEndPoint)mListener.LocalEndpoint).Port;
+        }
+
+        public Request find(string path)
+        {
+            lock (mRequests)
+                return mRequests.Find(r => r.mPath.StartsWith(path, StringComparison.Ordinal));
+        }
+
+        private void accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient c = mListener.AcceptTcpClient();
+                    new Thread(() => serve(c)) { IsBackground = true }.Start();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static string line(Stream s)
+        {
+            var sb = new StringBuilder();
+            int b;
+            while ((b = s.ReadByte()) >= 0 && b != '\n')
+                if (b != '\r') sb.Append((char)b);
+            return b < 0 && sb.Length == 0 ? null : sb.ToString();
+        }
+
+        private void serve(TcpClient c)
+        {
+            using (c)
+            using (Stream s = c.GetStream())
+            {
+                string first;
+                while ((first = line(s)) != null && first.Length > 0)
+                {
+                    var r = new Request();
+                    string[] parts = first.Split(' ');
+                    r.mMethod = parts[0];
+                    r.mPath = parts[1];
+                    for (string h = line(s); !string.IsNullOrEmpty(h); h = line(s))
+                        r.mHeaders[h.Substring(0, h.IndexOf(':'))] = h.Substring(h.IndexOf(':') + 1).Trim();
+                    r.mHost = r.mHeaders.ContainsKey("Host") ? r.mHeaders["Host"] : "";
+                    if (r.mPath.StartsWith("http://", StringComparison.Ordinal))
+                        r.mPath = r.mPath.Substring(r.mPath.IndexOf('/', 7));
+                    string length;
+                    if (r.mHeaders.TryGetValue("Content-Length", out length))
+                        for (int n = int.Parse(length); n > 0; n--) s.ReadByte();
+                    lock (mRequests) mRequests.Add(r);
+                    byte[] body = answer(r.mPath);
+                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n");
+                    s.Write(head, 0, head.Length);
+                    s.Write(body, 0, body.Length);
+                    s.Flush();
+                }
+            }
+        }
+
+        private static byte[] answer(string path)
+        {
+            if (path.StartsWith("/net/net.pk", StringComparison.Ordinal))
+            {
+                // a package holding only its list of files, which names none
+                byte[] files = Encoding.ASCII.GetBytes("0\n");
+                var m = new java.io.ByteArrayOutputStream();
+                var w = new java.io.DataOutputStream(m);
+                w.writeInt(1);
+                w.writeUTF("@files");
+                w.writeInt(4 + 2 + 6 + 8);
+                w.writeInt(files.Length);
+                w.write(files, 0, files.Length);
+                w.flush();
+                return m.toByteArray();
+            }
+            if (path.StartsWith("/net/net.mf", StringComparison.Ordinal))
+                return Encoding.ASCII.GetBytes("MapResolution=256\n");
+            if (path.StartsWith("/tours/", StringComparison.Ordinal))
+                return Encoding.ASCII.GetBytes(TOUR + "\n");
+            return new byte[0];
+        }
+
+        public void Dispose()
+        {
+            mListener.Stop();
+        }
+    }
+
+    /// <summary>
+    /// The program started once on a fresh storage with "use NMS" on and the servers of Hosts
+    /// behind JAVAME_PROXY; at the end it exits.
+    /// </summary>
+    public class RunningProgram : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "program-" + Guid.NewGuid().ToString("N"));
+        public readonly string Data;
+        public readonly Hosts Hosts = new Hosts();
+        public readonly NavBrowser App;
+        private readonly Thread mRunner;
+
+        public RunningProgram()
+        {
+            Data = Path.Combine(Root, "files", "root1", NavBrowser.DATA_FOLDER);
+            Directory.CreateDirectory(Root);
+            Environment.SetEnvironmentVariable("JAVAME_ROOT", Root);
+            Environment.SetEnvironmentVariable("JAVAME_PROXY", "127.0.0.1:" + Hosts.port());
+            PropertyManagerMe.mInstance = null;
+            NMS.initStatic();
+            PropertyManagerMe.getInstance().setProperty(NMS.PROPERTY_USE_NMS, "true");
+            PropertyManagerMe.mInstance = null;
+
+            mRunner = new Thread(() => javax.microedition.midlet.MIDlet.run(typeof(NavBrowser), pelvabex.Program.PROPERTIES_FILE));
+            mRunner.IsBackground = true;
+            mRunner.Start();
+            waitFor(() =>
+            {
+                Displayable cur = current();
+                if (cur is StartMenu)
+                    onUi(() => ((StartMenu)cur).commandAction(StartMenu.CANCEL, cur));
+                return NavBrowser.This != null && NavBrowser.This.mGui != null && GuiMaster.getInstance() != null
+                    && cur == GuiMaster.getInstance().mLayerCanvas;
+            }, "the map screen");
+            App = NavBrowser.This;
+        }
+
+        public void Dispose()
+        {
+            onUi(() => App.exitApplication(true));
+            mRunner.Join(30000);
+            PropertyManagerMe.mInstance = null;
+            NMS.initStatic();
+            foreach (string v in new[] { "JAVAME_ROOT", "JAVAME_PROXY" })
+                Environment.SetEnvironmentVariable(v, null);
+            Hosts.Dispose();
+            try { Directory.Delete(Root, true); } catch (Exception) { }
+        }
+
+        public static void onUi(Action a)
+        {
+            StartTests.onUi(a);
+        }
+
+        public static Displayable current()
+        {
+            return StartTests.current();
+        }
+
+        /// <summary>Chooses the entry of the window's menu (the shown screen's commands) as the user does.</summary>
+        public static void chooseMenu(string label)
+        {
+            System.Windows.Forms.ToolStripItem item = null;
+            waitFor(() =>
+            {
+                onUi(() =>
+                {
+                    foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                        if (f.MainMenuStrip != null)
+                            foreach (System.Windows.Forms.ToolStripItem i in f.MainMenuStrip.Items)
+                                if (i.Text == label) item = i;
+                });
+                return item != null;
+            }, "the menu entry " + label);
+            onUi(() => item.PerformClick());
+        }
+
+        public static void waitFor(Func<bool> done, string what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end, "waited in vain for " + what);
+                Thread.Sleep(100);
+            }
+        }
+    }
+
+    /// <summary>
+    /// NMS on and its management, received messages, keys put on commands, the tour search, the
+    /// settings profile and the data folders, each taken from the started program as a user takes it.
+    /// </summary>
+    public class ProgramTests : IClassFixture<RunningProgram>
+    {
+        private readonly RunningProgram mProgram;
+        private readonly NavBrowser mApp;
+
+        public ProgramTests(RunningProgram program)
+        {
+            mProgram = program;
+            mApp = program.App;
+            RunningProgram.onUi(() => GuiMaster.setLayerCanvasDisplay());
+        }
+
+        /// <summary>The settings row that opens the group of the property, or -1.</summary>
+        private int settingsRow(string property)
+        {
+            int group = PropertyManagerMe.getInstance().getPropertyTypeInfo(property).mGroupId;
+            int[] map = mApp.mPropertyViewer.mIdMapping;
+            for (int j = 0; j < map.Length; j += 2)
+                if (map[j + 1] == group && map[j] >= 0 && map[j] < mApp.mPropertyViewer.size())
+                    return map[j];
+            return -1;
+        }
+
+        [Fact]
+        public void UseNmsIsOnASettingsScreen()
+        {
+            PropertyViewerMe viewer = mApp.mPropertyViewer;
+            RunningProgram.onUi(() => mApp.onMenuItemSelected(StringTable.mProperties));
+            int row = settingsRow(NMS.PROPERTY_USE_NMS);
+            Assert.True(row >= 0, "a settings row shows the group of \"use NMS\"");
+            RunningProgram.onUi(() =>
+            {
+                viewer.setSelectedIndex(row, true);
+                viewer.commandAction(PropertyViewerMe.CMD_SEL, viewer);
+            });
+            Form form = viewer.mPropertyForm;
+            Assert.Same(form, RunningProgram.current());
+            bool shown = false;
+            for (int i = 0; i < form.size(); i++)
+                shown |= form.get(i).getLabel() == StringTable.mPropUseNMS;
+            Assert.True(shown, "the group's screen holds \"use NMS\"");
+        }
+
+        [Fact]
+        public void NmsManagementOpensAndRecordsAComposedMessage()
+        {
+            WmMenuList nmsMenu = (WmMenuList)mApp.mGui.getMainMenu().getItem(pelvabex.map.MenuBarPane_Main.NMS_ID).getMenu();
+            RunningProgram.onUi(() => nmsMenu.execute(nmsMenu.size() - 1));
+            NmsManagementDialog management = NmsManagementDialog.getInstance();
+            RunningProgram.waitFor(() => RunningProgram.current() == management && !management.lockUI, "the NMS management screen");
+
+            RunningProgram.onUi(() => management.commandAction(NmsManagementDialog.mNewCommand, management));
+            NmsSendDialog send = NmsSendDialog.This;
+            Assert.Same(send, RunningProgram.current());
+            RunningProgram.onUi(() =>
+            {
+                send.mMessageField.setString("Meet at the hut");
+                send.mAddressFieldTel.setString("5550100");
+                send.commandAction(NmsSendDialog.mSaveCommand, send);
+            });
+            RunningProgram.waitFor(() => Array.Exists(NMS.load(), n => n.getMessage() == "Meet at the hut"), "the recorded message");
+            Assert.NotEmpty(Directory.GetFiles(Path.Combine(mProgram.Data, "nms")));
+        }
+
+        [Fact]
+        public void ReceivedMessageIsSavedUnderNmsAndListed()
+        {
+            // a message stored earlier (file names go by the day) stays beside the new one
+            new NMS(NMS.TYPE_TXT, "Bob", "5550123", "Earlier today", new pelvabex.location.Coordinate(47.1, 11.1, 0)).save();
+            string inbox = Path.Combine(mProgram.Root, "sms", "inbox");
+            Directory.CreateDirectory(inbox);
+            File.WriteAllText(Path.Combine(inbox, "1.txt"), "To: sms://:7500\nFrom: sms://+435550199\n\nt=1;\nloc=47.2692,11.4041;\nname=Anna;\nmsg=I am here;\n");
+            RunningProgram.waitFor(() => Array.Exists(NMS.load(), n => n.getMessage() == "I am here"), "the received message in the nms folder");
+            NMS got = Array.Find(NMS.load(), n => n.getMessage() == "I am here");
+            Assert.Equal("Anna", got.getName());
+            Assert.True(got.getLocation().isValid());
+            Assert.Contains(NMS.load(), n => n.getMessage() == "Earlier today");
+        }
+
+        [Fact]
+        public void KeyAssignedInSettingsRunsOnTheMap()
+        {
+            KeyAssign keys = KeyAssign.mInst;
+            RunningProgram.onUi(() => keys.onMenuItemSelected(null));
+            int cmd = Array.FindIndex(keys.mListCommands, c => c.getHelpInfo() == pelvabex.apps.common.HelpInfo.HelpSearch_Location);
+            Assert.True(cmd >= 0, "the commands list offers the location search");
+            RunningProgram.onUi(() =>
+            {
+                keys.mList.setSelectedIndex(cmd, true);
+                keys.commandAction(KeyAssign.CMD_ASSIGN, keys.mList);
+                ((Canvas)RunningProgram.current()).keyPressed(Canvas.KEY_NUM7);
+                GuiMaster.setLayerCanvasDisplay();
+            });
+            RunningProgram.onUi(() => GuiMaster.getInstance().mLayerCanvas.keyPressed(Canvas.KEY_NUM7));
+            Assert.Same(mApp.mSearchDialog, RunningProgram.current());
+        }
+
+        [Fact]
+        public void TourSearchOpens()
+        {
+            RunningProgram.onUi(() => TrackSearch.mThis.onMenuItemSelected(new java.lang.Integer(TrackSearch.MENU_ID_START)));
+            RunningProgram.waitFor(() => RunningProgram.current() is TrackSearchDialog, "the tour search dialog");
+            // the net properties came with the net maps, so the next tour search opens at once
+            Assert.True(pelvabex.map.MapLoader.hasMapProperties());
+        }
+
+        [Fact]
+        public void ProfileSavedFromSettingsLoadsBack()
+        {
+            PropertyManagerMe props = PropertyManagerMe.getInstance();
+            string profile = Path.Combine(mProgram.Data, "profile.txt");
+            RunningProgram.onUi(() =>
+            {
+                mApp.onMenuItemSelected(StringTable.mProperties);
+                props.setProperty(LifeTracking.PROPERTY_LIFE_TRACK_NAME, "Saved name");
+            });
+            RunningProgram.chooseMenu(StringTable.mPropertiesProfilSave);
+            RunningProgram.waitFor(() => File.Exists(profile), "the profile file");
+            RunningProgram.onUi(() =>
+            {
+                props.setProperty(LifeTracking.PROPERTY_LIFE_TRACK_NAME, "Changed name");
+                mApp.onMenuItemSelected(StringTable.mProperties);
+            });
+            RunningProgram.chooseMenu(StringTable.mPropertiesProfilLoad);
+            RunningProgram.waitFor(() => props.getProperty(LifeTracking.PROPERTY_LIFE_TRACK_NAME) == "Saved name", "the loaded profile");
+        }
+
+        [Fact]
+        public void LocationSearchListsTheRealDatabasesAndOffersTheNetSearch()
+        {
+            RunningProgram.onUi(() => mApp.onMenuItemSelected(StringTable.mCmdSearch));
+            ChoiceGroup dbs = mApp.mSearchDialog.mDBList;
+            Assert.Equal(1, dbs.size());
+            Assert.Equal("/net", dbs.getString(0));
+        }
+    }
+}
