@@ -327,12 +327,25 @@ namespace Tests.Start
         }
 
         [Fact]
-        public void TourSearchOpens()
+        public void TourSearchOpensAndSearchesTheTourHost()
         {
             RunningProgram.onUi(() => TrackSearch.mThis.onMenuItemSelected(new java.lang.Integer(TrackSearch.MENU_ID_START)));
             RunningProgram.waitFor(() => RunningProgram.current() is TrackSearchDialog, "the tour search dialog");
+            TrackSearchDialog dialog = (TrackSearchDialog)RunningProgram.current();
             // the net properties came with the net maps, so the next tour search opens at once
             Assert.True(pelvabex.map.MapLoader.hasMapProperties());
+            RunningProgram.onUi(() =>
+            {
+                dialog.mOfflineChoice.setSelectedIndex(0, false);
+                dialog.mSearchModeChoice.setSelectedIndex(pelvabex.track.tour.TrackDB.SEARCH_MODE_TOUR_NAME, true);
+                dialog.mLocationSearchField.setString("Alpha");
+                dialog.commandAction(TrackSearchDialog.CMD_SEARCH, dialog);
+            });
+            RunningProgram.waitFor(() => TrackSearchRequest.mLastSearch != null && TrackSearchRequest.mLastSearch.size() > 0, "the tour host's answer");
+            Hosts.Request search = mProgram.Hosts.find("/tours/DemoTrackSearch.jsp");
+            Assert.Equal("search.example", search.mHost);
+            Assert.True(TrackSearchRequest.mLastSearch.wasLastSearchOnline());
+            Assert.Equal(Hosts.TOUR, TrackSearchRequest.mLastSearch.getItem(0).mFromUrl);
         }
 
         [Fact]
