@@ -31,13 +31,19 @@ namespace java.util
             return new Calendar(zone);
         }
 
+        /// <summary>Fields set since the time was last computed (year, month, day, hour, minute, second, ms):
+        /// as in Java, the time is computed from them only when it is read.</summary>
+        private int[] mSet;
+
         public virtual Date getTime()
         {
+            complete();
             return new Date(mTime);
         }
 
         public virtual void setTime(Date date)
         {
+            mSet = null;
             mTime = date.getTime();
         }
 
@@ -55,6 +61,7 @@ namespace java.util
 
         private System.DateTime local()
         {
+            complete();
             System.DateTime utc = Epoch.AddMilliseconds(mTime);
             return System.DateTime.SpecifyKind(utc + mZone.GetUtcOffset(utc.ToLocalTime()), System.DateTimeKind.Unspecified);
         }
@@ -89,24 +96,38 @@ namespace java.util
             throw new System.IndexOutOfRangeException("field " + field);
         }
 
-        /// <summary>Sets one field; out-of-range values roll over into the next larger field, as a lenient Java Calendar does.</summary>
+        /// <summary>Sets one field; when the time is read, out-of-range values roll over into the next larger field,
+        /// as a lenient Java Calendar does.</summary>
         public virtual void set(int field, int value)
         {
-            System.DateTime t = local();
-            int year = t.Year, month = t.Month - 1, day = t.Day, hour = t.Hour, minute = t.Minute, second = t.Second, ms = t.Millisecond;
+            if (mSet == null)
+            {
+                System.DateTime t = local();
+                mSet = new int[] { t.Year, t.Month - 1, t.Day, t.Hour, t.Minute, t.Second, t.Millisecond };
+            }
             switch (field)
             {
-                case YEAR: year = value; break;
-                case MONTH: month = value; break;
-                case DAY_OF_MONTH: day = value; break;
-                case HOUR_OF_DAY: hour = value; break;
-                case HOUR: hour = (hour >= 12 ? 12 : 0) + value; break;
-                case AM_PM: hour = hour % 12 + (value == PM ? 12 : 0); break;
-                case MINUTE: minute = value; break;
-                case SECOND: second = value; break;
-                case MILLISECOND: ms = value; break;
+                case YEAR: mSet[0] = value; break;
+                case MONTH: mSet[1] = value; break;
+                case DAY_OF_MONTH: mSet[2] = value; break;
+                case HOUR_OF_DAY: mSet[3] = value; break;
+                case HOUR: mSet[3] = (mSet[3] >= 12 ? 12 : 0) + value; break;
+                case AM_PM: mSet[3] = mSet[3] % 12 + (value == PM ? 12 : 0); break;
+                case MINUTE: mSet[4] = value; break;
+                case SECOND: mSet[5] = value; break;
+                case MILLISECOND: mSet[6] = value; break;
                 default: throw new java.lang.IllegalArgumentException("field " + field);
             }
+        }
+
+        private void complete()
+        {
+            if (mSet == null)
+            {
+                return;
+            }
+            int year = mSet[0], month = mSet[1], day = mSet[2], hour = mSet[3], minute = mSet[4], second = mSet[5], ms = mSet[6];
+            mSet = null;
             System.DateTime l = new System.DateTime(1, 1, 1).AddYears(year - 1).AddMonths(month).AddDays(day - 1)
                 .AddHours(hour).AddMinutes(minute).AddSeconds(second).AddMilliseconds(ms);
             // local -> UTC with the offset in force at that local time
