@@ -79,15 +79,22 @@ namespace pelvabex.track
         }
 
         /// <summary>
-        /// Reads the track from a .trk file. A recording track continues the points of the file;
-        /// with minimize a long displayed track drops points that lie on a straight line.
+        /// Reads the track from a .trk or .gpx file. A recording track continues the points of the
+        /// file; with minimize a long displayed track drops points that lie on a straight line.
         /// </summary>
         public Track(bool recording, string file, bool minimize)
         {
             init(recording, 0);
             mTrackName = file;
             mMinimize = minimize;
-            load(FileIo.getFileData(file));
+            if (pelvabex.track.importexport.TrackImporterGpx.isGpx(file))
+            {
+                loadGpx(file);
+            }
+            else
+            {
+                load(FileIo.getFileData(file));
+            }
         }
 
         /// <summary>Reads the track from a stream holding a .trk file (e.g. the tour.trk of a tour).</summary>
@@ -171,6 +178,23 @@ namespace pelvabex.track
             if (name != null && name.Length > 0)
             {
                 mPrintName = name;
+            }
+            mTrackData.hasNoTrackInfo = true;
+            finishPoints();
+        }
+
+        /// <summary>
+        /// Reads a .gpx file (a name "a#2.gpx" reads its second track); the points then enter the
+        /// track as those of a .trk file do, so that its statistics are the same.
+        /// </summary>
+        public virtual void loadGpx(string file)
+        {
+            new pelvabex.track.importexport.TrackImporterGpx().load(this, file);
+            VectorNS points = mTrackData.mPoints;
+            mTrackData.initAddQualifiedPoint();
+            for (int i = 0; i < points.size(); i++)
+            {
+                addPoint((TrackPoint)points.elementAt(i), mRecording);
             }
             mTrackData.hasNoTrackInfo = true;
             finishPoints();

@@ -49,10 +49,10 @@ namespace pelvabex.util
             int minute = intFromString(xmlDataTime, 14, 2);
             int sec = intFromString(xmlDataTime, 17, 2);
 
-            // Anything after the seconds is not read, including a zone suffix. The fields are
-            // applied in the time zone that Calendar.getInstance() uses, and milliseconds are
-            // forced to 0.
-            return createDate(year, month, day, hour, minute, sec, 0);
+            // Anything after the seconds is not read, including a zone suffix: the time is UTC,
+            // as date2str and time2str write it. Milliseconds are forced to 0. Calendar counts
+            // the months from 0.
+            return createDate(year, month - 1, day, hour, minute, sec, 0);
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace pelvabex.util
         public static Date createDate(int year, int month, int day, int hour,
             int minute, int second, int millisecond)
         {
-            // The calendar starts at the current time, so each field left unset keeps its current
-            // value. Any negative value counts as unset, not only NOT_SET. With every argument
-            // NOT_SET the result is the current time.
-            Calendar cal = Calendar.getInstance();
+            // The values are UTC. The calendar starts at the current time, so each field left
+            // unset keeps its current value. Any negative value counts as unset, not only NOT_SET.
+            // With every argument NOT_SET the result is the current time.
+            Calendar cal = Calendar.getInstance(TimeZoneJava.getTimeZone("GMT"));
 
             if (year >= 0)
             {

@@ -99,14 +99,14 @@ namespace pelvabex.track.importexport
                     TrackPoint point = (TrackPoint)td.mPoints.elementAt(i);
 
                     // A separator point first writes out the segment collected so far. A copy of
-                    // its position, without text, then starts the next segment. If the separator
-                    // is the very first point, an empty segment is written.
+                    // it (position and time), without text, then starts the next segment. If the
+                    // separator is the very first point, an empty segment is written.
                     if (point.isNewSegmentSeparator())
                     {
                         gpxWritePoints(pstream, track_points, true, hasAlt);
                         track_points.clear();
 
-                        TrackPoint p = new TrackPoint(new Coordinate(point.getLatitude(), point.getLongitude(), point.getAltitude()), null, null);
+                        TrackPoint p = new TrackPoint(point, null, null);
                         track_points.addElement(p);
                     }
                     else if (point.hasMetaInfo() && point.getMetaInfoText().Length > 0)
@@ -117,6 +117,12 @@ namespace pelvabex.track.importexport
                     {
                         track_points.addElement(point);
                     }
+                }
+
+                // The track's own way points join the named points.
+                for (int i = 0; i < td.mWaypoints.size(); i++)
+                {
+                    metapoints.addElement(td.mWaypoints.elementAt(i));
                 }
 
                 // Writes the last open segment. A track with no separators comes out as one
