@@ -27,8 +27,8 @@ namespace pelvabex.poi
 		private void  initMembers()
 		{
 			// Reused runnables, so repeated reload and repaint requests need no new objects.
-			mParamsGetPois = new Runnable2RunnableWithParams(this, new java.lang.Integer(ACTION_GET_POIS));
-			mParamsRepaint = new Runnable2RunnableWithParams(this, new java.lang.Integer(ACTION_REPAINT));
+			mParamsGetPois = new Runnable2RunnableWithParams(this, new java.lang.Integer(ACTION_GET_POIS), null, null);
+			mParamsRepaint = new Runnable2RunnableWithParams(this, new java.lang.Integer(ACTION_REPAINT), null, null);
 			
 			mClipOpenedTrack = new TrackClipping();
 			mResultTrack = new Track(true);
