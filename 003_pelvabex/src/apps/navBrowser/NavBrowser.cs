@@ -628,9 +628,18 @@ namespace pelvabex.apps.navBrowser
 			return mRecordState;
 		}
 
+		/// <summary>
+		/// A track of a file enters the history: a tour (in a .pk package) as a TourEntry, any
+		/// other track as a TrackEntry.
+		/// </summary>
 		public virtual void openTrackApp(Track track, bool showMessages, OpenTrackReason reason)
 		{
 			mMapLayer.setTrack(track);
+			if (track != null && track.getName() != null)
+			{
+				int pk = track.getName().IndexOf(".pk", StringComparison.Ordinal);
+				HistoryManager.mInstance.add(pk == -1 ? (IHistoryEntry)new TrackEntry(track.getName()) : new TourEntry(track.getName().Substring(0, pk + 3)));
+			}
 			if (track != null && reason.shouldCallSetLocation() && track.getTrackPointCount() > 0)
 			{
 				mMapLayer.setLocationWithReason(SetLocationReason.OpenTrack, track.getTrackPoint(0));
