@@ -54,7 +54,7 @@ namespace Tests.Map
         }
 
         /// <summary>A version 3 manifest (default projection) and its JPEG tiles map_c_r.npg.</summary>
-        private static void writeMap(string dir, string name, int w, int h, double lon0, double lon1, int cols, int rows)
+        internal static void writeMap(string dir, string name, int w, int h, double lon0, double lon1, int cols, int rows)
         {
             Directory.CreateDirectory(Path.Combine(dir, "tiles"));
             string refs = string.Format(System.Globalization.CultureInfo.InvariantCulture,

@@ -7,12 +7,17 @@ using System.Text;
 using System.Threading;
 using javax.microedition.lcdui;
 using pelvabex.apps.navBrowser;
+using pelvabex.apps.common;
 using pelvabex.gui;
+using pelvabex.history;
 using pelvabex.lang;
+using pelvabex.location;
+using pelvabex.map;
 using pelvabex.nms;
 using pelvabex.plugins.KeyAssign;
 using pelvabex.plugins.LifeTracking;
 using pelvabex.plugins.TrackSearch;
+using pelvabex.poi;
 using pelvabex.util;
 using Xunit;
 using Path = System.IO.Path;
@@ -376,6 +381,35 @@ namespace Tests.Start
             ChoiceGroup dbs = mApp.mSearchDialog.mDBList;
             Assert.Equal(1, dbs.size());
             Assert.Equal("/net", dbs.getString(0));
+        }
+
+        [Fact]
+        public void OpenedGpxTrackShowsItsWayPointAndTrackTourAndPlaceStayInTheHistory()
+        {
+            HistoryManager.mInstance.removeAll();
+            Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Test"), "Test", 256, 256, 11.0, 11.015, 1, 1);
+            File.WriteAllText(Path.Combine(mProgram.Data, "tracks", "hike.gpx"),
+                "<gpx version=\"1.1\"><wpt lat=\"47.0015\" lon=\"11.0005\"><time>2011-03-13T07:20:00Z</time><name>Hütte</name></wpt>"
+                + "<trk><trkseg><trkpt lat=\"47.0\" lon=\"11.0\"><ele>600</ele><time>2011-03-13T07:10:00Z</time></trkpt>"
+                + "<trkpt lat=\"47.001\" lon=\"11.0\"><ele>610</ele><time>2011-03-13T07:11:00Z</time></trkpt></trkseg></trk></gpx>");
+            string tracks = mApp.getDirectory(Application.DIR_TRACKS);
+            RunningProgram.onUi(() => mApp.openMap(MapAtlas.findMapByNickname(MapAtlas.getMaps(3), "Test"), new Coordinate(47.0, 11.0, 0f), IMapLayerImpl.EMapType.MAP_TYPE_2D));
+            RunningProgram.onUi(() => mApp.mTrackDialog.openTrack(new pelvabex.track.Track(false, tracks + "hike.gpx", true)));
+            // the track's way point comes onto the map's points by a reload in the background
+            pelvabex.track.TrackPoint hut = mApp.getOpenedTrackApp().getWayPoint(0);
+            RunningProgram.waitFor(() => PoiProvider.getInstance().getLastPois().getWayPoints().contains(hut), "the track's way point on the map");
+
+            RunningProgram.onUi(() => mApp.mTrackDialog.openTrack(new pelvabex.track.Track(false, mApp.getDirectory(Application.DIR_TOUR) + "Gipfel_2.pk/tour.trk")));
+            RunningProgram.onUi(() => mApp.mSearchDialog.gotoLocation("Bach", new Coordinate(47.005, 11.007, 0f)));
+            RunningProgram.onUi(() => mApp.closeTrackApp());
+
+            // the next start reads what this one wrote
+            HistoryManager next = new HistoryManager();
+            Assert.Equal(3, next.getEntryCount());
+            Assert.Equal("Bach", next.getEntry(0).getName());
+            Assert.InRange(((LocationEntry)next.getEntry(0)).getLocation().getLatitude(), 47.0049, 47.0051);
+            Assert.Equal("Gipfel", Assert.IsType<TourEntry>(next.getEntry(1)).getName());
+            Assert.Equal(tracks + "hike.gpx", Assert.IsType<TrackEntry>(next.getEntry(2)).getTrackFileName());
         }
     }
 }
