@@ -181,8 +181,10 @@ namespace javax.microedition.io
             write(b, 0, b.Length);
         }
 
+        /// <summary>After close nothing is left to flush (as Java's file streams, no error).</summary>
         public override void flush()
         {
+            if (mClosed) return;
             try { mStream.Flush(); }
             catch (System.IO.IOException e) { throw new java.io.IOException(e.Message); }
             catch (ObjectDisposedException e) { throw new java.io.IOException(e.Message); }
