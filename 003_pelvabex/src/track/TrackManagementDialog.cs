@@ -590,8 +590,12 @@ public abstract class TrackManagementDialog : java.lang.ObjectJava
 			loadTask.track.setMirror(selectDlg.mirrorTrack);
 			
 			my_this.This.openTrack(loadTask.track);
-			// The track is renamed using its details after it has been opened.
+			// The track is renamed using its details after it has been opened; the history then
+			// names the file as it is called now.
+			string opened = loadTask.track.getName();
 			TrackUtil.renameTrackWithDetail(loadTask.track, false);
+			if (!opened.Equals(loadTask.track.getName()))
+				pelvabex.history.HistoryManager.mInstance.add(new pelvabex.history.TrackEntry(loadTask.track.getName()));
 		}
 		
 		public override void show()
