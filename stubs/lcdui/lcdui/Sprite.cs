@@ -4,14 +4,18 @@ namespace javax.microedition.lcdui
 {
     public class Sprite
     {
-        public const int TRANS_NONE = 0;
-        public const int TRANS_MIRROR_ROT180 = 1;
-        public const int TRANS_MIRROR = 2;
-        public const int TRANS_ROT180 = 3;
-        public const int TRANS_MIRROR_ROT270 = 4;
-        public const int TRANS_ROT90 = 5;
+        // The turns have the values of the platform the program was converted for, which its
+        // code passes as numbers: 4 none, 7 a quarter turn clockwise, 5 a half turn, 6 three
+        // quarters (Compass.NORTH and the map's orientations). The mirrored ones are never
+        // passed as numbers.
+        public const int TRANS_NONE = 4;
+        public const int TRANS_ROT90 = 7;
+        public const int TRANS_ROT180 = 5;
         public const int TRANS_ROT270 = 6;
-        public const int TRANS_MIRROR_ROT90 = 7;
+        public const int TRANS_MIRROR = 0;
+        public const int TRANS_MIRROR_ROT90 = 1;
+        public const int TRANS_MIRROR_ROT180 = 2;
+        public const int TRANS_MIRROR_ROT270 = 3;
     }
 }
 
