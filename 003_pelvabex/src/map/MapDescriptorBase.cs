@@ -206,8 +206,11 @@ namespace pelvabex.map {
             return null;
         }
 
+        /// <summary>
+        /// The name the map lists show and group by: the nickname.
+        /// </summary>
         public virtual String getMapName() {
-            return null;
+            return getName();
         }
 
         ////////////////////////////////////////////////////////////////////
