@@ -63,6 +63,11 @@ namespace pelvabex.map {
         public pelvabex.location.Coordinate mCoor;
 
         public Hashtable<string, string> mMapGroups;
+        /// <summary>
+        /// The rows of the list as addMaps made them (their mId is the index in the maps it was
+        /// given, group rows have ids past them).
+        /// </summary>
+        public java.util.Vector mRows = new java.util.Vector();
         public bool mCanceled;
         public MapGroupDialog mMapGroupDialog;
         public const String PROPERTY_MAPS_HASH = "maps_hash";
@@ -338,9 +343,32 @@ namespace pelvabex.map {
 		}
 
 		/// <summary>
+		/// The map a row shows, null for a group row or a row that shows no map.
+		/// </summary>
+		public virtual MapDescriptorBase getRowMap(int row) {
+			if (row < 0 || row >= mRows.size() || mGpsMaps == null) {
+				return null;
+			}
+			int id = ((ListItem)mRows.elementAt(row)).mId;
+			return id >= 0 && id < mGpsMaps.Length ? mGpsMaps[id] : null;
+		}
+
+		/// <summary>
+		/// The row that shows the map of index mapIdx, -1 when there is none.
+		/// </summary>
+		public virtual int getMapRow(int mapIdx) {
+			for (int i = 0; i < mRows.size(); i++) {
+				if (((ListItem)mRows.elementAt(i)).mId == mapIdx) {
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		/// <summary>
 		/// Every command is ignored while mLockUI is set, which covers progress display and
-		/// reloads. The selected index is read before that check and is used as both list row and
-		/// mGpsMaps index.
+		/// reloads. The selected index is read before that check; the map of the selected row
+		/// is the one the row shows.
 		/// </summary>
 		public virtual void commandAction(Command c, Displayable d) {
             MapManagementDialog This_xx_MapManagementDialog_0 = this;
@@ -396,11 +424,10 @@ namespace pelvabex.map {
 				closeMap(true);
 				return;
 			}
-			// Only list rows past mReloadIdx and within mGpsMaps count as maps; any other command
-			// on other rows falls through without action. The index is used directly into
-			// mGpsMaps, so it assumes list rows and array entries line up.
-			if (mGpsMaps.Length > selIdx && selIdx > mReloadIdx) {
-                MapDescriptorBase mapDesc = mGpsMaps[selIdx];
+			// Only rows past mReloadIdx that show a map count; any other command on other rows
+			// falls through without action.
+			MapDescriptorBase mapDesc = getRowMap(selIdx);
+			if (mapDesc != null && selIdx > mReloadIdx) {
                 if (c == mDelCommand || c == mDelCommandCache) {
                     // The map that is currently open cannot be deleted; the user only gets an info
                     // alert.
@@ -512,6 +539,7 @@ namespace pelvabex.map {
 
         public virtual void showProgress() {
             deleteAll();
+            mRows = new java.util.Vector();
             append(StringTable.mWaiting, Icons.getDialogIcon("hourglass.png"));
             show(false);
             mLockUI = true;
@@ -525,14 +553,17 @@ namespace pelvabex.map {
 		/// </summary>
 		public virtual void addMaps(MapDescriptorBase[] maps) {
             VectorNS<MapTreeNode> mapTreeList = MapTreeNode.createSortedTree(mMapGroups, maps);
+            mRows = new java.util.Vector();
             foreach (MapTreeNode mapNode in mapTreeList) {
                 ListItem listItem = createListItem(mapNode);
                 if (listItem != null) {
                     this.appendEx(listItem);
+                    mRows.addElement(listItem);
                     foreach (MapTreeNode childNode in mapNode.mChilds) {
                         ListItem childItem = createListItem(childNode);
                         childItem.mParent = listItem;
                         this.appendEx(childItem);
+                        mRows.addElement(childItem);
                     }
                 }
             }
@@ -1032,12 +1063,14 @@ namespace pelvabex.map {
                 } else {
                     This_xx_MapManagementDialog_0.mThis.setTicker(null);
                 }
-                if (mErr == null) {
-                    if (show_dialog) {
-                        This_xx_MapManagementDialog_0.mThis.show(true);
-                    }
-                } else {
+                // The maps that loaded are listed also when some descriptors were faulty; the
+                // error about those is shown over the list.
+                if (show_dialog) {
+                    This_xx_MapManagementDialog_0.mThis.show(true);
+                } else if (mErr != null) {
                     This_xx_MapManagementDialog_0.hide();
+                }
+                if (mErr != null) {
                     Log.logError(mErr.ToString());
                 }
                 // A cancel is logged even after a successful load, with mErr possibly null.
@@ -1076,7 +1109,7 @@ namespace pelvabex.map {
             }
 
             /// <summary>
-            /// Row i is assumed to be map i; the icons mark containment of mCoor and the opened
+            /// Each map's row gets its icon, which marks containment of mCoor and the opened
             /// map. Groups that contain the location are collected, and their group rows get an
             /// active icon when found by name.
             /// </summary>
@@ -1097,7 +1130,10 @@ namespace pelvabex.map {
                         contains = adsMapStub.containsLocation(This_xx_MapManagementDialog_0.mCoor);
                     }
                     string name = adsMapStub.getMapName();
-                    This_xx_MapManagementDialog_0.set(i, name, Icons.getMapDialogIcon(false, contains, selected));
+                    int row = This_xx_MapManagementDialog_0.getMapRow(i);
+                    if (row >= 0) {
+                        This_xx_MapManagementDialog_0.set(row, name, Icons.getMapDialogIcon(false, contains, selected));
+                    }
                     if (groups != null) {
                         if (contains) {
                             string mGroup = This_xx_MapManagementDialog_0.getMapGroupsStr(name);
