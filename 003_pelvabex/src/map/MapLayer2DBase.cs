@@ -618,6 +618,10 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 		MapDescriptorBase descE = mDescBase;
 		if (dc is MapDescriptor) {
 			desc = (MapDescriptor)dc;
+			// A map of its own (no level of the opened atlas) becomes the opened map.
+			if (desc.mAtlas == null) {
+				descE = desc;
+			}
 			if (mDescBase != null) {
 				mDescBase.getPreScale();
 			}
@@ -1652,9 +1656,14 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 		return null;
 	}
 
+	/// <summary>
+	/// Centres the map on the coordinate, or without one on the map pixel (x, y).
+	/// </summary>
 	public static void waitForLocationPixelAndCoordinate(Map m, int x, int y, bool blocking, Coordinate point) {
 		if (point != null) {
 			m.setLocation(point);
+		} else {
+			m.waitForLocation(x, y, blocking);
 		}
 	}
 
