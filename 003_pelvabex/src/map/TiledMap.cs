@@ -8,7 +8,7 @@ namespace pelvabex.map
 	/// <summary>
 	/// Tile cache and loader under MapBase. A tiled map (TiledColumns/Rows set) is cut into tile
 	/// images named by the descriptor; the views for an anchor are the whole tiles that the view
-	/// rectangle touches, placed relative to it (mSize is then the cache size). A map that is one
+	/// rectangle touches, placed on the screen in its middle (mSize is then the cache size). A map that is one
 	/// image gives a single region view of that image (mSize 0). In blocking mode getViews loads
 	/// missing tiles at once; in non-blocking mode a loader thread fetches them and tells the
 	/// listener, and the views show no image until then.
@@ -47,6 +47,10 @@ namespace pelvabex.map
 		public java.lang.Thread mLoader;
 		public bool mLoading;
 		public int[] mLastRange;
+		/// <summary>
+		/// The views last handed out; a tile that arrives later is put into its view.
+		/// </summary>
+		public TiledView[] mViews;
 		public object mLock = new object();
 
 		public TiledMap(int width, int height, bool multi, bool nonBlocking, MapDescriptor desc)
@@ -209,6 +213,10 @@ namespace pelvabex.map
 				return getSingleView(x, y, views);
 			int[] r = getRange(x, y);
 			mLastRange = r;
+			// The views are placed on the screen, which lies in the middle of the view buffer
+			// (a square buffer reaches past the short sides of an oblong screen).
+			int sx = x + Math.Max(0, mViewWidth - MapComponentAdapter.mWidth) / 2;
+			int sy = y + Math.Max(0, mViewHeight - MapComponentAdapter.mHeight) / 2;
 			int n = (r[2] - r[0] + 1) * (r[3] - r[1] + 1);
 			if (views == null || views.Length != n)
 				views = new TiledView[n];
@@ -229,14 +237,15 @@ namespace pelvabex.map
 					v.mY = 0;
 					v.mWidth = mImageWidth;
 					v.mHeight = mImageHeight;
-					v.mXPosition = col * mImageWidth - x;
-					v.mYPosition = row * mImageHeight - y;
+					v.mXPosition = col * mImageWidth - sx;
+					v.mYPosition = row * mImageHeight - sy;
 					v.mAnchor = (row == r[1] ? 0 : 2) + (col == r[0] ? 0 : 1);
 					v.mImage = getTile(col, row);
 					i++;
 				}
 			}
 			evict(r);
+			mViews = views;
 			return views;
 		}
 
@@ -365,8 +374,8 @@ namespace pelvabex.map
 		}
 
 		/// <summary>
-		/// Loader thread: fetches the queued tiles and tells the listener after each one; it ends
-		/// when the queue is empty.
+		/// Loader thread: fetches the queued tiles, puts each into its view and tells the listener
+		/// after each one; it ends when the queue is empty.
 		/// </summary>
 		public virtual void run()
 		{
@@ -386,7 +395,14 @@ namespace pelvabex.map
 					mQueue.removeElementAt(0);
 					mLoading = true;
 				}
-				loadAndStore(q[0], q[1]);
+				MapDescriptor desc = mDesc;
+				Image img = loadAndStore(q[0], q[1]);
+				TiledView[] views = desc == mDesc ? mViews : null;
+				for (int i = 0; img != null && views != null && i < views.Length; i++)
+				{
+					if (views[i] != null && views[i].mCol == q[0] && views[i].mRow == q[1])
+						views[i].mImage = img;
+				}
 				TileListener l = mListener;
 				if (l != null)
 					l.notifyTiled();
@@ -441,6 +457,7 @@ namespace pelvabex.map
 				mFailed.clear();
 				mQueue.removeAllElements();
 				mLastRange = null;
+				mViews = null;
 			}
 		}
 
