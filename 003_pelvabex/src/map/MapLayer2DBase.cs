@@ -1657,11 +1657,12 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 	}
 
 	/// <summary>
-	/// Centres the map on the coordinate, or without one on the map pixel (x, y).
+	/// Centres the newly set map on the coordinate, or without one on the map pixel (x, y), as
+	/// its first anchor (which a map just set takes only from waitForLocation).
 	/// </summary>
 	public static void waitForLocationPixelAndCoordinate(Map m, int x, int y, bool blocking, Coordinate point) {
 		if (point != null) {
-			m.setLocation(point);
+			m.waitForLocation(point, blocking);
 		} else {
 			m.waitForLocation(x, y, blocking);
 		}
