@@ -2009,6 +2009,14 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 				}
 				return;
 			}
+			case MapBase.NEXT_MAP: {
+				// The view reached the map's edge: the map that covers the location there opens.
+				NextMap next = mLayer.mNextMap;
+				next.mMapInit = next.mMaps == null;
+				next.mLocation = getLocation();
+				next.start();
+				return;
+			}
 			}
 		}
 
