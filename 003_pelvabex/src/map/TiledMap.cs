@@ -217,13 +217,15 @@ namespace pelvabex.map
 			// (a square buffer reaches past the short sides of an oblong screen).
 			int sx = x + Math.Max(0, mViewWidth - MapComponentAdapter.mWidth) / 2;
 			int sy = y + Math.Max(0, mViewHeight - MapComponentAdapter.mHeight) / 2;
-			int n = (r[2] - r[0] + 1) * (r[3] - r[1] + 1);
+			// The views cover the whole view also past the map's edges; those get no image.
+			int[] vr = { floorDiv(x, mImageWidth), floorDiv(y, mImageHeight), floorDiv(x + mViewWidth - 1, mImageWidth), floorDiv(y + mViewHeight - 1, mImageHeight) };
+			int n = (vr[2] - vr[0] + 1) * (vr[3] - vr[1] + 1);
 			if (views == null || views.Length != n)
 				views = new TiledView[n];
 			int i = 0;
-			for (int row = r[1]; row <= r[3]; row++)
+			for (int row = vr[1]; row <= vr[3]; row++)
 			{
-				for (int col = r[0]; col <= r[2]; col++)
+				for (int col = vr[0]; col <= vr[2]; col++)
 				{
 					TiledView v = views[i];
 					if (v == null)
@@ -239,14 +241,20 @@ namespace pelvabex.map
 					v.mHeight = mImageHeight;
 					v.mXPosition = col * mImageWidth - sx;
 					v.mYPosition = row * mImageHeight - sy;
-					v.mAnchor = (row == r[1] ? 0 : 2) + (col == r[0] ? 0 : 1);
-					v.mImage = getTile(col, row);
+					v.mAnchor = (row == vr[1] ? 0 : 2) + (col == vr[0] ? 0 : 1);
+					bool inMap = col >= 0 && row >= 0 && col * mImageWidth < mWidth && row * mImageHeight < mHeight;
+					v.mImage = inMap ? getTile(col, row) : null;
 					i++;
 				}
 			}
 			evict(r);
 			mViews = views;
 			return views;
+		}
+
+		public static int floorDiv(int a, int b)
+		{
+			return a >= 0 ? a / b : -((-a + b - 1) / b);
 		}
 
 		/// <summary>
