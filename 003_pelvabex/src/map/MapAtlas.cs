@@ -297,8 +297,8 @@ namespace pelvabex.map
 		/// The installed maps (TYPE_MAP) and atlases (TYPE_ATLAS) of the maps and atlas folders; with
 		/// TYPE_NET also the net maps of the net properties package (TYPE_ONLINE reads that package
 		/// again). TYPE_LIC keeps only maps that can be opened, TYPE_3D only maps with 3D material,
-		/// TYPE_HEIGHT only height maps. Maps that are a level of a listed atlas are not listed
-		/// alone. Descriptors that fail to load are left out and their errors appended to errors.
+		/// TYPE_HEIGHT only height maps. Maps that are a level of an atlas (local or net) are not
+		/// listed alone. Descriptors that fail to load are left out and their errors appended to errors.
 		/// </summary>
 		public static MapDescriptorBase[] getMaps(int flags, StringBuffer errors)
 		{
@@ -343,10 +343,21 @@ namespace pelvabex.map
 					if ((flags & TYPE_ONLINE) != 0)
 						NetMapDescriptors.initStatic();
 					NetMapDescriptors net = NetMapDescriptors.getInstance();
+					MapDescriptorBase[] netAtlases = net.getMapAtlas();
 					if ((flags & TYPE_ATLAS) != 0)
-						addAll(result, net.getMapAtlas());
+						addAll(result, netAtlases);
 					if ((flags & TYPE_MAP) != 0)
-						addAll(result, net.getMapDescriptors());
+					{
+						java.util.Vector na = new java.util.Vector();
+						for (int i = 0; i < netAtlases.Length; i++)
+							na.addElement(netAtlases[i]);
+						MapDescriptorBase[] netMaps = net.getMapDescriptors();
+						for (int i = 0; i < netMaps.Length; i++)
+						{
+							if (!isLevelOf((MapDescriptor)netMaps[i], na))
+								result.addElement(netMaps[i]);
+						}
+					}
 				}
 				catch (Exception e)
 				{
@@ -422,14 +433,18 @@ namespace pelvabex.map
 			getMapReferences();
 		}
 
+		/// <summary>
+		/// Whether the map is a level of one of the atlases: its manifest is one of their levels'.
+		/// </summary>
 		public static bool isLevelOf(MapDescriptor m, java.util.Vector atlases)
 		{
 			for (int i = 0; i < atlases.size(); i++)
 			{
-				MapReference[] refs = ((MapAtlas)atlases.elementAt(i)).mMapReferences;
+				MapAtlas atlas = (MapAtlas)atlases.elementAt(i);
+				MapReference[] refs = atlas.mMapReferences;
 				for (int j = 0; j < refs.Length; j++)
 				{
-					if (refs[j].getMap() == m)
+					if (refs[j].getMap() == m || atlas.getLevelManifest(refs[j]).Equals(m.getFilePath()))
 						return true;
 				}
 			}
