@@ -26,7 +26,10 @@ namespace pelvabex.map {
     }
     public int mRot;
     public bool mDestroyed = false;
-    public bool mCreated = false;
+    /// <summary>
+    /// No native view stands behind this map, so it counts as created once it is made.
+    /// </summary>
+    public bool mCreated = true;
     public double mAccelX = 0;
     public double mAccelY = 0;
     public double mAccelZ = 0;

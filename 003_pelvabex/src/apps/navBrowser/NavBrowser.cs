@@ -526,8 +526,8 @@ namespace pelvabex.apps.navBrowser
 
 		/// <summary>
 		/// 2D maps open in the 2D layer, 3D and vector maps in the 3D layer, made when first asked
-		/// for; the layer that is not used is closed and hidden. The opened map is remembered for
-		/// the next start.
+		/// for; the layer that is not used is closed and hidden, and the map screen is given the
+		/// layer in use. The opened map is remembered for the next start.
 		/// </summary>
 		public virtual bool openMap(MapDescriptorBase desc, Coordinate point, IMapLayerImpl.EMapType type)
 		{
@@ -540,13 +540,19 @@ namespace pelvabex.apps.navBrowser
 				}
 				layer = mMap3D;
 			}
-			if (layer != mMapLayer)
+			bool switched = layer != mMapLayer;
+			if (switched)
 			{
 				mMapLayer.closeAndHide();
 				mMapLayer = layer;
 				((CanvasLayer)layer).showDisplayable();
 			}
 			bool opened = layer.open(desc, point);
+			if (switched)
+			{
+				// The map screen's menus and options follow the layer that shows the map now.
+				mGui.setMap(layer, false);
+			}
 			if (opened && desc != null && desc.mMapNickName != null)
 			{
 				PropertyManagerMe.getInstance().setProperty(PROPERTY_LAST_MAP, desc.mMapNickName);
