@@ -53,7 +53,7 @@ namespace pelvabex.gui
             g.setColor(0xffffff);
             g.setFont(GuiMaster.FONT_MEDIUM);
             int dy = (height - GuiMaster.FONT_MEDIUM.getHeight()) / 2;
-            g.drawString(label, x + width / 2, y + dy, Graphics.TOP | Graphics.LEFT);
+            g.drawString(label, x + width / 2, y + dy, Graphics.TOP | Graphics.HCENTER);
         }
 
         // implements Component

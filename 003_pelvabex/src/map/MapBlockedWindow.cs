@@ -45,7 +45,7 @@ namespace pelvabex.map
             g.fillRoundRect(mBorderX, mBorderY, w, h, rr, rr);
 
             g.setColor(0xffffff);
-            mText.draw(g, mWidth / 2, mBorderY + 30, Graphics.TOP | Graphics.LEFT);
+            mText.draw(g, mWidth / 2, mBorderY + 30, Graphics.TOP | Graphics.HCENTER);
 
             base.draw(g);
             return true;
