@@ -411,5 +411,49 @@ namespace Tests.Start
             Assert.Equal("Gipfel", Assert.IsType<TourEntry>(next.getEntry(1)).getName());
             Assert.Equal(tracks + "hike.gpx", Assert.IsType<TrackEntry>(next.getEntry(2)).getTrackFileName());
         }
+
+        [Fact]
+        public void MapChosenInTheMapDialogShowsItsTilesOnTheCanvas()
+        {
+            // a map of 2 x 2 tiles, and an atlas that the dialog's list has before it but shows after it
+            Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Aaa"), "Aaa", 512, 512, 12.0, 12.03, 2, 2);
+            Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Zzz", "z0"), "Zzz0", 256, 256, 13.0, 13.015, 1, 1);
+            File.WriteAllText(Path.Combine(mProgram.Data, "maps", "Zzz", "atlas.mf"), "Version=3\nType=2\nMapNickName=Zzz\nMapIcon=l_map.png\nmapName0=z0\nmapType0=1:25000\n");
+            int maps = -1;
+            for (int i = 0; i < mApp.mMainMenu.size(); i++)
+                if (mApp.mMainMenu.getString(i) == StringTable.mCmdMaps)
+                    maps = i;
+            RunningProgram.onUi(() => mApp.mMainMenu.execute(maps));
+            MapManagementDialog dialog = mApp.mMapDialog;
+            int row = -1;
+            RunningProgram.waitFor(() =>
+            {
+                RunningProgram.onUi(() =>
+                {
+                    row = -1;
+                    if (RunningProgram.current() == dialog && !dialog.mLockUI)
+                        for (int i = 0; i < dialog.size(); i++)
+                            if (dialog.getString(i) == "Aaa") row = i;
+                });
+                return row >= 0;
+            }, "the map's row in the map dialog");
+            RunningProgram.onUi(() =>
+            {
+                dialog.setSelectedIndex(row, true);
+                dialog.commandAction(MapManagementDialog.mSelCommand, dialog);
+            });
+
+            // the map opens centred: the corner of its four tiles lies in the middle of the canvas
+            LayerCanvas canvas = GuiMaster.getInstance().mLayerCanvas;
+            int w = canvas.getWidth(), h = canvas.getHeight();
+            Image shot = Image.createImage(w, h);
+            RunningProgram.waitFor(() =>
+            {
+                RunningProgram.onUi(() => canvas.paint(shot.getGraphics()));
+                return Tests.Map.MapFixture.near(Tests.Map.MapFixture.pixel(shot, w / 2 - 30, h / 2 - 30), Tests.Map.MapFixture.TileColors[0])
+                    && Tests.Map.MapFixture.near(Tests.Map.MapFixture.pixel(shot, w / 2 + 30, h / 2 + 30), Tests.Map.MapFixture.TileColors[3]);
+            }, "the map's tiles on the canvas");
+            Assert.Equal("Aaa", mApp.mMapLayer.getOpenedMap().getName());
+        }
     }
 }
