@@ -941,7 +941,7 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 			}
 			mTrackPane.setEditable(false);
 		} else
-		if (mDesc != null && track != null && track.getTrackPointCount() > 0 && mDesc.containsLocation(track.getTrackPoints())) {
+		if (mDesc != null && track != null && (editable && track.getTrackPointCount() == 0 || track.getTrackPointCount() > 0 && mDesc.containsLocation(track.getTrackPoints()))) {
 			Executor.exec(new OpenTrackRunnable(track, editable, isInternal, this));
 		}
 		if (track != null && track.isSinglePoint()) {
@@ -1086,6 +1086,13 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 		
 		if (mRect.isEnabled()) {
 			if (mRect.pointerReleased(x, y)) {
+				repaint();
+				return true;
+			}
+		}
+		
+		if (mRouteSearch.isEnabled()) {
+			if (mRouteSearch.pointerReleased(x, y)) {
 				repaint();
 				return true;
 			}
@@ -2113,7 +2120,7 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 				mLayer.mTrackPane.setSelectable(false);						
 				// Only a single-point track with meta info becomes selectable. Other tracks opened
 				// without the reticle force orientation 4.
-				object singleMetaSegment = mTrack.getTrackPoint(0).getMetaInfoItem(0);
+				object singleMetaSegment = mEditable ? null : mTrack.getTrackPoint(0).getMetaInfoItem(0);
 				if (mEditable) {
 					mLayer.mTrackPane.setEditable(true);
 				} else if (mTrack.isSinglePoint() && singleMetaSegment != null) {
