@@ -777,7 +777,8 @@ namespace pelvabex.apps.navBrowser
 		}
 
 		/// <summary>
-		/// The destination is a one-point track opened on the map.
+		/// The destination is the one waypoint of a track opened on the map; the map draws the line
+		/// to it.
 		/// </summary>
 		public virtual void setLocationAsDestination(Coordinate c, OpenTrackReason reason)
 		{
@@ -786,8 +787,10 @@ namespace pelvabex.apps.navBrowser
 				return;
 			}
 			Track dest = new Track(false);
-			dest.addTrackPoint(new TrackPoint(c, StringTable.mCmdDest, null));
+			TrackPoint target = new TrackPoint(c, StringTable.mDestinationPoint, null);
+			dest.addTrackPoint(target);
 			openTrackApp(dest, false, reason);
+			mMapLayer.setAirway(target, true);
 		}
 
 		/// <summary>
@@ -950,13 +953,27 @@ namespace pelvabex.apps.navBrowser
 			}
 		}
 
-		public class TrackDialog : TrackManagementDialog
+		/// <summary>
+		/// Also the map layer's track state listener: it shows the drawing settings while a track is
+		/// edited.
+		/// </summary>
+		public class TrackDialog : TrackManagementDialog, ITrackStateListener
 		{
 			private readonly NavBrowser mOwner;
 
-			public TrackDialog(NavBrowser app) : base(null, app, app.mMap2D.getTrackDrawingSettingsHost())
+			public TrackDialog(NavBrowser app) : base(null, app, null)
 			{
 				mOwner = app;
+				app.mMap2D.setTrackStateListener(this);
+			}
+
+			/// <summary>
+			/// The settings act on the map layer's track pane, which the first opened map makes.
+			/// </summary>
+			public override void onTrackEditingEnabled(Track track, bool en)
+			{
+				mTrackDrawingSettingsHost = mOwner.mMap2D.getTrackDrawingSettingsHost();
+				base.onTrackEditingEnabled(track, en);
 			}
 
 			public override void hide()
