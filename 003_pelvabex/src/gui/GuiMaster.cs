@@ -240,9 +240,8 @@ namespace pelvabex.gui
 		}
 
 		/// <summary>
-		/// Shows the form as a widget; this display has no widget area, so it becomes the
-		/// current screen, and a form that does not listen to its own commands gets Back, which
-		/// hides it again.
+		/// Shows the form in the display's widget area, beside the map screen, which stays usable;
+		/// a form that does not listen to its own commands gets Back, which hides it again.
 		/// </summary>
 		public static void requestShowAsWidget(Displayable form)
 		{
@@ -251,7 +250,7 @@ namespace pelvabex.gui
 				form.addCommand(BACK_CMD);
 				form.setCommandListener(new HideWidgetListener());
 			}
-			getDefaultDisplay().setCurrent(form);
+			getDefaultDisplay().mDisplay.setWidget(form);
 		}
 
 		public class HideWidgetListener : java.lang.ObjectJava, CommandListener
@@ -263,14 +262,13 @@ namespace pelvabex.gui
 		}
 
 		/// <summary>
-		/// Hides the widget form shown with requestShowAsWidget: the layer canvas comes back if
-		/// the form is the current screen.
+		/// Takes the form shown with requestShowAsWidget away.
 		/// </summary>
 		public static void requestHideWidget(Displayable form)
 		{
-			if (getDefaultDisplay().getCurrent() == form)
+			if (getDefaultDisplay().mDisplay.getWidget() == form)
 			{
-				setLayerCanvasDisplay();
+				getDefaultDisplay().mDisplay.setWidget(null);
 			}
 		}
 	}

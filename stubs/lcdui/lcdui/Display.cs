@@ -5,6 +5,7 @@ namespace javax.microedition.lcdui
     {
         private static readonly Display sDisplay = new Display();
         private volatile Displayable mCurrent;
+        private volatile Displayable mWidget;
 
         protected Display()
         {
@@ -38,6 +39,21 @@ namespace javax.microedition.lcdui
             }
             mCurrent = next;
             DisplayWindow.show(next);
+        }
+
+        /// <summary>
+        /// Not Java ME: the phone's widget area, for forms shown as widgets over the map screen.
+        /// The form shows beside the current displayable, which stays current; null takes it away.
+        /// </summary>
+        public virtual void setWidget(Displayable widget)
+        {
+            mWidget = widget;
+            DisplayWindow.showWidget(widget);
+        }
+
+        public virtual Displayable getWidget()
+        {
+            return mWidget;
         }
 
         /// <summary>Shows the alert; when it is dismissed, next is shown.</summary>

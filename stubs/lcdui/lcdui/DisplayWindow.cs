@@ -26,6 +26,11 @@ namespace javax.microedition.lcdui
         private readonly Label mTicker = new Label();
         private readonly Panel mContent = new Panel();
         private Displayable mShown;
+        /// <summary>The form shown as a widget beside the content, its area and its commands.</summary>
+        private Displayable mWidget;
+        private Panel mWidgetArea;
+        private MenuStrip mWidgetMenu;
+        private const int WIDGET_WIDTH = 300;
 
         private static int setting(string name, int def)
         {
@@ -148,6 +153,53 @@ namespace javax.microedition.lcdui
             post(() => w.bind(d));
         }
 
+        internal static void showWidget(Displayable d)
+        {
+            DisplayWindow w = d != null ? get() : window();
+            if (w != null)
+                post(() => w.bindWidget(d));
+        }
+
+        /// <summary>
+        /// Shows d at the right of the content, which keeps its size (the window widens); null
+        /// takes the widget away.
+        /// </summary>
+        private void bindWidget(Displayable d)
+        {
+            if (d == mWidget || IsDisposed)
+                return;
+            SuspendLayout();
+            if (mWidget != null)
+            {
+                Controls.Remove(mWidgetArea);
+                ClientSize = new Size(ClientSize.Width - WIDGET_WIDTH, ClientSize.Height);
+                mWidgetArea.Dispose();
+                mWidget.mView = null;
+                safe(mWidget.detached);
+            }
+            mWidget = d;
+            if (d != null)
+            {
+                Control view = d.createView();
+                view.Dock = DockStyle.Fill;
+                mWidgetMenu = new MenuStrip();
+                mWidgetMenu.Dock = DockStyle.Top;
+                mWidgetArea = new Panel();
+                mWidgetArea.Dock = DockStyle.Right;
+                mWidgetArea.Width = WIDGET_WIDTH;
+                mWidgetArea.Controls.Add(view);
+                mWidgetArea.Controls.Add(mWidgetMenu);
+                ClientSize = new Size(ClientSize.Width + WIDGET_WIDTH, ClientSize.Height);
+                Controls.Add(mWidgetArea);
+                d.mView = view;
+            }
+            ResumeLayout();
+            if (d != null)
+                fillMenu(mWidgetMenu, d);
+            if (d != null)
+                safe(d.attached);
+        }
+
         /// <summary>Closes the window and waits for its thread to end.</summary>
         internal static void shutdown()
         {
@@ -172,7 +224,7 @@ namespace javax.microedition.lcdui
         {
             DisplayWindow w = window();
             if (w != null)
-                post(() => { if (w.mShown == d) w.updateMenu(); });
+                post(() => { if (w.mShown == d) w.updateMenu(); if (w.mWidget == d) fillMenu(w.mWidgetMenu, d); });
         }
 
         internal static void titleChanged(Displayable d)
@@ -238,24 +290,29 @@ namespace javax.microedition.lcdui
             mTicker.Visible = t != null;
         }
 
-        /// <summary>The displayable's commands as the menu bar, lowest priority number first.</summary>
+        /// <summary>The current displayable's commands as the window's menu bar.</summary>
         private void updateMenu()
         {
-            Displayable d = mShown;
+            fillMenu(mMenu, mShown);
+        }
+
+        /// <summary>d's commands in the menu bar, lowest priority number first; without any it is hidden.</summary>
+        private static void fillMenu(MenuStrip menu, Displayable d)
+        {
             Command[] cmds = d.commands();
             int[] order = new int[cmds.Length];
             for (int i = 0; i < cmds.Length; i++)
                 order[i] = cmds[i].getPriority() * 1000 + i;
             Array.Sort(order, cmds);
-            mMenu.Items.Clear();
+            menu.Items.Clear();
             foreach (Command c in cmds)
             {
                 Command cmd = c;
                 var item = new ToolStripMenuItem(c.getLabel());
                 item.Click += (s, e) => safe(() => d.fireCommand(cmd));
-                mMenu.Items.Add(item);
+                menu.Items.Add(item);
             }
-            mMenu.Visible = cmds.Length > 0;
+            menu.Visible = cmds.Length > 0;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
