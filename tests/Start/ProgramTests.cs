@@ -26,8 +26,9 @@ namespace Tests.Start
 {
     /// <summary>
     /// The servers the program reaches through JAVAME_PROXY, on a port of its own: the net maps
-    /// (an empty net package and the net properties) and the tour search (the tours' URLs, one a
-    /// line); any other path gets an empty answer. Each request's method, host, path and
+    /// (an empty net package and the net properties), the tour search (the tours' URLs, one a
+    /// line) and the routing host (a route from the first point over the corner at its latitude
+    /// and the last point's longitude to the last point); any other path gets an empty answer. Each request's method, host, path and
     /// headers are kept.
     /// </summary>
     public class Hosts : IDisposable
@@ -133,6 +134,13 @@ namespace Tests.Start
                 return Encoding.ASCII.GetBytes("MapResolution=256\n");
             if (path.StartsWith("/tours/", StringComparison.Ordinal))
                 return Encoding.ASCII.GetBytes(TOUR + "\n");
+            if (path.StartsWith("/api/0.3/", StringComparison.Ordinal))
+            {
+                string[] p = path.Split('/')[3].Split(',');
+                string lat0 = p[0], lon0 = p[1], lat1 = p[p.Length - 2], lon1 = p[p.Length - 1];
+                return Encoding.ASCII.GetBytes("<gpx><wpt lat=\"" + lat0 + "\" lon=\"" + lon0 + "\"/><wpt lat=\"" + lat0 + "\" lon=\"" + lon1
+                    + "\"/><wpt lat=\"" + lat1 + "\" lon=\"" + lon1 + "\"/></gpx>");
+            }
             return new byte[0];
         }
 
@@ -165,6 +173,7 @@ namespace Tests.Start
             PropertyManagerMe.getInstance().setProperty(NMS.PROPERTY_USE_NMS, "true");
             PropertyManagerMe.mInstance = null;
 
+            NavBrowser before = NavBrowser.This;
             mRunner = new Thread(() => javax.microedition.midlet.MIDlet.run(typeof(NavBrowser), pelvabex.Program.PROPERTIES_FILE));
             mRunner.IsBackground = true;
             mRunner.Start();
@@ -173,9 +182,12 @@ namespace Tests.Start
                 Displayable cur = current();
                 if (cur is StartMenu)
                     onUi(() => ((StartMenu)cur).commandAction(StartMenu.CANCEL, cur));
-                return NavBrowser.This != null && NavBrowser.This.mGui != null && GuiMaster.getInstance() != null
+                // (an earlier run leaves its program and its map screen behind)
+                return NavBrowser.This != before && NavBrowser.This.mGui != null && GuiMaster.getInstance() != null
                     && cur == GuiMaster.getInstance().mLayerCanvas;
             }, "the map screen");
+            // the rest of the start runs on the event thread
+            onUi(() => { });
             App = NavBrowser.This;
         }
 

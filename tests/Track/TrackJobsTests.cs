@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using pelvabex.apps.navBrowser;
+using pelvabex.gui;
+using pelvabex.lang;
+using pelvabex.location;
+using pelvabex.map;
+using pelvabex.track;
+using Tests.Start;
+using Xunit;
+using Path = System.IO.Path;
+
+namespace Tests.Track
+{
+    /// <summary>
+    /// Track jobs on the map screen of the started program, on a map of its own: drawing a track
+    /// (routed by the routing host of Hosts), the destination and the route search.
+    /// </summary>
+    public class TrackJobsTests : IClassFixture<RunningProgram>
+    {
+        private readonly Coordinate mCentre = new Coordinate(47.005, 11.015, 0f);
+        private readonly RunningProgram mProgram;
+        private readonly NavBrowser mApp;
+
+        /// <summary>The map "Hill" (lat 47.00..47.01, lon 11.00..11.03) opened at its centre.</summary>
+        public TrackJobsTests(RunningProgram program)
+        {
+            mProgram = program;
+            mApp = program.App;
+            Tests.Map.MapFixture.writeMap(Path.Combine(program.Data, "maps", "Hill"), "Hill", 1024, 1024, 11.0, 11.03, 4, 4);
+            MapDescriptorBase hill = MapAtlas.findMapByNickname(MapAtlas.getMaps(MapDescriptorBase.TYPE_MAP), "Hill");
+            RunningProgram.onUi(() => { GuiMaster.setLayerCanvasDisplay(); mApp.openMap(hill, mCentre, IMapLayerImpl.EMapType.MAP_TYPE_2D); });
+            Assert.Equal("Hill", mApp.mMap2D.getOpenedMapZoom().mMapNickName);
+            moveTo(mCentre.getLatitude(), mCentre.getLongitude());
+            RunningProgram.waitFor(() => GuiMaster.This.mLayerCanvas.getCurrentAnimation() == null, "the map shown");
+        }
+
+        /// <summary>Picks the entry of that text (the text it had when the menu was made).</summary>
+        private static void execute(WmMenuList menu, string entry)
+        {
+            int idx = -1;
+            for (int i = 0; i < menu.size(); i++)
+                if (menu.getString(i) == entry)
+                    idx = i;
+            Assert.True(idx >= 0, "the menu holds " + entry);
+            RunningProgram.onUi(() => menu.execute(idx));
+        }
+
+        /// <summary>A tap on the map screen (the canvas hands it to its layers).</summary>
+        private static void tap(int x, int y)
+        {
+            LayerCanvas canvas = GuiMaster.This.mLayerCanvas;
+            RunningProgram.onUi(() => { canvas.pointerPressed(x, y); canvas.pointerReleased(x, y); });
+        }
+
+        private void moveTo(double lat, double lon)
+        {
+            RunningProgram.onUi(() => mApp.mMap2D.setLocation(new Coordinate(lat, lon, 0f)));
+        }
+
+        [Fact]
+        public void DrawnTrackGrowsByTapsRoutesUndoesAndIsSaved()
+        {
+            // TRACK > draw track: an empty track to edit, with its drawing settings beside the map
+            javax.microedition.lcdui.Display display = javax.microedition.lcdui.Display.getDisplay(null);
+            execute(mApp.mTrackMenu, pelvabex.apps.common.HelpInfo.HelpTrack_DrawTrack.mName);
+            RunningProgram.waitFor(() => mApp.mMap2D.isTrackEditable() && display.getWidget() is TrackDrawingSettings, "the drawing settings");
+            var settings = (TrackDrawingSettings)display.getWidget();
+            pelvabex.track.Track track = mApp.getOpenedTrackApp();
+            Assert.Equal(0, track.getTrackPointCount());
+            RunningProgram.onUi(() => { settings.mUseRouting.setSelectedIndex(true); settings.itemStateChanged(settings.mUseRouting); });
+            Assert.Same(RoutingMode.Foot, mApp.mMap2D.mTrackPane.getUsedRoutingMode());
+
+            // the first tap sets the start at the map's centre, the next ones route to it
+            tap(180, 300);
+            Assert.Equal(1, track.getTrackPointCount());
+            moveTo(47.0045, 11.02);
+            tap(180, 300);
+            RunningProgram.waitFor(() => track.getTrackPointCount() == 5, "the routed segment");
+            Assert.NotNull(mProgram.Hosts.find("/api/0.3/"));
+            // start, the route's three points (the tapped point ends it)
+            Assert.True(Math.Abs(track.getTrackPoint(2).getLatitude() - track.getTrackPoint(0).getLatitude()) < 1e-5);
+            Assert.True(Math.Abs(track.getTrackPoint(2).getLongitude() - track.getTrackPoint(4).getLongitude()) < 1e-5);
+            Assert.True(Math.Abs(track.getTrackPoint(4).getLongitude() - 11.02) < 1e-4);
+
+            // undo takes the whole route away; another tap routes again
+            RunningProgram.onUi(() => Assert.True(mApp.mMap2D.mTrackPane.undoOneDrawingStep()));
+            Assert.Equal(1, track.getTrackPointCount());
+            moveTo(47.0055, 11.01);
+            tap(180, 300);
+            RunningProgram.waitFor(() => track.getTrackPointCount() == 5, "the routed segment again");
+
+            // Save writes the track file and ends the editing
+            RunningProgram.onUi(() => mApp.mMap2D.mTrackPane.finishTrackEditing(true));
+            RunningProgram.waitFor(() => !mApp.mMap2D.isTrackEditable() && display.getWidget() == null, "the end of editing");
+            string file = track.getName();
+            Assert.StartsWith("file:///", file);
+            // read back without the points that repeat their predecessor
+            pelvabex.track.Track saved = new pelvabex.track.Track(file);
+            Assert.Equal(3, saved.getTrackPointCount());
+            Assert.True(Math.Abs(saved.getTrackPoint(0).getLongitude() - mCentre.getLongitude()) < 1e-4);
+            Assert.True(Math.Abs(saved.getTrackPoint(2).getLatitude() - 47.0055) < 1e-4);
+            Assert.True(Math.Abs(saved.getTrackPoint(2).getLongitude() - 11.01) < 1e-4);
+        }
+
+        [Fact]
+        public void TargetPointShowsLineAndDistance()
+        {
+            // WP > set target point at the map's centre, then the map moves away from it
+            execute(mApp.mWpMenu, pelvabex.apps.common.HelpInfo.HelpPois_SetDestPt.mName);
+            moveTo(47.004, 11.008);
+            Coordinate here = mApp.mMap2D.getLocation();
+            string expected = StringTable.mDestinationPointIn + " " + new java.lang.StringBuffer().append(pelvabex.util.MathUtil.round(here.distance(mCentre) / 100.0) / 10.0) + " " + StringTable.mKilometerShort;
+            javax.microedition.lcdui.Image img = javax.microedition.lcdui.Image.createImage(360, 640);
+            RunningProgram.waitFor(() =>
+            {
+                RunningProgram.onUi(() => GuiMaster.This.mLayerCanvas.onPaint(img.getGraphics()));
+                string[] text = mApp.mGui.getInfoPaneText(1);
+                return text != null && string.Join(" ", text).StartsWith(expected, StringComparison.Ordinal);
+            }, "the distance to the target in the info pane");
+            Assert.Equal(StringTable.mDestinationPoint, mApp.getOpenedTrackApp().getWayPoint(0).getMetaInfoText());
+        }
+
+        [Fact]
+        public void RouteSearchCollectsTappedPoints()
+        {
+            execute(mApp.mSearchMenu, StringTable.mCmdSearchTour);
+            try
+            {
+                Assert.True(mApp.mMap2D.mRouteSearch.isEnabled());
+                tap(100, 250);
+                tap(250, 400);
+                Assert.Equal(2, mApp.mMap2D.mRouteSearch.mCoords.size());
+                Coordinate first = (Coordinate)mApp.mMap2D.mRouteSearch.mCoords.elementAt(0);
+                Coordinate second = (Coordinate)mApp.mMap2D.mRouteSearch.mCoords.elementAt(1);
+                Assert.True(first.getLongitude() < second.getLongitude() && first.getLatitude() > second.getLatitude());
+            }
+            finally
+            {
+                RunningProgram.onUi(() => mApp.mMap2D.enableOffLineRoutingDemo(false));
+            }
+        }
+    }
+}
