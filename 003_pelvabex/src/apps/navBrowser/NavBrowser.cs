@@ -981,6 +981,14 @@ namespace pelvabex.apps.navBrowser
 				hideInternal();
 			}
 
+			/// <summary>
+			/// A track is opened on the map screen, where the progress animation runs.
+			/// </summary>
+			public override void showProgress()
+			{
+				GuiMaster.setLayerCanvasDisplay();
+			}
+
 			public override void startTrack(string track_name, Track track)
 			{
 				startTrack(track_name, track, false);
