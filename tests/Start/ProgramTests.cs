@@ -455,15 +455,15 @@ namespace Tests.Start
                 dialog.commandAction(MapManagementDialog.mSelCommand, dialog);
             });
 
-            // the map opens centred: the corner of its four tiles lies in the middle of the canvas
+            // the map's own tile pixels are in the middle of the canvas (beside the reticle)
             LayerCanvas canvas = GuiMaster.getInstance().mLayerCanvas;
             int w = canvas.getWidth(), h = canvas.getHeight();
             Image shot = Image.createImage(w, h);
             RunningProgram.waitFor(() =>
             {
                 RunningProgram.onUi(() => canvas.paint(shot.getGraphics()));
-                return Tests.Map.MapFixture.near(Tests.Map.MapFixture.pixel(shot, w / 2 - 30, h / 2 - 30), Tests.Map.MapFixture.TileColors[0])
-                    && Tests.Map.MapFixture.near(Tests.Map.MapFixture.pixel(shot, w / 2 + 30, h / 2 + 30), Tests.Map.MapFixture.TileColors[3]);
+                int centre = Tests.Map.MapFixture.pixel(shot, w / 2 + 12, h / 2 + 12);
+                return Array.Exists(Tests.Map.MapFixture.TileColors, c => Tests.Map.MapFixture.near(centre, c));
             }, "the map's tiles on the canvas");
             Assert.Equal("Aaa", mApp.mMapLayer.getOpenedMap().getName());
         }

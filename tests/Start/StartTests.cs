@@ -49,6 +49,7 @@ namespace Tests.Start
             string root = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("JAVAME_ROOT", root);
 
+            NavBrowser before = NavBrowser.This;
             var runner = new Thread(() => javax.microedition.midlet.MIDlet.run(typeof(NavBrowser), pelvabex.Program.PROPERTIES_FILE));
             runner.IsBackground = true;
             runner.Start();
@@ -65,10 +66,13 @@ namespace Tests.Start
                     onUi(() => ((StartMenu)cur).commandAction(StartMenu.CANCEL, cur));
                 }
                 master = GuiMaster.getInstance();
-                if (master != null && cur != null && cur == master.mLayerCanvas && NavBrowser.This != null && NavBrowser.This.mGui != null)
+                // (an earlier run leaves its program and its map screen behind)
+                if (master != null && cur != null && cur == master.mLayerCanvas && NavBrowser.This != before && NavBrowser.This.mGui != null)
                     break;
                 Thread.Sleep(100);
             }
+            // the rest of the start runs on the event thread
+            onUi(() => { });
             NavBrowser app = NavBrowser.This;
             Assert.NotNull(app);
             Assert.Same(master.mLayerCanvas, current());
