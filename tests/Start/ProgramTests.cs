@@ -425,6 +425,30 @@ namespace Tests.Start
         }
 
         [Fact]
+        public void OpenedTrackDrawsItsLineOnTheMapAlsoWhenRepainted()
+        {
+            Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Line"), "Line", 256, 256, 11.0, 11.015, 1, 1);
+            File.WriteAllText(Path.Combine(mProgram.Data, "tracks", "line.gpx"), "<gpx version=\"1.1\"><trk><trkseg>"
+                + "<trkpt lat=\"47.005\" lon=\"11.005\"/><trkpt lat=\"47.005\" lon=\"11.012\"/></trkseg></trk></gpx>");
+            RunningProgram.onUi(() => mApp.openMap(MapAtlas.findMapByNickname(MapAtlas.getMaps(3), "Line"), new Coordinate(47.005, 11.005, 0f), IMapLayerImpl.EMapType.MAP_TYPE_2D));
+            RunningProgram.onUi(() => mApp.mTrackDialog.openTrack(new pelvabex.track.Track(false, mApp.getDirectory(Application.DIR_TRACKS) + "line.gpx", true)));
+
+            // the line runs right from the centre; the second paint draws the path the first one kept
+            LayerCanvas canvas = GuiMaster.getInstance().mLayerCanvas;
+            int w = canvas.getWidth(), h = canvas.getHeight();
+            Image shot = Image.createImage(w, h);
+            RunningProgram.waitFor(() =>
+            {
+                RunningProgram.onUi(() => { canvas.paint(shot.getGraphics()); canvas.paint(shot.getGraphics()); });
+                for (int y = h / 2 - 3; y <= h / 2 + 3; y++)
+                    if (Tests.Map.MapFixture.near(Tests.Map.MapFixture.pixel(shot, w / 2 + 50, y), System.Drawing.Color.FromArgb(255, 0, 0)))
+                        return true;
+                return false;
+            }, "the track's line on the canvas");
+            RunningProgram.onUi(() => mApp.closeTrackApp());
+        }
+
+        [Fact]
         public void MapChosenInTheMapDialogShowsItsTilesOnTheCanvas()
         {
             // a map of 2 x 2 tiles, and an atlas that the dialog's list has before it but shows after it

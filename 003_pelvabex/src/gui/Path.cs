@@ -17,6 +17,10 @@ namespace pelvabex.gui
 		/// are drawn with the Graphics' own pen whatever it is.
 		/// </summary>
 		public int mEffect;
+		/// <summary>
+		/// The point initTo began the path at; draw(g, x, y) draws the path with this point at x,y.
+		/// </summary>
+		public int mOriginX, mOriginY;
 
 		public Path()
 		{
@@ -58,10 +62,12 @@ namespace pelvabex.gui
 		}
 
 		/// <summary>
-		/// Starts the path at x,y (as moveTo).
+		/// Starts the path at x,y (as moveTo) and makes x,y its origin.
 		/// </summary>
 		public virtual void initTo(int x, int y)
 		{
+			mOriginX = x;
+			mOriginY = y;
 			moveTo(x, y);
 		}
 
@@ -109,11 +115,13 @@ namespace pelvabex.gui
 
 		public virtual void draw(Graphics g)
 		{
-			draw(g, 0, 0);
+			draw(g, mOriginX, mOriginY);
 		}
 
 		public virtual void draw(Graphics g, int x, int y)
 		{
+			x -= mOriginX;
+			y -= mOriginY;
 			for (int i = 0; i < mParts.Count; i++)
 			{
 				List<int> p = mParts[i];
