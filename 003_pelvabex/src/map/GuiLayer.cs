@@ -633,7 +633,7 @@ namespace pelvabex.map {
 			updateOpenCloseTrackButton(true);
 		} else if (context==(object)pelvabex.lang.StringTable.mCmdKarteSpeichern)
 		{
-			MapLoader.downloadTrackTiledsAsync((MapAtlas)mMap.getOpenedMap(), mMap.getCurrentMapIdx(), mMap.getTrack(), true,100);
+			MapLoader.downloadTrackTiledsAsync(mMap.getOpenedMap() as MapAtlas, mMap.getCurrentMapIdx(), mMap.getTrack(), true,100);
 		}
 		else if (context==(object)pelvabex.lang.StringTable.mTrackDlg_DrawTrack) {
 			pelvabex.apps.common.Application.getInstance().getTrack().drawTrackGuiApp();

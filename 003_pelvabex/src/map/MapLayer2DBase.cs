@@ -1897,7 +1897,8 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 		public virtual void run(object param) {
 			int i = ((java.lang.Integer)param).intValue();
 			mLayer.enableRectDelete(false);
-			if (i == 0) {
+			// Areas are cleared and saved on an atlas; a single map has no levels to preload.
+			if (i == 0 && mLayer.getOpenedMap() is MapAtlas) {
 				mLayer.mGui.disableHttpStandardProgresssListener(true);
 				GuiMaster.getDefaultDisplay().setCurrent(new DeletePreloader(mLayer.getRectLocation(), (MapAtlas)mLayer.getOpenedMap(), MapAtlas.getHeightMap(), false, mLayer));
 			}
@@ -1929,7 +1930,7 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 			int i = ((java.lang.Integer)param).intValue();
 			
 			mLayer.enableRectDownload(false);
-			if (i == 0) {
+			if (i == 0 && mLayer.getOpenedMap() is MapAtlas) {
 				mLayer.mGui.disableHttpStandardProgresssListener(true);
 				GuiMaster.getDefaultDisplay().setCurrent(
 				  new DownloadPreloader(mLayer.getRectLocation(), (MapAtlas)mLayer.getOpenedMap(), MapAtlas.getHeightMap(), true, mLayer));

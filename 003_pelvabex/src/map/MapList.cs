@@ -126,7 +126,7 @@ namespace pelvabex.map
 				{
 					// If the opened map is among the results and containsLocationIdx returns less
 					// than 2 for the first position, the choice collapses to that map alone.
-					MapAtlas m = (MapAtlas) mOpenedMap;
+					MapAtlas m = mOpenedMap as MapAtlas;
 					if (m != null)
 						if (mMaps[i].Equals(m) && m.containsLocationIdx(mFirstLocation) < 2)
 						{
