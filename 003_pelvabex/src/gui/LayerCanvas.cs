@@ -31,6 +31,7 @@ namespace pelvabex.gui
 		public int mScreenWidth;
 		public int mScreenHeight;
 		public bool mNewScreenSize;
+		public bool mLayersSized;
 
 		public LayerCanvas()
 		{
@@ -43,8 +44,8 @@ namespace pelvabex.gui
 		// ---- layers
 
 		/// <summary>
-		/// Adds the layer at its z position (a layer already there stays where it is); on a canvas
-		/// that has its size already the layer gets it at once.
+		/// Adds the layer at its z position (a layer already there stays where it is). The layers
+		/// get their size at the canvas's first paint and when its size changes, not when added.
 		/// </summary>
 		public virtual void addLayer(CanvasLayer layer)
 		{
@@ -61,10 +62,6 @@ namespace pelvabex.gui
 					i--;
 				}
 				mLayers.Insert(i, layer);
-			}
-			if (mScreenWidth > 0 && mScreenHeight > 0)
-			{
-				layer.initSize();
 			}
 		}
 
@@ -126,8 +123,9 @@ namespace pelvabex.gui
 		{
 			int w = getWidth();
 			int h = getHeight();
-			if (w != mScreenWidth || h != mScreenHeight)
+			if (w != mScreenWidth || h != mScreenHeight || !mLayersSized)
 			{
+				mLayersSized = true;
 				mScreenWidth = w;
 				mScreenHeight = h;
 				mNewScreenSize = true;
