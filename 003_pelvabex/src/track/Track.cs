@@ -373,7 +373,10 @@ namespace pelvabex.track
 
         //	---------------------------------------------------------------------------- saving
 
-        /// <summary>Writes the track to its .trk file.</summary>
+        /// <summary>
+        /// Writes the track to its .trk file; a track read from a .gpx is written to the .trk
+        /// beside it, which it is then read from, and the .gpx stays as it was.
+        /// </summary>
         public virtual void save(int mode)
         {
             if (mTrackName == null)
@@ -383,6 +386,10 @@ namespace pelvabex.track
             if (mPreviewed)
             {
                 throw new WmException(StringTable.mError_0088);
+            }
+            if (pelvabex.track.importexport.TrackImporterGpx.isGpx(mTrackName))
+            {
+                mTrackName = FileIo.removeExt(mTrackName) + ".trk";
             }
             string dir = FileIo.getDirectoryFromPath(mTrackName);
             if (dir != null && dir.Length > 0 && !FileIo.exists(dir))
