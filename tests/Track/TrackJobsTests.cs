@@ -68,7 +68,8 @@ namespace Tests.Track
             var settings = (TrackDrawingSettings)display.getWidget();
             pelvabex.track.Track track = mApp.getOpenedTrackApp();
             Assert.Equal(0, track.getTrackPointCount());
-            RunningProgram.onUi(() => { settings.mUseRouting.setSelectedIndex(true); settings.itemStateChanged(settings.mUseRouting); });
+            // (routing draws in append mode; the settings keep the box as an earlier editing left it)
+            RunningProgram.onUi(() => { settings.mAppendOnly.setSelectedIndex(true); settings.mUseRouting.setSelectedIndex(true); settings.itemStateChanged(settings.mUseRouting); });
             Assert.Same(RoutingMode.Foot, mApp.mMap2D.mTrackPane.getUsedRoutingMode());
 
             // the first tap sets the start at the map's centre, the next ones route to it
@@ -101,6 +102,89 @@ namespace Tests.Track
             Assert.True(Math.Abs(saved.getTrackPoint(0).getLongitude() - mCentre.getLongitude()) < 1e-4);
             Assert.True(Math.Abs(saved.getTrackPoint(2).getLatitude() - 47.0055) < 1e-4);
             Assert.True(Math.Abs(saved.getTrackPoint(2).getLongitude() - 11.01) < 1e-4);
+        }
+
+        /// <summary>TRACK > open: the row of that text in the track list, opened by the menu entry (Select or Mirror).</summary>
+        private pelvabex.track.Track openFromTrackList(string row, string entry)
+        {
+            pelvabex.track.Track before = mApp.getOpenedTrackApp();
+            RunningProgram.onUi(() => mApp.mTrackDialog.simulateOpenTrack());
+            ListWithContext list = null;
+            int idx = -1;
+            RunningProgram.waitFor(() =>
+            {
+                RunningProgram.onUi(() =>
+                {
+                    list = RunningProgram.current() as ListWithContext;
+                    for (int i = 0; list != null && i < list.size(); i++)
+                        if (list.getString(i) == row) idx = i;
+                });
+                return idx >= 0;
+            }, "the row " + row + " in the track list");
+            RunningProgram.onUi(() => list.setSelectedIndex(idx, true));
+            RunningProgram.chooseMenu(entry);
+            RunningProgram.waitFor(() => mApp.getOpenedTrackApp() != before && mApp.getOpenedTrackApp() != null, "the track " + row + " opened");
+            return mApp.getOpenedTrackApp();
+        }
+
+        [Fact]
+        public void TrackTrkMirroredAndGpxOpenOneAfterAnotherOnTheOpenMap()
+        {
+            // the open map Hill is a single map
+            string tracks = Path.Combine(mProgram.Data, "tracks");
+            File.WriteAllText(Path.Combine(tracks, "up.trk"), "[track]\r\nname=up\r\n[points]\r\n47.004;11.012;600;1300000000\r\n47.006;11.018;650;1300000600\r\n");
+            File.WriteAllText(Path.Combine(tracks, "down.gpx"), "<gpx version=\"1.1\"><trk><trkseg><trkpt lat=\"47.007\" lon=\"11.02\"/><trkpt lat=\"47.003\" lon=\"11.01\"/></trkseg></trk></gpx>");
+            Assert.Equal(47.004, openFromTrackList("up.trk", StringTable.mSelect).getTrackPoint(0).getLatitude(), 5);
+            Assert.Equal(47.006, openFromTrackList("up.trk", StringTable.mTrackDlg_MirrorTrack).getTrackPoint(0).getLatitude(), 5);
+            Assert.Equal(47.007, openFromTrackList("down.gpx", StringTable.mSelect).getTrackPoint(0).getLatitude(), 5);
+            Assert.Equal("Hill", mApp.mMap2D.getOpenedMap().getName());
+            RunningProgram.onUi(() => mApp.closeTrackApp());
+        }
+
+        [Fact]
+        public void TrackInfoShowsLengthClimbAndTimeAndOpensTheAltitudeProfile()
+        {
+            // a steady climb of 40 points, 3 m and 30 s a step
+            var trk = new System.Text.StringBuilder("[track]\r\nname=climb\r\n[points]\r\n");
+            for (int i = 0; i < 40; i++)
+                trk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0};{1};{2};{3}\r\n", 47.002 + i * 0.0001, 11.005 + i * 0.0004, 600 + 3 * i, 1300000000 + 30 * i);
+            File.WriteAllText(Path.Combine(mProgram.Data, "tracks", "climb.trk"), trk.ToString());
+            openFromTrackList("climb.trk", StringTable.mSelect);
+
+            execute(mApp.mTrackMenu, StringTable.mTrackStatistic_TrackInfo);
+            LayerCanvas canvas = GuiMaster.This.mLayerCanvas;
+            javax.microedition.lcdui.Image img = javax.microedition.lcdui.Image.createImage(360, 640);
+            RunningProgram.onUi(() => canvas.paint(img.getGraphics()));
+            var info = Assert.IsType<pelvabex.plugins.TrackStatistic.TrackInformationDialog>(canvas.getTopLayer());
+            RunningProgram.waitFor(() => info.mDuration != null && info.mDuration.mValue == "00:19:30", "the track's time");
+            Assert.EndsWith(" / " + (int)mApp.getOpenedTrackApp().mTrackStatistic.mAltitudeGain + "m", info.mTrackHeightmeters.mValue);
+            Assert.True(mApp.getOpenedTrackApp().mTrackStatistic.mAltitudeGain > 100);
+            Assert.EndsWith("km", info.mTrackLength.mValue);
+            RunningProgram.onUi(() => info.commandAction(info.mGraphCommand, null));
+            Assert.IsType<GraphLayer>(canvas.getTopLayer());
+            RunningProgram.onUi(() => { canvas.getTopLayer().hideDisplayable(); mApp.closeTrackApp(); });
+        }
+
+        [Fact]
+        public void EditedGpxIsSavedBesideItAsTrkAndReadBackFromThere()
+        {
+            string gpx = Path.Combine(mProgram.Data, "tracks", "edit.gpx");
+            File.WriteAllText(gpx, "<gpx version=\"1.1\"><trk><trkseg><trkpt lat=\"47.005\" lon=\"11.015\"/><trkpt lat=\"47.006\" lon=\"11.016\"/>"
+                + "<trkpt lat=\"47.007\" lon=\"11.017\"/></trkseg></trk></gpx>");
+            byte[] before = File.ReadAllBytes(gpx);
+            openFromTrackList("edit.gpx", StringTable.mSelect);
+            // the first point stands under the reticle: a tap deletes it; the drawing settings' Save
+            RunningProgram.onUi(() => mApp.editTrackApp());
+            RunningProgram.waitFor(() => mApp.mMap2D.isTrackEditable(), "the editing");
+            tap(180, 320);
+            RunningProgram.onUi(() => mApp.mMap2D.mTrackPane.finishTrackEditing(true));
+            RunningProgram.waitFor(() => !mApp.mMap2D.isTrackEditable() && javax.microedition.lcdui.Display.getDisplay(null).getWidget() == null, "the end of editing");
+            Assert.Equal(before, File.ReadAllBytes(gpx));
+            Assert.EndsWith("edit.trk", mApp.getOpenedTrackApp().getName());
+            pelvabex.track.Track saved = new pelvabex.track.Track(mApp.getOpenedTrackApp().getName());
+            Assert.Equal(2, saved.getTrackPointCount());
+            Assert.Equal(47.006, saved.getTrackPoint(0).getLatitude(), 5);
+            RunningProgram.onUi(() => mApp.closeTrackApp());
         }
 
         [Fact]
