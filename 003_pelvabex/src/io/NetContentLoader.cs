@@ -65,13 +65,14 @@ namespace pelvabex.io
 		}
 
 		/// <summary>
-		/// Fetches remoteUrl (the path's own server URL when null) and stores it at localPath;
+		/// Fetches remoteUrl (the path's own server URL when null or empty, as a map without tile
+		/// URLs gives it) and stores it at localPath;
 		/// the bytes, or null when the server does not give them (its HTTP code then goes to
 		/// errorInfo). expectedSize is the size the caller knows, -1 when none.
 		/// </summary>
 		public virtual byte[] downloadFileMarker(string localPath, string remoteUrl, int expectedSize, IoErrorInfo errorInfo)
 		{
-			if (remoteUrl == null)
+			if (remoteUrl == null || remoteUrl.Length == 0)
 			{
 				remoteUrl = getRemoteUrl(localPath);
 				if (remoteUrl == null)

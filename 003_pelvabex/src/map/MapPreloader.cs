@@ -188,7 +188,7 @@ namespace pelvabex.map
 					int downloadZoomLevelIndex = mLength - i - 1;
 					MapDescriptor desc = mMap[downloadZoomLevelIndex].getMap();
 					
-					System.String directory = pelvabex.util.StringHelper.ensureSlashAtTheEnd(pelvabex.io.FileIo.getDirectoryFromPath(desc.getFilePath()));
+					System.String directory = pelvabex.util.StringHelper.ensureSlashAtTheEnd(desc.getMapPath(MapDescriptorBase.IncludePkFileInPath));
 					int[] boundTopLeft = desc.toXyPoint(mBounding[0]);
 					int[] boundBottomRight = desc.toXyPoint(mBounding[1]);
 					int w = desc.getDetail().mTiledHeight;
