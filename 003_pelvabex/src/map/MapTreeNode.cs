@@ -69,6 +69,9 @@ namespace pelvabex.map
             while (enum1.hasMoreElements())
             {
                 MapTreeNode elem = gr.get(enum1.nextElement());
+                // gr holds the group once per map of it
+                if (root.contains(elem))
+                    continue;
                 root.addElement(elem);
                 elem.mChilds.sort();
             }
