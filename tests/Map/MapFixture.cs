@@ -79,6 +79,54 @@ namespace Tests.Map
             }
         }
 
+        /// <summary>
+        /// A .pk package as the program reads it: the count, each entry's name, offset and size,
+        /// then the entries' bytes.
+        /// </summary>
+        internal static void writePackage(string file, string[] names, byte[][] data)
+        {
+            var bytes = new java.io.ByteArrayOutputStream();
+            var pk = new java.io.DataOutputStream(bytes);
+            int offset = 4;
+            foreach (string n in names)
+                offset += 2 + n.Length + 8;
+            pk.writeInt(names.Length);
+            for (int i = 0; i < names.Length; i++)
+            {
+                pk.writeUTF(names[i]);
+                pk.writeInt(offset);
+                pk.writeInt(data[i].Length);
+                offset += data[i].Length;
+            }
+            foreach (byte[] d in data)
+                pk.write(d, 0, d.Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, bytes.toByteArray());
+        }
+
+        /// <summary>
+        /// The net package net.pk of the net cache under files/root1/pelvabex (or files/root1 for
+        /// MapFixture's tree) with one net atlas per name, each of one level "0" that writeMap
+        /// makes (MapPath=tiles) over lat 47.00..47.01 and the longitudes given.
+        /// </summary>
+        internal static void writeNetAtlases(string netDir, string scratch, double lon0, double lon1, int cols, params string[] atlases)
+        {
+            var names = new System.Collections.Generic.List<string> { "@files" };
+            var data = new System.Collections.Generic.List<byte[]> { null };
+            string list = "";
+            foreach (string a in atlases)
+            {
+                writeMap(Path.Combine(scratch, a), a + "0", 256 * cols, 256, lon0, lon1, cols, 1);
+                names.Add("maps/" + a + "/atlas.mf");
+                data.Add(System.Text.Encoding.ASCII.GetBytes("Version=3\nMapNickName=" + a + "\nMapIcon=l_map.png\nmapName0=0\nmapType0=1:25000\n"));
+                names.Add("maps/" + a + "/0/map.mf");
+                data.Add(File.ReadAllBytes(Path.Combine(scratch, a, "map.mf")));
+                list += "/maps/" + a + "/atlas.mf\n/maps/" + a + "/0/map.mf\n";
+            }
+            data[0] = System.Text.Encoding.ASCII.GetBytes((names.Count - 1) + "\n" + list);
+            writePackage(Path.Combine(netDir, "net.pk"), names.ToArray(), data.ToArray());
+        }
+
         public MapAtlas findAtlas()
         {
             MapDescriptorBase[] maps = MapAtlas.getMaps(MapDescriptorBase.TYPE_ATLAS);

@@ -97,45 +97,36 @@ namespace Tests.Map
         }
 
         [Fact]
-        public void NetAtlasIsListedWithoutItsLevels()
+        public void NetAtlasOnThePhoneIsListedWithoutItsLevelsAlsoWhereTheNetIsNotAskedFor()
         {
-            // the net package in the net cache: its list of files, a net atlas and its one level
-            string src = Path.Combine(mFix.Root, "net-src");
-            MapFixture.writeMap(src, "Net0", 256, 256, 11.0, 11.015, 1, 1);
-            string[] names = { "@files", "maps/Net/atlas.mf", "maps/Net/n0/map.mf" };
-            byte[][] data = {
-                System.Text.Encoding.ASCII.GetBytes("2\n/maps/Net/atlas.mf\n/maps/Net/n0/map.mf\n"),
-                System.Text.Encoding.ASCII.GetBytes("Version=3\nMapNickName=Net\nMapIcon=l_map.png\nmapName0=n0\nmapType0=1:25000\n"),
-                File.ReadAllBytes(Path.Combine(src, "map.mf")) };
-            var bytes = new java.io.ByteArrayOutputStream();
-            var pk = new java.io.DataOutputStream(bytes);
-            int offset = 4;
-            foreach (string n in names)
-                offset += 2 + n.Length + 8;
-            pk.writeInt(names.Length);
-            for (int i = 0; i < names.Length; i++)
-            {
-                pk.writeUTF(names[i]);
-                pk.writeInt(offset);
-                pk.writeInt(data[i].Length);
-                offset += data[i].Length;
-            }
-            foreach (byte[] d in data)
-                pk.write(d, 0, d.Length);
-            Directory.CreateDirectory(Path.Combine(mFix.Files, "net"));
-            File.WriteAllBytes(Path.Combine(mFix.Files, "net", "net.pk"), bytes.toByteArray());
-
+            // the net package in the net cache: a net atlas and its one level
+            MapFixture.writeNetAtlases(Path.Combine(mFix.Files, "net"), Path.Combine(mFix.Root, "net-src"), 11.0, 11.015, 1, "Net");
             NetMapDescriptors.initStatic();
             try
             {
                 MapDescriptorBase[] all = MapAtlas.getMaps(MapDescriptorBase.TYPE_MAP | MapDescriptorBase.TYPE_ATLAS | MapDescriptorBase.TYPE_NET);
                 Assert.Contains(all, m => m.getName() == "Net");
                 Assert.DoesNotContain(all, m => m.getName() == "Net0");
+                // the map lists ask without the net flag (getMaps(3)); the package is on the phone
+                Assert.Contains(MapAtlas.getMaps(MapDescriptorBase.TYPE_MAP | MapDescriptorBase.TYPE_ATLAS), m => m.getName() == "Net");
             }
             finally
             {
                 NetMapDescriptors.initStatic();
             }
+        }
+
+        [Fact]
+        public void GroupOfTwoMapsIsOneNodeOfTheMapTree()
+        {
+            MapDescriptorBase[] maps = MapAtlas.getMaps(MapDescriptorBase.TYPE_MAP | MapDescriptorBase.TYPE_ATLAS);
+            var groups = new java.util.Hashtable<string, string>();
+            groups.put("TestAtlas", "Online");
+            groups.put("Other", "Online");
+            pelvabex.util.VectorNS<MapTreeNode> root = MapTreeNode.createSortedTree(groups, maps);
+            Assert.Equal(1, root.size());
+            Assert.Equal("Online", root.elementAt(0).mName);
+            Assert.Equal(2, root.elementAt(0).mChilds.size());
         }
 
         [Fact]

@@ -449,6 +449,48 @@ namespace Tests.Start
         }
 
         [Fact]
+        public void NetAtlasTilesAreSavedAlongAreaAndTrackAndClearedWhereTheMapReadsThem()
+        {
+            // a net atlas "Far" in the net package on the phone: one level of 2 x 1 tiles in its folder "tiles"
+            string net = Path.Combine(mProgram.Data, "net"), pk = Path.Combine(net, "net.pk");
+            byte[] old = File.Exists(pk) ? File.ReadAllBytes(pk) : null;
+            Tests.Map.MapFixture.writeNetAtlases(net, Path.Combine(mProgram.Root, "far-src"), 14.0, 14.03, 2, "Far");
+            NetMapDescriptors.initStatic();
+            try
+            {
+                MapAtlas far = (MapAtlas)MapAtlas.findMapByNickname(MapAtlas.getMaps(3), "Far");
+                MapDescriptor level = far.getMapDescriptor(0);
+                string[] tiles = { level.getImageName(0, 0), level.getImageName(1, 0) };
+                Func<bool> stored = () => Array.TrueForAll(tiles, t => File.Exists(Path.Combine(mProgram.Root, "files", t.Substring("file:///".Length))));
+                Coordinate[] area = { new Coordinate(47.009, 14.001, 0f), new Coordinate(47.001, 14.029, 0f) };
+
+                // save map: area, then clear map: area
+                MapPreloader save = null, clear = null;
+                RunningProgram.onUi(() => { save = new MapPreloader(area, far, null, true); save.showPreloader(); save.commandAction(MapPreloader.CMD_LOAD, save); });
+                RunningProgram.waitFor(stored, "the area's tiles where the map reads them");
+                Assert.NotNull(mProgram.Hosts.find("/net/maps/Far/0/tiles/map_1_0.npg"));
+                RunningProgram.onUi(() => { clear = new MapPreloader(area, far, null, false); clear.showPreloader(); clear.commandAction(MapPreloader.CMD_DELETE, clear); });
+                RunningProgram.waitFor(() => clear.getTicker() == null && !File.Exists(Path.Combine(mProgram.Root, "files", tiles[0].Substring(8))), "the area cleared");
+                Assert.Equal(2, clear.mNumExist);
+
+                // save map: track, along a track west over both tiles (the map gives no tile URLs; the
+                // check for missing tiles looks at the first point's tile when it is not the first tile)
+                File.WriteAllText(Path.Combine(mProgram.Data, "tracks", "far.trk"), "[track]\r\n[points]\r\n47.005;14.025;600;1300000000\r\n47.005;14.005;610;1300000600\r\n");
+                var track = new pelvabex.track.Track(false, mApp.getDirectory(Application.DIR_TRACKS) + "far.trk", false);
+                Assert.Equal(2, track.getTrackPointCount());
+                RunningProgram.onUi(() => MapLoader.downloadTrackTiledsAsync(far, 0, track, false, 0));
+                RunningProgram.waitFor(stored, "the track's tiles where the map reads them");
+                lock (mProgram.Hosts.mRequests)
+                    Assert.Equal(2, mProgram.Hosts.mRequests.FindAll(r => r.mPath == "/net/maps/Far/0/tiles/map_0_0.npg").Count);
+            }
+            finally
+            {
+                if (old != null) File.WriteAllBytes(pk, old); else File.Delete(pk);
+                NetMapDescriptors.initStatic();
+            }
+        }
+
+        [Fact]
         public void MapChosenInTheMapDialogShowsItsTilesOnTheCanvas()
         {
             // a map of 2 x 2 tiles, and an atlas that the dialog's list has before it but shows after it
