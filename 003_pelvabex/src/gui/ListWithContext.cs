@@ -34,8 +34,9 @@ namespace pelvabex.gui
 
 		/// <summary>
 		/// Appends an entry with its context and its own commands, which the list then offers (each
-		/// once, as a RichList does); with a detail view the text shown is the view's name of the entry. withDetails tells that the entry is a file or
-		/// folder of the listing (not "..", a root or a hint).
+		/// once, as a RichList does); with a detail view the text shown is the view's name of the
+		/// entry. withDetails tells that the entry is a file or folder of the listing (not "..", a
+		/// root or a hint).
 		/// </summary>
 		public virtual void appendAsync(string text, Image image, object context, bool withDetails, FileDetailView detailView, Command[] commands)
 		{

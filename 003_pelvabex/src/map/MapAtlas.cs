@@ -297,8 +297,9 @@ namespace pelvabex.map
 		/// The installed maps (TYPE_MAP) and atlases (TYPE_ATLAS) of the maps and atlas folders; with
 		/// TYPE_NET, or without it when the net properties package is already on the phone, also the
 		/// net maps of that package (TYPE_ONLINE reads that package again). TYPE_LIC keeps only maps
-		/// that can be opened, TYPE_3D only maps with 3D material, TYPE_HEIGHT only height maps. Maps that are a level of an atlas (local or net) are not
-		/// listed alone. Descriptors that fail to load are left out and their errors appended to errors.
+		/// that can be opened, TYPE_3D only maps with 3D material, TYPE_HEIGHT only height maps. Maps
+		/// that are a level of an atlas (local or net) are not listed alone. Descriptors that fail to
+		/// load are left out and their errors appended to errors.
 		/// </summary>
 		public static MapDescriptorBase[] getMaps(int flags, StringBuffer errors)
 		{
