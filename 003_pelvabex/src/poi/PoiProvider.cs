@@ -208,11 +208,11 @@ namespace pelvabex.poi
 		/// </returns>
 		public virtual void  storePoi(TrackPoint wp, java.lang.Runnable guiCallback)
 		{
-			//do not block the caller when Poi has to be stored	
-			Executor.exec(new Runnable2RunnableWithParams(this, new java.lang.Integer(ACTION_STORE_POI), wp, guiCallback));
-			
 			//local store in table
 			mResultTrack.getWayPoints().addElement(wp);
+			
+			//do not block the caller when Poi has to be stored	
+			Executor.exec(new Runnable2RunnableWithParams(this, new java.lang.Integer(ACTION_STORE_POI), wp, guiCallback));
 		}
 
 		/// <summary>
