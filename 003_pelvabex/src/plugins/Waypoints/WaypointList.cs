@@ -105,9 +105,8 @@ namespace pelvabex.plugins.Waypoints
             else if (c == mDeleteCommand)
             {
                 int i = this.getSelectedIndex();
-                // The row is removed only when removePoi does not throw, so list rows and
-                // mWaypoints stay in step only if remove(i) also drops the element from
-                // mWaypoints.
+                // The row and its point are removed only when removePoi does not throw, so list
+                // rows and mWaypoints stay in step.
                 if (i < mWaypoints.size())
                 {
                     try
@@ -115,6 +114,7 @@ namespace pelvabex.plugins.Waypoints
                         TrackPoint tp = (TrackPoint) mWaypoints.elementAt(i);
                         Application.getInstance().getPois().removePoi(tp, null);
                         this.remove(i);
+                        mWaypoints.removeElementAt(i);
                     }
                     catch (Exception ex)
                     {
