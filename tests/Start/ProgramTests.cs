@@ -170,6 +170,7 @@ namespace Tests.Start
             Environment.SetEnvironmentVariable("JAVAME_PROXY", "127.0.0.1:" + Hosts.port());
             PropertyManagerMe.mInstance = null;
             NMS.initStatic();
+            PoiProvider.initStatic();
             PropertyManagerMe.getInstance().setProperty(NMS.PROPERTY_USE_NMS, "true");
             PropertyManagerMe.mInstance = null;
 
