@@ -9,6 +9,7 @@ using pelvabex.plugins.Waypoints;
 using pelvabex.track;
 using pelvabex.util;
 using Tests.Start;
+using Tests.Track;
 using Xunit;
 using Path = System.IO.Path;
 
@@ -41,17 +42,6 @@ namespace Tests.Poi
             RunningProgram.onUi(() => { GuiMaster.setLayerCanvasDisplay(); mApp.openMap(alm, new Coordinate(47.005, 11.04, 0f), IMapLayerImpl.EMapType.MAP_TYPE_2D); });
         }
 
-        /// <summary>Picks the entry of the WP menu.</summary>
-        private void execute(string entry)
-        {
-            WmMenuList menu = (WmMenuList)mApp.mWpMenu;
-            int idx = -1;
-            for (int i = 0; i < menu.size(); i++)
-                if (menu.getString(i) == entry)
-                    idx = i;
-            RunningProgram.onUi(() => menu.execute(idx));
-        }
-
         [Fact]
         public void PointsAddedOneAfterAnotherAreListedOnceEachAndGoToMovesToTheRowsPoint()
         {
@@ -63,7 +53,7 @@ namespace Tests.Poi
             };
             for (int n = 0; n < added.Length; n++)
             {
-                execute(HelpInfo.HelpPois_Add.mName);
+                TrackJobsTests.execute(mApp.mWpMenu, HelpInfo.HelpPois_Add.mName);
                 var dialog = (TrackManagementDialog.AddPointDialog)RunningProgram.current();
                 string[] entry = added[n];
                 RunningProgram.onUi(() =>
@@ -82,7 +72,7 @@ namespace Tests.Poi
             }
 
             // WP > Waypoints at once
-            execute(HelpInfo.HelpPois_ShowList.mName);
+            TrackJobsTests.execute(mApp.mWpMenu, HelpInfo.HelpPois_ShowList.mName);
             WaypointList list = (WaypointList)Array.Find(GuiMaster.This.mLayerCanvas.getLayers(), l => l is WaypointList);
             string[] names = { "Gipfelkreuz", "Quelle", "Wegpunkt 1", "Hütte", "Brücke", "Wegpunkt 2" };
 

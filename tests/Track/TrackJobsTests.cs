@@ -36,7 +36,7 @@ namespace Tests.Track
         }
 
         /// <summary>Picks the entry of that text (the text it had when the menu was made).</summary>
-        private static void execute(WmMenuList menu, string entry)
+        internal static void execute(WmMenuList menu, string entry)
         {
             int idx = -1;
             for (int i = 0; i < menu.size(); i++)
