@@ -84,6 +84,7 @@ namespace Tests.Poi
                 RunningProgram.onUi(() => { list.setSelectedIndex(row, true); list.executeCommand(list.mSelectCommand); });
                 RunningProgram.waitFor(() => Math.Abs(mApp.mMap2D.getLocation().getLatitude() - p.getLatitude()) < 1e-4
                     && Math.Abs(mApp.mMap2D.getLocation().getLongitude() - p.getLongitude()) < 1e-4, "the map at " + p.getMetaInfoText());
+                RunningProgram.waitFor(() => GuiMaster.This.mLayerCanvas.getCurrentAnimation() == null, "the move to " + p.getMetaInfoText());
             };
             Assert.Equal(names.Length, list.size());
             Assert.Equal(names.Length, list.mWaypoints.size());
