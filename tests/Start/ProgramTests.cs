@@ -180,7 +180,9 @@ namespace Tests.Start
             mRunner.Start();
             waitFor(() =>
             {
-                Displayable cur = current();
+                // read on the event thread, where the rest of the start runs, so not halfway through it
+                Displayable cur = null;
+                onUi(() => cur = current());
                 if (cur is StartMenu)
                     onUi(() => ((StartMenu)cur).commandAction(StartMenu.CANCEL, cur));
                 // (an earlier run leaves its program and its map screen behind)

@@ -60,7 +60,9 @@ namespace Tests.Start
             DateTime end = DateTime.Now.AddSeconds(60);
             while (DateTime.Now < end)
             {
-                Displayable cur = current();
+                // read on the event thread, where the rest of the start runs, so not halfway through it
+                Displayable cur = null;
+                onUi(() => cur = current());
                 if (cur is StartMenu)
                 {
                     onUi(() => ((StartMenu)cur).commandAction(StartMenu.CANCEL, cur));
