@@ -379,7 +379,8 @@ namespace Tests.Start
                 props.setProperty(LifeTracking.PROPERTY_LIFE_TRACK_NAME, "Saved name");
             });
             RunningProgram.chooseMenu(StringTable.mPropertiesProfilSave);
-            RunningProgram.waitFor(() => File.Exists(profile), "the profile file");
+            // the file stands once it is begun; the info comes when it is written
+            RunningProgram.waitFor(() => File.Exists(profile) && RunningProgram.current() is Alert, "the saved profile's info");
             RunningProgram.onUi(() =>
             {
                 props.setProperty(LifeTracking.PROPERTY_LIFE_TRACK_NAME, "Changed name");
