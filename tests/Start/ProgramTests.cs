@@ -438,12 +438,20 @@ namespace Tests.Start
             RunningProgram.onUi(() => mApp.mTrackDialog.openTrack(new pelvabex.track.Track(false, mApp.getDirectory(Application.DIR_TRACKS) + "line.gpx", true)));
 
             // the line runs right from the centre; the second paint draws the path the first one kept
+            // (the size is taken at each paint: the canvas may still be laid out after the screen before it)
             LayerCanvas canvas = GuiMaster.getInstance().mLayerCanvas;
-            int w = canvas.getWidth(), h = canvas.getHeight();
-            Image shot = Image.createImage(w, h);
+            int w = 0, h = 0;
+            Image shot = null;
             RunningProgram.waitFor(() =>
             {
-                RunningProgram.onUi(() => { canvas.paint(shot.getGraphics()); canvas.paint(shot.getGraphics()); });
+                RunningProgram.onUi(() =>
+                {
+                    w = canvas.getWidth();
+                    h = canvas.getHeight();
+                    shot = Image.createImage(w, h);
+                    canvas.paint(shot.getGraphics());
+                    canvas.paint(shot.getGraphics());
+                });
                 for (int y = h / 2 - 3; y <= h / 2 + 3; y++)
                     if (Tests.Map.MapFixture.near(Tests.Map.MapFixture.pixel(shot, w / 2 + 50, y), System.Drawing.Color.FromArgb(255, 0, 0)))
                         return true;
