@@ -41,7 +41,7 @@ namespace pelvabex.apps.common
 			int rc = 0;
 			for (int i = 0; i < 4; i++)
 			{
-				int deckBits = input[i] & 0x00FF;
+				int deckBits = input[offset + i] & 0x00FF;
 				rc ^= (deckBits << (8 * i));
 			}
 			return rc;
