@@ -33,14 +33,14 @@ namespace pelvabex.color
 		public virtual void  serialize(StringBuffer sb)
 		{
 			// Entries are joined by ";" and each is "value,name"; the value is written in decimal,
-			// so a name with ";" or "," cannot be told apart when read back.
+			// so a ";" in the name is written as a space to keep the entries apart when read back.
 			if (sb.Length() > 0)
 			{
 				sb.append(";");
 			}
 			sb.append(StringJava.valueOf(mColorValue));
 			sb.append(",");
-			sb.append(mColorName);
+			sb.append(mColorName == null ? mColorName : mColorName.Replace(";", " "));
 		}
 		
 		public virtual string getColorHex()
