@@ -360,15 +360,20 @@ namespace pelvabex.db.bptree
 				
 				lastRecord = firstRecord;
 				
-				while ((tmpRecord = readRecord(din)) != null)
+				if (recordCount >= numRecords)
+				{
+					nextFilePointer = din.readInt();
+				}
+				
+				while (recordCount < numRecords && (tmpRecord = readRecord(din)) != null)
 				{
 					recordCount++;
 					lastRecord.nextRecord = tmpRecord;
 					tmpRecord.previousRecord = lastRecord;
 					lastRecord = tmpRecord;
 					// After numRecords records the next-leaf pointer follows the records in the
-					// file. If there is exactly one record, the loop body never runs and
-					// nextFilePointer keeps its old value.
+					// file. If there is exactly one record, it is read before the loop and the
+					// loop body never runs.
 					if (recordCount >= numRecords)
 					{
 						nextFilePointer = din.readInt();
