@@ -363,6 +363,7 @@ public abstract class GpsReceiverBase : LocationProvider, IGpsReceiver, IDbgComp
 
     // Reached on stop or after the last try failed. The thread closes the reader itself and
     // reports state 3.
+    mAsyncInformationNotifier.stopRunning();
     mState = 3;
     notifyLocationListeners((ILocation)null);
 
