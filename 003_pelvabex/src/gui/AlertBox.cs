@@ -225,12 +225,15 @@ namespace pelvabex.gui {
 				if (add_back) {
 					alert.addCommand (new javax.microedition.lcdui.Command (pelvabex.lang.StringTable.mBack, javax.microedition.lcdui.Command.ITEM, 1));
 				}
+				if (addexit) {
+					alert.addCommand (EXIT);
+				}
 
 				// Any command other than EXIT returns to prev; EXIT ends the application, saving
 				// state when store is set.
 				alert.setCommandListener (new CommandListener__3(store, prev));
-				// Timeout 0 keeps the alert open until a command is chosen.
-				alert.setTimeout (0);
+				// Timeout FOREVER keeps the alert open until a command is chosen.
+				alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 
 				GuiMaster.getDefaultDisplay().setCurrent (alert, prev);
 			}
@@ -313,7 +316,7 @@ namespace pelvabex.gui {
 				if (l != null) {
 					alert.setCommandListener (l);
 				}
-				alert.setTimeout (0);
+				alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 				GuiMaster.getDefaultDisplay().setCurrent (alert, GuiMaster.getDefaultDisplay().getCurrent());
 			}
 		}
@@ -332,7 +335,7 @@ namespace pelvabex.gui {
 			alert.addCommand (YES);
 			alert.addCommand (NO);
 			alert.setCommandListener (new CommandListener__4(yesRunnable));
-			alert.setTimeout (0);
+			alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 			GuiMaster.getDefaultDisplay().setCurrent ((object)alert);
 		}
 
@@ -359,7 +362,7 @@ namespace pelvabex.gui {
 				if (l != null) {
 					alert.setCommandListener (l);
 				}
-				alert.setTimeout (0);
+				alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 				GuiMaster.getDefaultDisplay().setCurrent (alert, GuiMaster.getDefaultDisplay().getCurrent());
 			}
 		}
@@ -377,7 +380,7 @@ namespace pelvabex.gui {
 				if (l != null) {
 					alert.setCommandListener (l);
 				}
-				alert.setTimeout (0);
+				alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 				GuiMaster.getDefaultDisplay().setCurrent (alert, GuiMaster.getDefaultDisplay().getCurrent());
 			}
 		}
@@ -390,7 +393,7 @@ namespace pelvabex.gui {
 				if (l != null) {
 					alert.setCommandListener (l);
 				}
-				alert.setTimeout (0);
+				alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 				GuiMaster.getDefaultDisplay().setCurrent (alert, GuiMaster.getDefaultDisplay().getCurrent());
 			}
 		}
