@@ -462,7 +462,7 @@ namespace pelvabex.gui
 	            return mAlive;
 	        }
 	        
-	        bool cancontinue = getDuration() < mDurationExp;
+	        bool cancontinue = mDurationExp < 0 || getDuration() < mDurationExp;
 	        
 	        // In millisecond mode time may run out between frames, so one more frame is allowed
 	        // with progress forced to 1; this makes sure the final position is drawn.
