@@ -65,15 +65,15 @@ namespace pelvabex.gui
 			g.fillRect(0, 0, w, h);
 
 			if(img != null){
-				g.drawImage(img, cx, cy, 48);
+				g.drawImage(img, cx, cy, Graphics.HCENTER | Graphics.VCENTER);
 
-				y = cx + img.getHeight()/2 + 38;
+				y = cy + img.getHeight()/2 + 38;
 			}
 
 			if(mTxt != null){
 				g.setColor(0x000000);
-				g.drawString(mTxt + " hc"+ h + " wc"+w, cx, y,
-						Graphics.TOP | Graphics.LEFT);
+				g.drawString(mTxt, cx, y,
+						Graphics.TOP | Graphics.HCENTER);
 			}
 
 			// One-shot flag: cleared before queuing so later repaints do not queue run again, and
