@@ -195,7 +195,7 @@ namespace pelvabex.gui {
 				g.setColor(BAR_COLOR);
 				g.drawString(
 					CANCEL, mX + mWidth / 2, mY + barSize + mTxtY - 1, 
-					Graphics.TOP | Graphics.LEFT
+					Graphics.TOP | Graphics.HCENTER
 				);
 				
 				// paint the progress bar
@@ -207,7 +207,7 @@ namespace pelvabex.gui {
 
 				g.drawString(
 					mTxt, mX + mWidth / 2, mY + mTxtY, 
-					Graphics.TOP | Graphics.LEFT
+					Graphics.TOP | Graphics.HCENTER
 				);
 			}
 			else {
@@ -221,7 +221,7 @@ namespace pelvabex.gui {
 			if (mTxt != null) {
 				g.setColor(DARK);
 				g.drawString(
-					mTxt, mX + mWidth / 2, mY + mTxtY, Graphics.TOP | Graphics.LEFT
+					mTxt, mX + mWidth / 2, mY + mTxtY, Graphics.TOP | Graphics.HCENTER
 				);
 			}
 		}
