@@ -611,7 +611,7 @@ namespace pelvabex.gui
 				self.setItemCommandListener(this);
 				if (type_info != null && type_info.mType == 3) 
 				{
-					self.setConstraints(TextField.DECIMAL);
+					self.setConstraints(TextField.DECIMAL | ((type_info.mFlags & 4) != 0 ? TextField.UNEDITABLE : 0));
 				}
 				mBase.addCommands(this, false);
 				// Both flag bits 4 and 16 are required, meaning a read-only field that is edited
