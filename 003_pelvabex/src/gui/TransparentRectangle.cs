@@ -132,8 +132,8 @@ namespace pelvabex.gui
             }
 
             this.mTopImg = global::javax.microedition.lcdui.Image.createRGBImage(this.mRgbaData, width, height, true);
-            // Transform 5 is an MIDP transform constant. The bottom image is the top image
-            // transformed, so the fade runs the opposite way.
+            // Transform 5 is the half turn (Sprite.TRANS_ROT180 of this platform). The bottom image
+            // is the top image turned, so the fade runs the opposite way.
             this.mBottomImg = global::javax.microedition.lcdui.Image.createImage(this.mTopImg, 0, 0, width, height, 5);
         }
 
@@ -177,10 +177,10 @@ namespace pelvabex.gui
                 if (this.mUseFillRect && cnt > 4)
                 {
                     this.requestBorderImages(this.mColor, width, height);
-                    gr.drawImage(this.mTopImg, x, y, 5);
+                    gr.drawImage(this.mTopImg, x, y, Graphics.TOP | Graphics.LEFT);
 
                     gr.fillRect(x, y + global::pelvabex.gui.TransparentRectangle.BLOCK_HEIGHT * 2, width, height - global::pelvabex.gui.TransparentRectangle.BLOCK_HEIGHT * 4);
-                    gr.drawImage(this.mBottomImg, x, y + height - global::pelvabex.gui.TransparentRectangle.BLOCK_HEIGHT * 2, 5);
+                    gr.drawImage(this.mBottomImg, x, y + height - global::pelvabex.gui.TransparentRectangle.BLOCK_HEIGHT * 2, Graphics.TOP | Graphics.LEFT);
                 }
                 else
                 {
