@@ -436,9 +436,8 @@ namespace pelvabex.gui
 
 			if (text1 != null)
 			{
-				// Anchors 5 and 6 are the MIDP values for left or right combined with horizontal
-				// centre; the left label is drawn from its left edge and the right one ends at its
-				// right edge.
+				// Anchors 5 and 6 are this platform's values for top combined with left or right; the
+				// left label is drawn from its left edge and the right one ends at its right edge.
 				g.drawString(text1, xPos + 10, yPos + 7, 5);
 			}
 
@@ -615,7 +614,7 @@ namespace pelvabex.gui
 			//
 			// handle first normal softkey behaviour
 			//
-			if (k == ICanvasLayerImpl.SOFT1 || (mCommands.size() == 1 && k == ICanvasLayerImpl.SOFT2))
+			if (k == ICanvasLayerImpl.SOFT1 || (mCommands.size() == 1 && mSelectCommand == null && k == ICanvasLayerImpl.SOFT2))
 			{
 				executeCommand(0);
 			}
@@ -628,6 +627,10 @@ namespace pelvabex.gui
 				if (mCommandList != null)
 				{
 					mCommandListActive = true;
+				}
+				else if (mCommands.size() == 1 && mSelectCommand != null)
+				{
+					executeCommand(mSelectCommand);
 				}
 				else
 				{
