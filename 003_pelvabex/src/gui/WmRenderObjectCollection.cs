@@ -214,7 +214,7 @@ namespace pelvabex.gui
             }
 
             x = x + mX + mScrollPosX;
-            y = y + mY + mScrollPosY;
+            y = y + (useClip ? 0 : mY) + mScrollPosY;
             // mEndItem 0 means no end set, so every child index is tried; otherwise the end index
             // is inclusive.
             int mEnde = mEndItem > 0 ? (mEndItem + 1) : mChildren.size();
