@@ -139,8 +139,9 @@ namespace pelvabex.gui.doc
 			g.fillRect (x, y, mW, mHH);
 			g.setColor (0x90ff);
 			g.setFont (Page.mFontHL);
+			int imgX = sizeX;
 			if (mImage != null)
-				sizeX = mImage.getWidth ();
+				imgX = mImage.getWidth ();
 			
 			// Room left for the title after the icon and one arrow, or two arrows in mode 3;
 			// capped at a 4 pixel gap, negative means the title does not fit.
@@ -153,9 +154,9 @@ namespace pelvabex.gui.doc
 
 			// Too long a title is cut to half its length with "..." appended.
 			if (xOffTex < 0)
-				g.drawString (mTitle.substring (0, mTitle.Length / 2) + "...", x + sizeX + 4, y + mOff, LEFT_TOP);
+				g.drawString (mTitle.substring (0, mTitle.Length / 2) + "...", x + imgX + 4, y + mOff, LEFT_TOP);
 			else
-				g.drawString (mTitle, x + xOffTex + sizeX, y + mOff, LEFT_TOP); // draw text
+				g.drawString (mTitle, x + xOffTex + imgX, y + mOff, LEFT_TOP); // draw text
 
 			// From here x is the right edge of the header.
 			x += mW;
