@@ -72,7 +72,7 @@ namespace pelvabex.gui.doc
 			int end = System.StringEx.lastIndexOf(mLink, '\'');
 			if (start != -1 && end != -1)
 			{
-			return System.StringEx.substring(mLink, start + 1, end);
+			return start == end ? "" : System.StringEx.substring(mLink, start + 1, end);
 			}
 			return null;
 		}
