@@ -238,6 +238,11 @@ namespace pelvabex.gui.doc
 		{
 			if (mReturnLink != null)
 			{
+				if (getFocusElement() == mReturnLink)
+				{
+					mReturnLink.setFocus(false);
+					mCurFocusElement = mPreFocusElement;
+				}
 				removeElement((object)mReturnLink);
 			}
 			mReturnLink = elm;
@@ -363,6 +368,7 @@ namespace pelvabex.gui.doc
 				}
 				else if (System.StringEx.startsWith(mToken, "b"))
 				{
+				addState = addTxtElement("");
 				mCurFont = Page.mFontHL;
 				}
 				else if (System.StringEx.startsWith(mToken, "/b"))
