@@ -24,10 +24,12 @@ namespace pelvabex.history{
 		
 		
 		public virtual void replay(){
-			// The track is still built and opened after the alert, since nothing returns here.
-			if (!FileIo.exists( mTrackFileName ))
+			// The track is only built and opened when its file still exists; "a#2.gpx" names a
+			// track inside "a.gpx".
+			if (!FileIo.exists( mTrackFileName ) && !FileIo.exists( normalizedTrackFilename(mTrackFileName) ))
 			{
 				AlertBox.showInfo2(StringTable.mInformation, StringTable.mFileDoesNotExist);
+				return;
 			}
 			
 			pelvabex.track.Track track = new pelvabex.track.Track( mTrackFileName );
