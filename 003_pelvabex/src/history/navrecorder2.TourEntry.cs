@@ -40,11 +40,12 @@ namespace pelvabex.history
 			// the substring is its first two characters.
 			TrackItem trackItem = new TrackItem(this.mTourFileName.substring(0, num + 3), "");
 			string text = this.mTourFileName + "/tour.trk";
-			// Execution continues after the info box, so a missing file still reaches the Track
-			// constructor.
-			if (!FileIo.exists(text))
+			// Replay stops after the info box, so a missing package never reaches the Track
+			// constructor; "tour.trk" lies inside the package file, so the package is checked.
+			if (!FileIo.exists(this.mTourFileName))
 			{
 				AlertBox.showInfo2(StringTable.mInformation, StringTable.mFileDoesNotExist);
+				return;
 			}
 			Track track = new Track(false, text, true);
 			track.setPrintName(trackItem.mName);
