@@ -342,7 +342,14 @@ namespace pelvabex.io
 						{
 							// The file is deleted even if reading it threw, because this runs in
 							// the finally block.
-							file_connection.delete();
+							try
+							{
+								file_connection.delete();
+							}
+							catch (System.Exception e)
+							{
+								((PrintStream) System.SystemJava.out2).println("Delete failed? " + e);
+							}
 						}
 						file_connection.close();
 					}
@@ -759,8 +766,8 @@ namespace pelvabex.io
 				// One shared 4 KB buffer serves the whole recursive copy and is released in
 				// finally; it is static, so two copies must not run at once.
 				mBuffer = new byte[4096];
-				// Both connections opened here are closed only by the file branch of the recursive
-				// copy; a directory connection is left open there.
+				// Both connections opened here are closed by the recursive copy, in either its
+				// file or its directory branch.
 				copyDirectory((FileConnection) Connector.open(src, Connector.READ),
 					(FileConnection) Connector.open(dest, Connector.READ_WRITE),
 					excluded, progressInfo);
@@ -798,28 +805,36 @@ namespace pelvabex.io
 			}
 			else if (src.isDirectory())
 			{
-				if (!dest.exists())
+				try
 				{
-					dest.mkdir();
-				}
-
-				java.util.Enumeration sourceEnumeration = src.list("*", true);
-
-				while (sourceEnumeration.hasMoreElements())
-				{
-					// The entry name is lower-cased before building both URLs, so on a
-					// case-sensitive file system the source may not be found under that name.
-					string s = System.StringEx.toLowerCase(sourceEnumeration.nextElement().ToString());
-
-					if (excluded == null || !System.StringEx.startsWith(s, excluded))
+					if (!dest.exists())
 					{
-						FileConnection nextf =
-							(FileConnection) Connector.open(dest.getURL() + s, Connector.READ_WRITE);
-						FileConnection nexts =
-							(FileConnection) Connector.open(src.getURL() + s, Connector.READ);
-
-						copyDirectory(nexts, nextf, excluded, progressInfo);
+						dest.mkdir();
 					}
+
+					java.util.Enumeration sourceEnumeration = src.list("*", true);
+
+					while (sourceEnumeration.hasMoreElements())
+					{
+						// The entry name keeps its case for both URLs; only the exclusion check
+						// compares it lower-cased.
+						string s = sourceEnumeration.nextElement().ToString();
+
+						if (excluded == null || !System.StringEx.startsWith(System.StringEx.toLowerCase(s), excluded))
+						{
+							FileConnection nextf =
+								(FileConnection) Connector.open(dest.getURL() + s, Connector.READ_WRITE);
+							FileConnection nexts =
+								(FileConnection) Connector.open(src.getURL() + s, Connector.READ);
+
+							copyDirectory(nexts, nextf, excluded, progressInfo);
+						}
+					}
+				}
+				finally
+				{
+					dest.close();
+					src.close();
 				}
 			}
 			else
@@ -1344,9 +1359,16 @@ namespace pelvabex.io
 			{
 				FileIo fileIo = this;
 
+				if (fileIo.getFileConnection() == null)
+				{
+					ByteArrayOutputStream bos = new ByteArrayOutputStream();
+					copyStreamContent(istream, bos);
+					result[0] = bos.toByteArray();
+					return;
+				}
 				DataInputStream din = new DataInputStream(istream);
-				// The buffer is sized from the file connection, so resource and packed files give
-				// size 0 and an empty array; files above int range would overflow the cast.
+				// The buffer is sized from the file connection, while resource and packed files
+				// are read to their end above; files above int range would overflow the cast.
 				result[0] = new byte[(int)fileIo.getFileSize()];
 				din.readFully(result[0]);
 			}
