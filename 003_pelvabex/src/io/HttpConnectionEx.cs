@@ -149,7 +149,7 @@ namespace pelvabex.io
         public virtual byte[] createRandomPad(int len)
         {
             if (mRandom == null) mRandom = new RandomJava();
-            byte[] pad = new byte[20];
+            byte[] pad = new byte[len];
             for (int i = 0; i < pad.Length; i++)
             {
                 pad[i] = (byte)mRandom.nextInt();
@@ -294,7 +294,12 @@ namespace pelvabex.io
                     String lenHex = readLineHeader(istr);
 
                     int len = StringHelper.hex2int(lenHex);
-                    if (len == 0) break;
+                    if (len == 0)
+                    {
+                        // Consumes any trailer lines and the blank line that ends the body.
+                        while (!StringHelper.isNullOrEmpty(readLineHeader(istr))) { }
+                        break;
+                    }
                     byte[] array2 = readBlockFromStream(istr, len);
                     baos.write(array2, 0, array2.Length);
                     // Consumes the CRLF that ends each chunk's data, so the next line read is the
@@ -399,9 +404,12 @@ namespace pelvabex.io
                     {
                         System.String[] hostAndRequestString = splitUrl(uri);
 
-                        // A URL naming another host resets the socket partway through the batch,
-                        // so earlier requests in the batch would be sent on the old connection.
-                        setServer(hostAndRequestString[0]);
+                        // A URL naming another host than earlier ones in the batch is refused,
+                        // since switching the socket would drop the requests already sent.
+                        if (setServer(hostAndRequestString[0]) && i > 0)
+                        {
+                            throw new System.Exception("Multi - all URLs of a batch must name the same host and port: \"" + uris[i] + "\"!");
+                        }
 
                         uri = hostAndRequestString[1];
                         ret[i].mUri = uri;
