@@ -73,10 +73,12 @@ namespace pelvabex.io
                 }
 
 
-                // A zero size ends the whole archive, so an empty regular file inside the tar also
-                // stops processing here.
-                if (mCurrentFileSize == 0)
+                // A header with an empty name (the zero block) ends the whole archive.
+                if (mCurrentFileSize == 0 && mCurrentFileName.Length == 0)
                     return; // end of data
+                // A folder entry ("name/") holds no data and is no file to hand on.
+                if (mCurrentFileName.EndsWith("/"))
+                    continue;
                 readFileData();   // read the data from the tar file
                 lastreadFilename = mCurrentFileName;
             }
@@ -93,7 +95,7 @@ namespace pelvabex.io
             // For a size that is a multiple of 512, remain is 512 and nothing is skipped; a
             // 700-byte file gives remain 324.
             if (remain < 512)
-                mSourceStream.skip(remain);
+                mSourceStream.readFully(temp, 0, remain);
         }
 
         public virtual void readNextFileHeader()
