@@ -27,9 +27,9 @@ namespace pelvabex.lang
                 
                         // mLanguage and mLanguageName are set separately from the texts. Changing
                         // one does not change the other.
-                        StringTable.mLanguage = "DE";
+                        StringTable.mLanguage = "IT";
                         
-                        StringTable.mLanguageName = "Tedesco";
+                        StringTable.mLanguageName = "Italiano";
                         StringTable.mRalriVelInfos = "scimmia @ mappa delle informazioni";
                         StringTable.mCancel = "Interrompere"; 
                         StringTable.mOk = "Ok"; 
