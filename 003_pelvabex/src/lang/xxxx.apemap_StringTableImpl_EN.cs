@@ -21,8 +21,8 @@ namespace pelvabex.lang
             // The language code and name are stored as the literal values shown here and are not
             // worked out from the texts below. Code that picks or shows the active language reads
             // these two fields, so changing them changes what that code sees.
-            StringTable.mLanguage = "DE";
-            StringTable.mLanguageName = "German";
+            StringTable.mLanguage = "EN";
+            StringTable.mLanguageName = "English";
 
             // AboutMgr
             StringTable.mRalriVelInfos = "ape @ map information";
