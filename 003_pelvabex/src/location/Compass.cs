@@ -148,9 +148,9 @@ namespace pelvabex.location
                 }
                 if (diff > 180)
                 {
-                    mPreGeomagneticCourse = 360 - mPreGeomagneticCourse;
+                    mPreGeomagneticCourse -= 360;
                 }
-                mGeomagneticCourse = (newCourse + mPreGeomagneticCourse) / 2;
+                mGeomagneticCourse = ((newCourse + mPreGeomagneticCourse) / 2 + 360) % 360;
             }
             else
             {
