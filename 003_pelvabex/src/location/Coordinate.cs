@@ -697,7 +697,7 @@ namespace pelvabex.location {
             float dir = 1;
             string[] coordinate = StringHelper.split(coordinate_str, ':', 3);
             float coorInt = FloatEx.floatValue(java.lang.FloatJava.valueOf(coordinate[0]));
-			if (coorInt < 0) {
+			if (coorInt < 0 || StringEx.startsWith(StringEx.trim(coordinate[0]), "-")) {
 				coorInt *= -1;
 				dir = -1;
 			}
