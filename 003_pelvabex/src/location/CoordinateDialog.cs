@@ -386,6 +386,7 @@ namespace pelvabex.location
 			{
 				mEntries[mNextEntry] = new TextField(label, preset_value, max_characters, constraints);
 				append(mEntries[mNextEntry]);
+				mNextEntry++;
 			}
 		}
 
@@ -709,7 +710,7 @@ namespace pelvabex.location
 			}
 			try
 			{
-				c.setLongitude(convertString2Coordinate(mLon.getString(), format));
+				c.setLongitude(convertString2Coordinate(ToString(mLon), format));
 			}
 			catch (System.Exception exc)
 			{
