@@ -128,8 +128,8 @@ namespace pelvabex.location
         }
 
         /// <summary>
-        /// Coordinates are concatenated with the current culture's number format, so a culture that
-        /// uses a comma decimal separator would produce an invalid latlng value.
+        /// Coordinates are concatenated with the invariant culture's number format, so the latlng
+        /// value always uses a period decimal separator.
         /// </summary>
         public virtual void reverseSearch(Coordinate location, GoogleGeocoding.NamedLocationVector ret_namedLocations)
         {
@@ -137,9 +137,9 @@ namespace pelvabex.location
             string url = string.Concat(new object[]
             {
                 GOOGLE_URL_INVERSE_1,
-                location.getLatitude(),
+                location.getLatitude().ToString(CultureInfo.InvariantCulture),
                 ",",
-                location.getLongitude(),
+                location.getLongitude().ToString(CultureInfo.InvariantCulture),
                 GOOGLE_URL_INVERSE_2
             });
             // process() fetches the URL and hands the stream to parseGoogleResult, which appends
