@@ -389,8 +389,8 @@ public abstract class LocationProvider : ObjectJava, IPropertyListener, IProvide
 				PropertyManagerMe.getInstance().setPropertyTypeInfo(PROPERTY_USE_ORIENATION, "true", new PropertyTypeInfo(8, 2, 2, StringTable.mPropUseCompass, StringTable.mPropUseCompassInfo));
 				PropertyManagerMe.getInstance().setPropertyTypeInfo(PROPERTY_COORDINATE_FORMAT, "0", new PropertyTypeInfo(8, 1, 2, StringTable.mPropCoordinateFormat, StringTable.mPropCoordinateFormatInfo, new PropertyValidatorChoice(Coordinate.COORDINATE_FORMATS), This));
 				This.propertyChanged(PROPERTY_COORDINATE_FORMAT);
-				// the barometric choice exists only when the phone can use pressure; the indices
-				// still match ALT_GPS and ALT_MOD only on the three-entry list.
+				// the barometric choice exists only when the phone can use pressure; on the
+				// two-entry list index 1 is the height model, which propertyChanged maps to ALT_MOD.
 				string[] choices = ((!PhoneInfo.getPhone().PropertyCanUsePressure) ? new string[2] { "GPS", "Höhenmodell" } : new string[3] { "GPS", "Luftdruck", "Höhenmodell" });
 				PropertyManagerMe.getInstance().setPropertyTypeInfo(PROPERTY_ALT_VALUES, "0", new PropertyTypeInfo(8, 3, 2, StringTable.mPropAltitudeSource, StringTable.mPropAltitudeSourceInfo, new PropertyValidatorChoice(choices), This));
 				This.propertyChanged(PROPERTY_ALT_VALUES);
@@ -681,6 +681,10 @@ public abstract class LocationProvider : ObjectJava, IPropertyListener, IProvide
 			else if (name.Equals(PROPERTY_ALT_VALUES))
 			{
 				mAltValues = PropertyManagerMe.getInstance().getPropertyInt(PROPERTY_ALT_VALUES);
+				if (mAltValues == 1 && !PhoneInfo.getPhone().PropertyCanUsePressure)
+				{
+					mAltValues = 2;
+				}
 				switch (mAltValues)
 				{
 					case 0:
