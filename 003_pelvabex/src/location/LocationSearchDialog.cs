@@ -133,7 +133,8 @@ namespace pelvabex.location
 				} 
 				// lastIndexOf includes the slash, so "/maps/cities/" is shown as "/cities"; an
 				// entry with no slash is shown whole.
-				string name = dir.substring(dir.lastIndexOf('/')) ;
+				int slash = dir.lastIndexOf('/');
+				string name = dir.substring(slash < 0 ? 0 : slash) ;
 				mDBList.append(name, null);
 				vec.addElement(db_entries.elementAt(i));
 			}
