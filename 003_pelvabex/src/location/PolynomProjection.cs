@@ -46,6 +46,9 @@ namespace pelvabex.location {
 			return  new int[]{MapProjectionBase.round(this.mLatLon2X.getValue(point.getLatitude(),point.getLongitude())),MapProjectionBase.round(this.mLatLon2Y.getValue(point.getLatitude(),point.getLongitude()))};
 		}
 		public override int[] toXyPoint(Coordinate point,int[] xy) {
+			if(xy==null) {
+				xy=new int[2];
+			}
 			xy[0]=MapProjectionBase.round(this.mLatLon2X.getValue(point.getLatitude(),point.getLongitude()));
 			xy[1]=MapProjectionBase.round(this.mLatLon2Y.getValue(point.getLatitude(),point.getLongitude()));
 			return  xy;
