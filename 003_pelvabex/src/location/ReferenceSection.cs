@@ -36,7 +36,9 @@ namespace pelvabex.location
 			{
 				mRefPoints[i] = new ReferencePoint(x[i], y[i], coords[i]);
 			}
+			mUtmZone = mRefPoints[0].mWorldCoordinateUtm.zone_number;
 			
+			normalization();
 			calcAlpha();
 		}
 		 
@@ -142,7 +144,7 @@ namespace pelvabex.location
 			double betaCos = (a * a + c * c - b * b) / (2 * a * c);
 			
 			p[0] = (int) (System.Math.Abs(betaCos * a) * mPFactor * mCFactorX) + mRefPoints[ReferenceSection.TOP_LEFT].mImageX;
-			p[1] = (int) (System.Math.Abs(System.Math.Sin(MathUtil.acos(betaCos)) * a) * mPFactor * mCFactorY);
+			p[1] = (int) (System.Math.Abs(System.Math.Sin(MathUtil.acos(betaCos)) * a) * mPFactor * mCFactorY) + mRefPoints[ReferenceSection.TOP_LEFT].mImageY;
 			
 			return p;
 		}
