@@ -240,7 +240,11 @@ namespace pelvabex.location
         
         {
             int indx = (int)(((lat) + 80) / 8);
-            if (indx >= 12)
+            if (indx > 19)
+            {
+                indx = 19;
+            }
+            if (indx >= 11)
             {
                 indx = indx + 2;
             }
@@ -358,7 +362,7 @@ namespace pelvabex.location
             }
             // Even zones shift the northing letters by five rows, matching ll2utmrefString.
             int offset = (zone % 2 == 0) ? 5 : 0;
-            double northing2 = mod2Milion + ((idx2 - offset) * 100000);
+            double northing2 = mod2Milion + (((idx2 - offset + 20) % 20) * 100000);
             if (northing2 < 0)
             {
                 // A negative value means southern hemisphere, so the 10,000,000 m false northing
@@ -366,7 +370,8 @@ namespace pelvabex.location
                 northing2 = 10000000 + northing2;
             }
             northing = northing2 + northing;
-            return utm2ll(easting, northing, zone);
+            // utm2ll works in the frame of ll2utm, where southern northings are negative.
+            return utm2ll(easting, (lat < 0) ? northing - 10000000 : northing, zone);
         }
 
         /// <summary>
@@ -388,6 +393,10 @@ namespace pelvabex.location
                 char c_easting = CharactersEsting[zoneNumber % 3][idx1 - 1];
                 int easting2 = easting - idx1 * 100000;
                 // Northing letters cycle every 20 x 100 km. Even zones start five letters later.
+                if (northing < 0)
+                {
+                    northing = northing + 10000000;
+                }
                 int idx2 = ((int)(northing / 100000));
                 int offset = (zoneNumber % 2 == 0) ? 5 : 0;
                 char c_northing = CharactersNorthing[((idx2 + offset) % 20)];
