@@ -123,7 +123,6 @@ namespace pelvabex.map {
       // Reloads the tile only when the file name changes, so consecutive points on one tile share
       // the buffer.
       if((mMapName != fn) || (mBuf == null)) {
-        mMapName = fn;
         // 16 allows a network fetch, 0 forces local reads; both depend on useNet and hasNet.
         int requestMode = useNet && pelvabex.apps.common.Application.hasNet() ? 16 : 0;
         pelvabex.io.FileInputStream f = (pelvabex.io.FileInputStream)pelvabex.io.FileDB.getFile(fn, null, requestMode);
@@ -131,6 +130,7 @@ namespace pelvabex.map {
           throw new System.Exception("File Not found!");
 
         mBuf = f.readFully();
+        mMapName = fn;
       }
 
       // Because x is rounded, dx can be negative (fx 10.6 gives x 11, dx -0.4), which extrapolates
@@ -138,10 +138,11 @@ namespace pelvabex.map {
       float dx = fx - x, ndx = 1 - dx;
       float dy = fy - y, ndy = 1 - dy;
       int w = mMap.getDetail().mTiledWidth;
-      int a1 = getAltValue(x, y, w);
-      int a2 = getAltValue(x + 1, y, w);
-      int a3 = getAltValue(x, y + 1, w);
-      int a4 = getAltValue(x + 1, y + 1, w);
+      int tx = x % w, ty = y % w;
+      int a1 = getTileAltValue(tx, ty, w);
+      int a2 = getTileAltValue(tx + 1, ty, w);
+      int a3 = getTileAltValue(tx, ty + 1, w);
+      int a4 = getTileAltValue(tx + 1, ty + 1, w);
 
       float alt1 = a1 * ndx + a2 * dx;
       float alt2 = a3 * ndx + a4 * dx;
@@ -156,13 +157,18 @@ namespace pelvabex.map {
     /// offset (2*257+3)*2 = 1034. The high byte is signed, so heights can be negative.
     /// </summary>
     public virtual int getAltValue(int x, int y, int w) {
-      // Wraps coordinates into the tile; x+1 at the edge reads column w when the input is w-1, but
-      // column 0 when it equals w.
+      // Wraps map coordinates into the tile that holds them; neighbours at the tile edge are read
+      // with getTileAltValue instead.
       x %= w;
       y %= w;
       int v = (y * (w + 1) + x) * 2;
-      int alt = (mBuf[v + 0] << 8) | (mBuf[v + 1] & 0xff);
+      int alt = ((sbyte)mBuf[v + 0] << 8) | (mBuf[v + 1] & 0xff);
       return alt;
+    }
+
+    private int getTileAltValue(int x, int y, int w) {
+      int v = (y * (w + 1) + x) * 2;
+      return ((sbyte)mBuf[v + 0] << 8) | (mBuf[v + 1] & 0xff);
     }
 
     public virtual int getAltitude(int x, int y, bool useNet) {
@@ -248,6 +254,13 @@ namespace pelvabex.map {
             }
             // Any exception while opening stops checking this key's remaining files.
             break;
+          } finally {
+            try {
+              if (con != null)
+                con.close();
+            } catch (System.Exception) {
+            }
+            con = null;
           }
 
         }
