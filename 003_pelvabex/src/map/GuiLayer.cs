@@ -478,6 +478,7 @@ namespace pelvabex.map {
 				mds=MapAtlas.filterMaps(MapAtlas.getMaps(MAP_TYPE_ATLAS_RASTER), c);
 				if (mds!=null && mds.Length > 0) {
 					pelvabex.apps.common.Application.getInstance().openMap(mds[0], c, IMapLayerImpl.EMapType.MAP_TYPE_2D);
+					return true;
 				}
 				if (mPrevDescBase!=null) {
 					pelvabex.apps.common.Application.getInstance().openMap(mPrevDescBase, null, IMapLayerImpl.EMapType.MAP_TYPE_2D);
