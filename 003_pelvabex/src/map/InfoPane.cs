@@ -633,8 +633,8 @@ namespace pelvabex.map
 							if (slot_nr != 0 || mSlotLinesFont[slot_nr] != FONT_SMALL)
 							{
 								mSlotLinesFont[slot_nr] = FONT_MEDIUM;
-								mSlotHeight[slot_nr] = FONT_MEDIUM.getHeight();
 							}
+							mSlotHeight[slot_nr] = mSlotLinesFont[slot_nr].getHeight();
 						}
 						else if(tlen <= mStrMaxLenS)
 						{
@@ -686,6 +686,8 @@ namespace pelvabex.map
 						// next one.
 						if (tlen > wFree)
 						{
+							if (aLine >= mSlotLines[slot_nr].Length)
+								System.Array.Resize(ref mSlotLines[slot_nr], aLine + 1);
 							mSlotLines[slot_nr][aLine] = sb.ToString().Replace('_', ' ');
 							mSlotHeight[slot_nr] += aH;
 							sb = new System.Text.StringBuilder();
@@ -697,6 +699,8 @@ namespace pelvabex.map
 					
 					if (sb.Length > 0)
 					{
+						if (aLine >= mSlotLines[slot_nr].Length)
+							System.Array.Resize(ref mSlotLines[slot_nr], aLine + 1);
 						mSlotLines[slot_nr][aLine] = sb.ToString().Replace('_', ' ');
 						mSlotHeight[slot_nr] += aH;
 					}
