@@ -987,7 +987,7 @@ namespace pelvabex.map
                         if (gps_information != null)
                         {
                             c = gps_information.getLocation();
-                            if (c.isValid())
+                            if (c != null && c.isValid())
                             {
                                 // The NMS menu item is enabled once a valid fix arrives and NMS is
                                 // supported.
@@ -1970,7 +1970,7 @@ namespace pelvabex.map
             }
             else if (context == "Edit Track")
             {
-                Track track = mTrack.getTrack();
+                Track track = mTrack != null ? mTrack.getTrack() : null;
                 if (track != null && !track.isSinglePoint())
                 {
                     editTrack(track);
