@@ -111,8 +111,8 @@ namespace pelvabex.map
 
 		public virtual bool hasOffset()
 		{
-			// True only when both offsets are nonzero; an offset on a single axis counts as none.
-			return mYOffset != 0 && mXOffset != 0;
+			// True when either offset is nonzero.
+			return mYOffset != 0 || mXOffset != 0;
 		}
 
 		public virtual bool isLoading()
