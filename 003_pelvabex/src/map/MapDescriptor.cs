@@ -429,14 +429,14 @@ namespace pelvabex.map
 				mMapWidth = properties.getIntThrow(MAP_WIDTH);
 				mMapHeight = properties.getIntThrow(MAP_HEIGHT);
 				// Old format: the three corners become one section whose pixel points are (0,0),
-				// (width,height), (width,height). For a 1000x800 map these are x {0,1000,1000} and
-				// y {0,800,800}.
+				// (width,0), (width,height). For a 1000x800 map these are x {0,1000,1000} and
+				// y {0,0,800}.
 				if (mVersion <= 2)
 				{
 					Coordinate tl = new Coordinate(properties.getThrow(REF_POINT_TOP_LEFT_LAT), properties.getThrow(REF_POINT_TOP_LEFT_LON));
 					Coordinate tr = new Coordinate(properties.getThrow(REF_POINT_TOP_RIGHT_LAT), properties.getThrow(REF_POINT_TOP_RIGHT_LON));
 					Coordinate br = new Coordinate(properties.getThrow(REF_POINT_BOTTOM_RIGHT_LAT), properties.getThrow(REF_POINT_BOTTON_RIGHT_LON));
-					mReferenceSections = new ReferenceSection[]{new ReferenceSection(new int[]{0, mMapWidth, mMapWidth}, new int[]{0, mMapHeight, mMapHeight}, new Coordinate[]{tl, tr, br})};
+					mReferenceSections = new ReferenceSection[]{new ReferenceSection(new int[]{0, mMapWidth, mMapWidth}, new int[]{0, 0, mMapHeight}, new Coordinate[]{tl, tr, br})};
 				}
 				if (mVersion >= 3)
 				{
