@@ -93,7 +93,11 @@ namespace pelvabex.map
                 } else {
                     //if the textfield "mNewGroupField" was left empty, then take the selection of a existing map group
                     //from the "mGroups" choic group as new map group
-                    groupEntry = this.mGroups.getString(this.mGroups.getSelectedIndex());
+                    int selected = this.mGroups.getSelectedIndex();
+                    if(selected < 0) {
+                        return;
+                    }
+                    groupEntry = this.mGroups.getString(selected);
                 }
 
                 // setGroup gets either the typed name or the name of the selected existing group.
