@@ -559,7 +559,8 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 			// uses it to tell a long press from a tap.
 			bool run = mKeyTask.mRun;
 			mKeyTask.cancel();
-			mMap.mScrollDirection = false;
+			if (mMap != null)
+				mMap.mScrollDirection = false;
 			mKeyTask = null;
 			repaint();
 			return run;
@@ -611,6 +612,7 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 		// Both branches below clear the flag again before returning.
 		if (lockOpen(true))
 			return false;
+		try {
 		mMapBg.setLogo(null, null);
 		MapDescriptor desc = null;
 		bool samemap = false;
@@ -804,6 +806,10 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 			MapBase.doMapBlockedCheck();
 			return false;
 		}
+		} catch (System.Exception) {
+			lockOpen(false);
+			throw;
+		}
 	}
 
 	public virtual void updateMapDescriptor(MapDescriptor md) {
@@ -848,6 +854,7 @@ public class MapLayer2DBase : CanvasLayer, IMapLayer, ILocationListener, ICanvas
 		if (mKeyTask != null) {
 			// This cancels the whole timer, not just the task.
 			mKeyTimer.cancel();
+			mKeyTimer = new java.util.Timer();
 			mKeyTask = null;
 		}
 		mNoLocUpdate = false;
