@@ -447,7 +447,7 @@ namespace pelvabex.map
         {
             if (!this.isOpen())
                 return 0;
-            return this.mGLMap.nativeGetXLocation();
+            return this.mGLMap.nativeGetYLocation();
         }
 
         public virtual void setAirway(TrackPoint tp, bool a)
@@ -612,7 +612,10 @@ namespace pelvabex.map
                     mLoader.breakAll();
                     mTex.init(mapAtlas);
                     int zoomIdx = getZoom();
-                    mGLMap.initAtlas(mapAtlas, zoomIdx);
+                    if (mGLMap != null)
+                    {
+                        mGLMap.initAtlas(mapAtlas, zoomIdx);
+                    }
                 }
             }
 
