@@ -499,9 +499,13 @@ namespace pelvabex.map {
                             return;
 						} else if (canOpen == 3){
 							err = new Exception(pelvabex.lang.StringTable.mError_0125);
+							hide();
+							Log.logError(StringTable.mMapNotOpened, err);
 							return;
 						} else if (canOpen != 0) {
 							err = new Exception(pelvabex.lang.StringTable.mError_0002 + "\n" + reason.ToString() + "," + mapDesc.mMapNickName);
+							hide();
+							Log.logError(StringTable.mMapNotOpened, err);
 							return;
 						}
 						if (mapDesc is MapAtlas) {
