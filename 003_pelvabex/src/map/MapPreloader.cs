@@ -108,7 +108,7 @@ namespace pelvabex.map
 			int[] progressHolder = new int[1];
 			System.String mapSizeInfoStr = getEstimatedMapSizeString(curMapRef.getMap(), progressHolder);
 			mProgress[i] = new Gauge(null, false, 100, 0);
-			mZoomLevel[i] = new ChoiceGroup("", ChoiceGroup.IMPLICIT);
+			mZoomLevel[i] = new ChoiceGroup("", ChoiceGroup.MULTIPLE);
 			mZoomLevel[i].append(mapTypeDisplays + " (" + mapSizeInfoStr + ")", null);
 			// The gauge maximum is the estimated tile count, so progress counts one per tile
 			// visited.
