@@ -40,8 +40,8 @@ namespace pelvabex.map
         public static void initStatic()
         {
             mPrevPoint = null;
-            // mT is set to null here, so getDirection throws until it is reassigned.
-            mT = null;
+            // mT is reset to a fresh candidate array here.
+            mT = new float[2];
         }
 		
 		/// <summary>
@@ -125,7 +125,7 @@ namespace pelvabex.map
         /// <param name="posXY"></param>
         public static int getNearestDis(TrackPoint tp_prev, TrackPoint tp_cur, TrackPoint tp_next, int[] posXY)
         {
-            // Squared pixel distance from tp_next to the segment from tp_prev to tp_cur; posXY is
+            // Squared pixel distance from tp_cur to the segment from tp_next to tp_prev; posXY is
             // not written.
             return ptSegDistSq(tp_next.mPixelPosX, tp_next.mPixelPosY, tp_prev.mPixelPosX, tp_prev.mPixelPosY, tp_cur.mPixelPosX, tp_cur.mPixelPosY);
 
