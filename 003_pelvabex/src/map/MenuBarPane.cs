@@ -1241,6 +1241,7 @@ namespace pelvabex.map
 			// The selection is reset because positions computed for the old size are no longer
 			// valid.
 			mCurIdx = 0;
+			setMenuItems(mItems);
 		}
 
 		/// <summary>
@@ -1338,7 +1339,7 @@ namespace pelvabex.map
 				int xOffset = mPointerPressedX - x;
 
 				// An open submenu takes the drag, before any paging is considered.
-				if (!mIsNewVisible && submenu != null)
+				if (!mIsNewVisible && submenu != null && (mItems[mCurIdx].getFlag(4) || mItems[mCurIdx].getFlag(8)))
 				{
 					return submenu.pointerDragged(x, y);
 				}
