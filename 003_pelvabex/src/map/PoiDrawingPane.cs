@@ -302,7 +302,7 @@ namespace pelvabex.map
 		{
 			// Compares references: a new waypoint list on the track triggers a new nearest-point
 			// search before drawing.
-			if (mViewPoints != mPoiTrack.getWayPoints())
+			if (mPoiTrack != null && mViewPoints != mPoiTrack.getWayPoints())
 			{
 				// new track with new waypoints
 				initAnchor(mPoiTrack);
