@@ -96,6 +96,7 @@ namespace pelvabex.map
 				if (!GraphicsEx.hasPathMode())
 				{
 					mViewPoints.removeAllElements();
+					mTrackPointCount = - 1;
 				}
 				mTrackClipping.Reset();
 				mStartPosX = 0;
