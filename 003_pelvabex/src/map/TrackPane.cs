@@ -1495,7 +1495,7 @@ namespace pelvabex.map
 						// remove index one
                         ((TrackPoint)pointsToRoute[1]).mMetaInfo = null;
 
-                        lock(this)
+                        lock(This_xx_TrackPane_0)
                         {
 							// index one to be sure not deleted
 	                        int		tpIdx = mTrack.indexOfTrackPointFromLast((TrackPoint)pointsToRoute[1]);
