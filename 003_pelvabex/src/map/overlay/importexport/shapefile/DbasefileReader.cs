@@ -47,7 +47,7 @@ namespace pelvabex.map.overlay.importexport.shapefile
 
 			public virtual string getString(int fieldIdx)
 			{
-				return mValues[fieldIdx].ToString();
+				return mValues[fieldIdx] == null ? "" : mValues[fieldIdx].ToString();
 			}
 
 			public virtual double getDouble(int fieldIdx)
@@ -273,6 +273,10 @@ namespace pelvabex.map.overlay.importexport.shapefile
 				try
 				{
 					string text = readString(byteReader);
+					if (text.Length == 0)
+					{
+						return null;
+					}
 					if (this.mFieldDecimalCount > 0)
 					{
 						return java.lang.DoubleJava.valueOf(text);
