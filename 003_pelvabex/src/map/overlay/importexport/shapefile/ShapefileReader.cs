@@ -39,6 +39,10 @@ namespace pelvabex.map.overlay.importexport.shapefile
 			ContentRecordHeader contentRecordHeader = new ContentRecordHeader();
 			contentRecordHeader.read(mByteReader);
 			AContentRecord contentRecord = createContentRecord(contentRecordHeader);
+			if (contentRecord == null)
+			{
+				throw new System.FormatException("unsupported shape type: " + contentRecordHeader);
+			}
 			// The shape type was already read with the record header, so fill() starts at the
 			// type-specific data.
 			contentRecord.fill(mByteReader, mCoordinateConverter);
