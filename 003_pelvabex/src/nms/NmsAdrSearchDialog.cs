@@ -179,7 +179,7 @@ namespace pelvabex.nms
                 if (mSearch > 0)
                 {
                     mBegin = mSearch;
-                    if (mBegin <= VIEW_SIZE)
+                    if (mBegin < VIEW_SIZE)
                     {
                         mEnd = VIEW_SIZE;
                     }
@@ -319,7 +319,6 @@ namespace pelvabex.nms
                 if (mErr == null)
                 {
                     mDialog.mSearch = 0;
-                    mDialog.mBegin = 0;
                     if (mDialog.mAdrList != null)
                     {
                         // mSearch ends at the index of the first name starting with the search
@@ -343,10 +342,12 @@ namespace pelvabex.nms
                         if (mDialog.mAdrList.size() == mDialog.mSearch)
                         {
                             AlertBox.showInfo("Kontaktsuche", "Kein Kontakt gefunden!");
+                            mDialog.mSearch = 0;
                             return;
                         }
                         // Setting mEnd to mBegin makes appendNext build the first page from mBegin
                         // or mSearch.
+                        mDialog.mBegin = 0;
                         mDialog.mEnd = mDialog.mBegin;
                         mDialog.appendNext();
                     }
