@@ -339,9 +339,9 @@ namespace pelvabex.nms
 
 					try
 					{
-						// The whole URL is lowercased, including any path or query.
-						conStr = conStr.Trim().ToLower();
-						if (!conStr.StartsWith("http"))
+						// Only the scheme check ignores case; the path and query are kept as given.
+						conStr = conStr.Trim();
+						if (!conStr.ToLower().StartsWith("http"))
 						{
 							conStr = "http://" + conStr;
 						}
