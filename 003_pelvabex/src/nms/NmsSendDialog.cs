@@ -128,10 +128,10 @@ namespace pelvabex.nms
             mMessageField = new TextField(StringTable.mNmsSendDlg_Message, "", 120, TextField.ANY);
             
             mResponsable = new ChoiceGroup(StringTable.mNmsAdrDlg_Type, 4, NMS.NMS_TYPES, null);
-            // The value 3 is the MULTIPLE choice type in LCDUI, so the emergency box works as a
-            // single checkbox at index 0.
-            mEmergency = new ChoiceGroup(null, 3, new string[]{StringTable.mNmsSendDlg_HelpCallCheck}, null);
-            mAdrs = new ChoiceGroup(null, 3);
+            // The MULTIPLE choice type lets the emergency box work as a single checkbox at
+            // index 0.
+            mEmergency = new ChoiceGroup(null, Choice.MULTIPLE, new string[]{StringTable.mNmsSendDlg_HelpCallCheck}, null);
+            mAdrs = new ChoiceGroup(null, Choice.MULTIPLE);
 
             mChoiceTextField = new TextField[3];
             for (int i = 0; i < mChoiceTextField.Length; i++)
@@ -140,7 +140,7 @@ namespace pelvabex.nms
             }
             // Three placeholder entries keep the indices lined up with mChoiceTextField. Their
             // labels are filled in later by setNMS.
-            mChoiceText = new ChoiceGroup(StringTable.mNmsSendDlg_TxtTemplate, 3, new string[]{"", "", ""}, null);
+            mChoiceText = new ChoiceGroup(StringTable.mNmsSendDlg_TxtTemplate, Choice.MULTIPLE, new string[]{"", "", ""}, null);
             
             ItemStateListener il = new ItemStateListenerAnonymousInnerClassHelper(this);
             
@@ -396,9 +396,12 @@ namespace pelvabex.nms
                     mPreView.hide();
                 }
             }
-            // Every command clears the picked addresses, so the next init shows the single address
-            // field again.
-            mAdrList = null;
+            // Every command except a send that runs clears the picked addresses, so the next init
+            // shows the single address field again. The send task clears them once it has finished.
+            if (c != mSendCommand || nmsD == null)
+            {
+                mAdrList = null;
+            }
         }
 
         /// <summary>
@@ -585,17 +588,17 @@ namespace pelvabex.nms
                     switch (outerInstance.mResponsable.getSelectedIndex())
                     {
                         case 0:
-                            outerInstance.mType &= ~ NMS.TYPE_HTTP;
+                            outerInstance.mType &= ~ (NMS.TYPE_HTTP | NMS.TYPE_SMS);
                             outerInstance.mType |= NMS.TYPE_TXT;
                             break;
 
                         case 1:
-                            outerInstance.mType &= ~ NMS.TYPE_TXT;
+                            outerInstance.mType &= ~ (NMS.TYPE_TXT | NMS.TYPE_SMS);
                             outerInstance.mType |= NMS.TYPE_HTTP;
                             break;
 
                         // SMS sets both the SMS bit and the text bit and clears only the HTTP bit.
-                        // Switching back to index 0 leaves the SMS bit set.
+                        // Switching to index 0 or 1 clears the SMS bit again.
                         case 2:
                             outerInstance.mType &= ~ NMS.TYPE_HTTP;
                             outerInstance.mType |= (NMS.TYPE_SMS | NMS.TYPE_TXT);
@@ -718,12 +721,14 @@ namespace pelvabex.nms
                     }
                     else
                     {
+                        outerInstance.mAdrList = null;
                         outerInstance.mPreView.hide();
                     }
                 }
                 else
                 {
                     System.ExceptionEx.printStackTrace(mErr);
+                    outerInstance.mAdrList = null;
                     outerInstance.mPreView.hide();
                     Log.logError(StringTable.mError_0079, mErr);
                 }
