@@ -19,7 +19,7 @@ namespace onyx.ftp.server
 			cal.setTime(date);
             int year = cal.get(Calendar.YEAR);
             // the first month in Calendar is 0
-            int month = cal.get(Calendar.MONTH);
+            int month = cal.get(Calendar.MONTH) + 1;
             int day = cal.get(Calendar.DATE);
             int hour = cal.get(Calendar.HOUR_OF_DAY);
             int minute = cal.get(Calendar.MINUTE);
