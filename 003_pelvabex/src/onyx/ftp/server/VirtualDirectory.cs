@@ -304,6 +304,8 @@ namespace onyx.ftp.server
                     printLine(fileItem, out2);
                     out2.write(NEWLINE);
                 }
+
+                fileItem.close();
             }
 
             return true;
@@ -674,6 +676,7 @@ namespace onyx.ftp.server
                 // With no path argument, the current directory is listed.
                 String dirToList = "./";
                 String strSwitch = "";
+                String fileName = null;
                 if (argument != null)
                 {
                     argument = StringEx.trim(argument);
@@ -729,7 +732,10 @@ namespace onyx.ftp.server
                         // A path that already ends in '/' is left unchanged.
                         if (index != (StringEx.Length(dirToList) - 1))
                         {
-                            StringEx.substring(dirToList, index + 1);
+                            if (fl.exists() == true)
+                            {
+                                fileName = StringEx.substring(dirToList, index + 1);
+                            }
                             dirToList = StringEx.substring(dirToList, 0, index + 1);
                         }
                     }
@@ -757,7 +763,10 @@ namespace onyx.ftp.server
                     // Entries are stored as full physical paths so that they can be opened
                     // directly with Connector.open.
                     String absoluteName = StringHelper.ensureSlashAtTheEnd(dirToList) + file;
-                    filesVector.addElement(absoluteName);
+                    if ((fileName == null) || (file.Equals(fileName) == true))
+                    {
+                        filesVector.addElement(absoluteName);
+                    }
                 }
 
                 files = new String[filesVector.size()];
