@@ -10,10 +10,10 @@ namespace onyx.microedition.lcdui
 		}
 		
 		/// <summary>
-		/// Appearance mode 8 is passed to StringItem as given; the select command makes the item
+		/// Appearance mode BUTTON is passed to StringItem; the select command makes the item
 		/// activatable.
 		/// </summary>
-		public ButtonItem(string labelBeforeButton, string buttonText) : base(labelBeforeButton, buttonText, 8)
+		public ButtonItem(string labelBeforeButton, string buttonText) : base(labelBeforeButton, buttonText, Item.BUTTON)
 		{
 			this.addCommand(List.SELECT_COMMAND);
 			this.setItemCommandListener(this);
