@@ -48,15 +48,15 @@ namespace onyx.microedition.lcdui
 
         /// <summary>
         /// States are joined in array order and no escaping is done, so an '@' inside a text field
-        /// breaks the split on reload. A leading empty state gets no separator, which shifts all
-        /// later fields by one when the string is read back.
+        /// breaks the split on reload. Every state after the first is preceded by a separator,
+        /// even when a state is empty.
         /// </summary>
         public static string extractState(object[] controls)
         {
             java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer();
             for (int i = 0; i < controls.Length; i++)
             {
-                if (stringBuffer.Length() > 0)
+                if (i > 0)
                 {
                     stringBuffer.append('@');
                 }
