@@ -141,9 +141,8 @@ namespace onyx.microedition.lcdui
 			else
 			{
 				centerX = x + img.getWidth() / 2;
-				// Uses the width for the vertical center too, so images that are not square get a
-				// vertical center offset by half the width.
-				centerY = y + img.getWidth() / 2;
+				// Uses the height for the vertical center.
+				centerY = y + img.getHeight() / 2;
 			}
 			
 			calcCoordinatesOffset(centerX, centerY);
@@ -163,7 +162,7 @@ namespace onyx.microedition.lcdui
 				else
 				{
 					centerX = x + img.getWidth() / 2;
-					centerY = y + img.getWidth() / 2;
+					centerY = y + img.getHeight() / 2;
 				}
 				
 				calcCoordinatesOffset(centerX, centerY);
