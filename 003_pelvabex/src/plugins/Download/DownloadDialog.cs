@@ -44,8 +44,8 @@ namespace pelvabex.plugins.Download
 		
 		public virtual javax.microedition.lcdui.ChoiceGroup createItem(IDownloadableItem item)
 		{
-			// Type 3 is MULTIPLE: a single checkbox, read with isSelected(0).
-			javax.microedition.lcdui.ChoiceGroup cg = new javax.microedition.lcdui.ChoiceGroup("", 3, new System.String[]{item.getName()}, null);
+			// Type 2 is MULTIPLE: a single checkbox, read with isSelected(0).
+			javax.microedition.lcdui.ChoiceGroup cg = new javax.microedition.lcdui.ChoiceGroup("", 2, new System.String[]{item.getName()}, null);
 			return cg;
 		}
 		
