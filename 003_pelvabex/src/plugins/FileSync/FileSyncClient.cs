@@ -100,6 +100,7 @@ namespace pelvabex.plugins.FileSync
 			// mLocalModifiedFileCount is not reset and keeps adding up across runs.
 			mLastAsyncResult = null;
 			mCancel = false;
+			lastProgressItem = new String[LEVEL_MAX];
 
 			bool tracksToServer = (flags & SYNC_TRACKS_TOSRV) != 0;
 			bool tracksToClient = (flags & SYNC_TRACKS_TOCLT) != 0;
