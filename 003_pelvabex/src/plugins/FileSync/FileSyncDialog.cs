@@ -228,10 +228,12 @@ namespace pelvabex.plugins.FileSync {
                         this.This_xx_FileSyncDialog_0.mThis.insert(0, new javax.microedition.lcdui.StringItem(null, txt));
                         // Local changes are recorded only here, so onHide reports them only for a
                         // sync that reached level 3.
-                        this.This_xx_FileSyncDialog_0.mLocalFileChanges = (this.This_xx_FileSyncDialog_0.mCurrentFileSync.getLocalModifiedFileCount() > 0);
+                        this.This_xx_FileSyncDialog_0.mLocalFileChanges = (this.client.getLocalModifiedFileCount() > 0);
                         // Clearing this marks the sync as finished, so Back then closes the dialog
                         // without asking.
-                        this.This_xx_FileSyncDialog_0.mCurrentFileSync = null;
+                        if (this.This_xx_FileSyncDialog_0.mCurrentFileSync == this.client) {
+                            this.This_xx_FileSyncDialog_0.mCurrentFileSync = null;
+                        }
                     } else {
                         if (this.This_xx_FileSyncDialog_0.mThis.mText == null) {
                             this.This_xx_FileSyncDialog_0.mThis.mText = new javax.microedition.lcdui.StringItem(null, null);
