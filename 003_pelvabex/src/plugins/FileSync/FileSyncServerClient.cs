@@ -60,11 +60,11 @@ namespace pelvabex.plugins.FileSync {
         }
         
         /// <summary>
-        /// newName is added without encodeUrl, unlike the file name.
+        /// newName is added with encodeUrl, like the file name.
         /// </summary>
         public void renameFile (String relativFilename, String newName) {
             String url = getDestinationServerUrl() + "/synchronize?op=renamefile&file=" + encodeUrl(relativFilename)
-                + "&newfilename=" + newName;
+                + "&newfilename=" + encodeUrl(newName);
             HttpConnectionHelper conn = new HttpConnectionHelper(url, mProperties);
             parseResult(conn.sendData(""));
         }
@@ -74,7 +74,7 @@ namespace pelvabex.plugins.FileSync {
         /// Anything else is parsed as a file list.
         /// </summary>
         public FileList getFileList(String folder, int maxDepth) {
-            String url = getDestinationServerUrl() + "/synchronize?op=getfilelist&folder=" + folder + "&maxdepth=" + maxDepth;
+            String url = getDestinationServerUrl() + "/synchronize?op=getfilelist&folder=" + encodeUrl(folder) + "&maxdepth=" + maxDepth;
             HttpConnectionHelper conn = new HttpConnectionHelper(url, mProperties);
             String result = conn.sendData("");
             if (result.StartsWith("ERROR;")) {
