@@ -9,6 +9,8 @@ namespace pelvabex.plugins.FileSync
 		public Thread mThread;
 		public bool mRunning;
 		public int mPort;
+		/** Connection opened by the receiving thread. */
+		private javax.microedition.io.DatagramConnection mConnection;
 		
 		private void initMembers()
 		{
@@ -28,7 +30,24 @@ namespace pelvabex.plugins.FileSync
 		{
 			// A running receiver is stopped first, so start() also restarts it on a new thread.
 			if (mRunning)
+			{
+				Thread oldThread = mThread;
 				stop();
+				// Closing the connection ends a blocked receive, so the old thread exits and frees the port.
+				javax.microedition.io.DatagramConnection oldConnection = mConnection;
+				if (oldConnection != null)
+				{
+					try
+					{
+						oldConnection.close();
+					}
+					catch (System.Exception)
+					{
+						/* Ignore this error... */
+					}
+				}
+				oldThread.join();
+			}
 			mRunning = true;
 			mThread = new Thread(this);
 			mThread.start();
@@ -57,6 +76,7 @@ namespace pelvabex.plugins.FileSync
 				dataConnection = (javax.microedition.io.DatagramConnection) javax.microedition.io.Connector.open("datagram://:" + mPort);
 				if (dataConnection == null)
 					throw new System.Exception("Could not open port for incoming UDP Packets! Port: " + mPort);
+				mConnection = dataConnection;
 				javax.microedition.io.Datagram datagram = dataConnection.newDatagram(dataConnection.getMaximumLength());
 				
 				while (mRunning)
