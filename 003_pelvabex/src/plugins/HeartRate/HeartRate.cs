@@ -247,7 +247,8 @@ namespace pelvabex.plugins.HeartRate {
                     /// only ends the search ticker.
                     /// </summary>
                     public void run() {
-                        javax.microedition.lcdui.List List = This_xx_HeartRate_0.getDeviceChoiceList();
+                        javax.microedition.lcdui.List List = (choice != null) ? This_xx_HeartRate_0.getDeviceChoiceList() : This_xx_HeartRate_0.mDeviceChoiceList;
+                        if (List == null) return;
                         if (choice != null) {
                             This_xx_HeartRate_0.mDeviceChoiceVector.addElement(choice);
                             List.append(choice.getName(), null);
