@@ -14,7 +14,7 @@ namespace pelvabex.plugins.History
 	
 	/// <summary>
 	/// Lists history entries for reopening or deleting; list rows are filled in the same order as
-	/// HistoryManager entries, and the commands map a selected row back to an entry by that index.
+	/// HistoryManager entries, and the commands map a selected row back to its entry through mRowEntry.
 	/// </summary>
 	public class HistoryList:RichList, javax.microedition.lcdui.CommandListener
 	{
@@ -53,6 +53,7 @@ namespace pelvabex.plugins.History
 		
 		public bool mLic;
 		public javax.microedition.lcdui.Displayable mPrevious;
+		private System.Collections.Generic.List<int> mRowEntry = new System.Collections.Generic.List<int>();
 		
 		public HistoryList():base(StringTable.mCmdHistory, 1)
 		{
@@ -86,27 +87,31 @@ namespace pelvabex.plugins.History
 		public virtual void  fill()
 		{
 			deleteAll();
+			mRowEntry.Clear();
 			
 			int n = HistoryManager.mInstance.getEntryCount();
 			for (int i = 0; i < n; i++)
 			{
 				IHistoryEntry entry = HistoryManager.mInstance.getEntry(i);
 				// Entries with no name, or with the literal text "null", are skipped. A skipped
-				// entry leaves no row, so the rows after it no longer match the entry index used
-				// in commandAction.
+				// entry leaves no row, so mRowEntry records the entry index of each row for
+				// commandAction.
 				if (entry.getName() != null && !entry.getName().Equals("null"))
 				{
 					if (entry is LocationEntry)
 					{
 						appendEx(createItem((LocationEntry) entry));
+						mRowEntry.Add(i);
 					}
 					if (entry is TourEntry)
 					{
 						appendEx(createItem((TourEntry) entry));
+						mRowEntry.Add(i);
 					}
 					if (entry is TrackEntry)
 					{
 						appendEx(createItem((TrackEntry) entry));
+						mRowEntry.Add(i);
 					}
 				}
 			}
@@ -159,7 +164,7 @@ namespace pelvabex.plugins.History
 				{
 					int tmp = getSelectedIndex();
 					HistoryManager.mInstance.getEntry(tmp);
-					int i = getSelectedIndex();
+					int i = mRowEntry[getSelectedIndex()];
 					HistoryManager.mInstance.remove(i);
 					fill();
 				}
@@ -168,7 +173,7 @@ namespace pelvabex.plugins.History
 					// The previous screen is restored before replay, so whatever replay shows ends
 					// up on top of it.
 					GuiMaster.getDefaultDisplay().setCurrent(mPrevious);
-					int i = getSelectedIndex();
+					int i = mRowEntry[getSelectedIndex()];
 					IHistoryEntry entry = HistoryManager.mInstance.getEntry(i);
 					entry.replay();
 				}
