@@ -82,6 +82,15 @@ namespace pelvabex.plugins.LifeTracking
 
         public static void uninit(IApplication app)
         {
+            if (mThis != null)
+            {
+                mThis.mRun = false;
+                IProvider gp = app != null ? app.getProvider() : null;
+                if (gp != null && mThis.mListener != null)
+                {
+                    gp.removeLocationListener(mThis.mListener);
+                }
+            }
             mApp = null;
             mThis = null;
         }
@@ -100,7 +109,7 @@ namespace pelvabex.plugins.LifeTracking
                     mRun = "true".Equals(PropertyManagerMe.getInstance().getProperty(name));
                     mName = PropertyManagerMe.getInstance().getProperty(PROPERTY_LIFE_TRACK_NAME);
                     mAddress = PropertyManagerMe.getInstance().getProperty(PROPERTY_LIFE_TRACK_ADDRESS);
-                    IProvider gp = mApp.getProvider();
+                    IProvider gp = mApp != null ? mApp.getProvider() : null;
                     if (gp != null)
                     {
                         if (mRun)
@@ -161,13 +170,15 @@ namespace pelvabex.plugins.LifeTracking
         {
             try
             {
-                // The lock keeps mNms from being replaced while it is being sent.
+                // The lock is held only while reading mNms, not during the send.
+                NMS nms;
                 lock (this)
                 {
-                    if (mNms != null)
-                    {
-                        mNms.send();
-                    }
+                    nms = mNms;
+                }
+                if (nms != null)
+                {
+                    nms.send();
                 }
             }
             catch (Exception e)
