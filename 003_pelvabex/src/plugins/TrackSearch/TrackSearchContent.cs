@@ -89,7 +89,7 @@ namespace pelvabex.plugins.TrackSearch
 								os.write(buf, 0, read);
 							}
 							cnt += read;
-						} while (cnt < len && !GuiMaster.isProgressAnimationCanceled());
+						} while ((len < 0 || cnt < len) && !GuiMaster.isProgressAnimationCanceled());
 
 						os.flush();
 						// On cancel the partial file is closed and deleted, so it cannot later be
