@@ -140,6 +140,7 @@ namespace pelvabex.plugins.TrackStatistic{
 		}
 		public virtual void  updateFields(Track opened_track,Track recording_track){
 			removeAll();
+			mTrackLength=null; mTrackHeightmeters=null; mRecordingTrackLengthHeight=null; mDuration=null; mSpeed=null; mTime=null; mGraph=null;
 			if (opened_track!=null) {
 				addItem("Name",opened_track.getPrintName());
 				mTrackLength=addItem(StringTable.mTrackStatistic_Length,"0.00 / 0.00 km");
