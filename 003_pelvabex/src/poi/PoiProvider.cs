@@ -296,7 +296,7 @@ namespace pelvabex.poi
 				return !(lastTrack == currentTrack);
 
 			// The same track triggers a reload only when its waypoint count changed.
-			return !(last_track_waypoint_count == currentTrack.getWayPoints().size());
+			return currentTrack != lastTrack || !(last_track_waypoint_count == currentTrack.getWayPoints().size());
 		}
 
 		/// <summary>
