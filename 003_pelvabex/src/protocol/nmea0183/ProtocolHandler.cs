@@ -243,7 +243,7 @@ namespace pelvabex.protocol.nmea0183
 				}
 				// A sentence without '*' is accepted unchecked. The comparison ignores case
 				// because receivers may send either case.
-				if (pos == ch.Length || System.StringEx.equalsIgnoreCase(hex, System.StringEx.substring(line, pos + 1, pos + 3)))
+				if (pos == ch.Length || (pos + 3 <= ch.Length && System.StringEx.equalsIgnoreCase(hex, System.StringEx.substring(line, pos + 1, pos + 3))))
 				{
 					//--
 					// Restore the previous position (we may not have time to receive new data )
