@@ -57,9 +57,9 @@ namespace pelvabex.sound {
             }
 
             if (canVibrate) {
-                // A single IMPLICIT entry works as a toggle, and itemStateChanged saves it at
+                // A single MULTIPLE entry works as a toggle, and itemStateChanged saves it at
                 // once.
-                mVibrate = new ChoiceGroup("", ChoiceGroup.IMPLICIT,
+                mVibrate = new ChoiceGroup("", ChoiceGroup.MULTIPLE,
                     new string[]{"Vibrieren"}, null);
                 mVibrate.setSelectedIndex(0, sound.mVibrate);
                 append(mVibrate);
