@@ -116,11 +116,12 @@ namespace pelvabex.statistic.filter
             this.mWindow.insertElement(_value);
             this.calcSpeed(_value);
             this.mStandardDeviation = this.mWindow.calcDeviation();
+            int deviationCriterion = this.mDeviationCriterion;
             if (this.mDeltaTime > 1000L)
-                this.mDeviationCriterion *= (int)(this.mDeltaTime / 1000L);
+                deviationCriterion *= (int)(this.mDeltaTime / 1000L);
             // A sample is accepted if it is either consistent with the window or slow enough; each
             // accepted sample lowers the counter toward 0.
-            if (this.mStandardDeviation <= this.mDeviationCriterion)
+            if (this.mStandardDeviation <= deviationCriterion)
             {
                 if (this.mFilterCounter > 0)
                     --this.mFilterCounter;
