@@ -80,7 +80,7 @@ namespace pelvabex.statistic.gui
 		public int mStatisticValueIdx;
 		public int mPropertyIdx;
 
-		public StatisticManagementDialog(IStatisticOverlay _overlay) : base(StringTable.mStatisticManagement, List.EXCLUSIVE)
+		public StatisticManagementDialog(IStatisticOverlay _overlay) : base(StringTable.mStatisticManagement, List.IMPLICIT)
 		{
 			this.initMembers();
 			// The property form gets this list as the screen it returns to on Back.
