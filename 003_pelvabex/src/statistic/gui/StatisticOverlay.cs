@@ -323,7 +323,8 @@ namespace pelvabex.statistic.gui
             // The order matters. setViewMode sets MAXCELL and the page sizes, setGraph needs
             // mInnerRect, and setTables needs the page width, the graph state and MAXCELL.
             setViewMode();
-            setGraph();
+            if (mViewMode == (int)PhoneOrientation.STATISTIC_VIEW_MODE_PORTRAIT)
+                setGraph();
             setTables();
         }
 
@@ -803,9 +804,9 @@ namespace pelvabex.statistic.gui
                     {
                         if (mInfoCurIdx == 2)
                             idx = mStatisticValueIdx[mCurrentPage - 1][0];
-                        else if (mInfoCurIdx == 1)
+                        else if (mInfoCurIdx == 1 && mCurrentPage > 1)
                             idx = mStatisticValueIdx[mCurrentPage - 2][2];
-                        else
+                        else if (mCurrentPage > 1)
                             idx = mStatisticValueIdx[mCurrentPage - 2][1];
                     }
                     else if (curPage < (mPage_Width - 50))
@@ -814,7 +815,7 @@ namespace pelvabex.statistic.gui
                             idx = mStatisticValueIdx[mCurrentPage - 1][1];
                         else if (mInfoCurIdx == 1)
                             idx = mStatisticValueIdx[mCurrentPage - 1][0];
-                        else
+                        else if (mCurrentPage > 1)
                             idx = mStatisticValueIdx[mCurrentPage - 2][2];
                     }
                     else
@@ -824,6 +825,8 @@ namespace pelvabex.statistic.gui
                 {
                     AlertBox.showInfo2(((AStatisticValue)mStatisticValues[idx]).getName(), ((AStatisticValue)mStatisticValues[idx]).getDescription());
                 }
+                mHoldTime = 0;
+                mInfoCurIdx = -1;
             }
             else if (!mHasPressedImage && StatisticGeneralSettings.getInstance().mSwapping)
             {
