@@ -59,6 +59,8 @@ namespace pelvabex.statistic.values
 				if (t != null && t.mMinAltTrackPoint != null)
 				{
 					mUpdateValueInt = (int) t.mMinAltTrackPoint.getAltitude();
+					mMinAltitude = mUpdateValueInt;
+					valueChanged();
 					return ;
 				}
 			}
