@@ -180,6 +180,7 @@ namespace pelvabex.track
 			TrackPoint p1 = (TrackPoint) points.elementAt(0);
 			byte region1 = region_code(p1, xmin, xmax, ymin, ymax);
 			TrackPoint lastAdded = null;
+			int lastTrackPointNr = 0;
 			
 			// A single point outside the window adds nothing. Tracks with fewer than 10 points are
 			// copied whole, without clipping.
@@ -195,7 +196,6 @@ namespace pelvabex.track
 				for (int j = 1; j < size; j++)
 				{
 					TrackPoint p2 = (TrackPoint) points.elementAt(j);
-					result.addElement(p2);
 					byte region2 = region_code(p2, xmin, xmax, ymin, ymax);
 					// Region-code test: a segment is dropped only when both ends lie outside on a
 					// shared side, since it cannot cross the window then.
@@ -206,7 +206,7 @@ namespace pelvabex.track
 							// When points were skipped since the last kept one, mClipPoint is
 							// inserted so the drawn line breaks there instead of joining distant
 							// points.
-							if (((j - 1) - mLastTrackPointNr) > 1)
+							if (((j - 1) - lastTrackPointNr) > 1)
 							{
 								// add clip point, creates gap in trackline
 								result.addElement(mClipPoint);
@@ -218,7 +218,7 @@ namespace pelvabex.track
 							toClip = j;
 						clipped = j;
 						
-						if ((j - mLastTrackPointNr) > 1)
+						if ((j - lastTrackPointNr) > 1)
 						{
 							// added to solve the gap between top region
 							// and bottom region
@@ -228,6 +228,7 @@ namespace pelvabex.track
 						
 						result.addElement(p2);
 						mLastTrackPointNr = j;
+						lastTrackPointNr = j;
 						
 						lastAdded = p2;
 					}
