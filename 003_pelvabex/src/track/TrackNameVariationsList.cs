@@ -107,6 +107,11 @@ s.append(c);
 prev = c;
 }
 }
+else
+{
+s.append(c);
+prev = c;
+}
 }
 return s.ToString();
 }
