@@ -58,7 +58,8 @@ public class TrackPointMetaInfo : ObjectJava
 
         int length = StringEx.Length(str) - 1;
 
-        for (int i = 0; i < length; i++)
+        int i = 0;
+        for (; i < length; i++)
         {
             char c = StringEx.charAt(str, i);
 
@@ -89,7 +90,7 @@ public class TrackPointMetaInfo : ObjectJava
             }
         }
 
-        if (length >= 0)
+        if (length >= 0 && i == length)
         {
             str_buf.append(StringEx.charAt(str, length));
         }
