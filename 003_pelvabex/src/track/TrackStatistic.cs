@@ -533,6 +533,11 @@ namespace pelvabex.track
                     else if (altDiv > 0)
                     {
                         sum_div += altDiv;
+                        //when the end is reached, keep the last altitude
+                        if (i == (num - 1))
+                        {
+                            altitude = sum_div;
+                        }
                     }
                     else
                     {
