@@ -450,6 +450,7 @@ namespace pelvabex.track
                         }
                     }
                     track.mTrackData.mSimplifyPoints = SGImplify.simplify(factor, simpPoints);
+                    simpPoints = track.mTrackData.mSimplifyPoints;
                 }
                 // Anchors the profile at length 0 and at the full track length, reusing the end
                 // altitudes.
