@@ -19,6 +19,15 @@ namespace pelvabex.track.importexport
             writer.write("\r\n", 0, 2);
         }
 
+        private static string xmlEscape(string s)
+        {
+            if (s == null)
+            {
+                return s;
+            }
+            return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
+        }
+
         /// <summary>
         /// Writes one point element per entry. Only track points are wrapped in a segment element.
         /// The time is written as a date, then "T", then the time with a trailing "Z". A name is
@@ -44,7 +53,7 @@ namespace pelvabex.track.importexport
                 println(pstream, "      <time>" + d + t + "</time>");
                 if (p.hasMetaInfo() && p.getMetaInfoText().Length > 0)
                 {
-                    println(pstream, "      <name>" + p.getMetaInfoText() + "</name>");
+                    println(pstream, "      <name>" + xmlEscape(p.getMetaInfoText()) + "</name>");
                 }
                 println(pstream, "      </" + tag + ">");
             }
@@ -85,7 +94,7 @@ namespace pelvabex.track.importexport
                 println(pstream, "   <name>ape@map my Phone my Guide</name>");
                 println(pstream, "</metadata>");
                 println(pstream, "<trk>");
-                println(pstream, "   <name>" + track.getPrintName() + "</name>");
+                println(pstream, "   <name>" + xmlEscape(track.getPrintName()) + "</name>");
 
                 VectorNS track_points = new VectorNS();
                 VectorNS metapoints = new VectorNS();
