@@ -66,7 +66,9 @@ if (tagname.Equals("cr")) {
 return "br";
 }
 if (tagname.Equals("sep")) {
+if (tag != null) {
 tag.clear();
+}
 return "br";
 }
 return tagname;
