@@ -76,7 +76,7 @@ buf.append(c);
 }
 break;
 case '\'':
-if (quote == 0) {
+if (quote == 0 && startTagFound) {
 quote = '\'';
 } else if (quote == '\'') {
 quote = '\0';
