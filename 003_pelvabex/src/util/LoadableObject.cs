@@ -83,7 +83,7 @@ namespace pelvabex.util {
             //fc.getPath() returnes alway the complete path with a "dir" wether the fc is a directory or not!
             String fullName = StringEx.indexOf(path,(char)'.') >= 0 ?
                 fc.getPath() : fc.getPath() + fc.getName();
-            if (StringEx.charAt(mMapPath, 0) == '/') {
+            if (StringEx.charAt(fullName, 0) == '/') {
                 fileURL = "file://"  + fullName;
             } else {
                 fileURL = "file:///"  + fullName;
