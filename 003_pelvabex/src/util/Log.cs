@@ -368,7 +368,7 @@ namespace pelvabex.util
 			
 			if (mInteractive && GuiMaster.getDefaultDisplay() != null)
 			{
-				AlertBox.showInfoExit(description, System.ExceptionEx.getMessage(err));
+				AlertBox.showInfo(description, System.ExceptionEx.getMessage(err));
 			}
 		}
 		public static void  logInfo(System.String description, int verbose_level)
