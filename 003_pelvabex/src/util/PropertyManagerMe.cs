@@ -144,7 +144,7 @@ public class PropertyManagerMe : ObjectJava
 
         if (entry != null)
         {
-            if (entry == null || entry.mString.Equals(""))
+            if (entry.mString == null || entry.mString.Equals(""))
             {
                 return ColorManager.Default.mColorValue;
             }
@@ -165,7 +165,7 @@ public class PropertyManagerMe : ObjectJava
     {
         PropertyEntry entry = getPropertyEntry(name);
 
-        return entry != null && entry.mString.Equals("true");
+        return entry != null && "true".Equals(entry.mString);
     }
 
     public virtual string[] getPropertyMulti(string name)
