@@ -480,9 +480,9 @@ namespace pelvabex.util
 				res.append(new_value);
 				startind = ind + 1;
 			}
-			// Empty buffer means ch never occurred, so the original instance is returned; also
-			// when str is just ch replaced by an empty value.
-			if (res.Length() == 0)
+			// A start index still at zero means ch never occurred, so the original instance is
+			// returned.
+			if (startind == 0)
 			{
 				return str;
 			}
