@@ -127,5 +127,35 @@ namespace Tests.Connections
                 }
             }
         }
+
+        [Fact]
+        public void PlaceIndexReadsALeafOfOneRecord()
+        {
+            using (var f = new FilesFixture())
+            {
+                FileRecordStore.initStatic();
+                byte[] v(string s) => Encoding.ASCII.GetBytes(s);
+                int leaf1 = 1 << Protocol.THIRD_LEVELSHIFT, leaf2 = 2 << Protocol.THIRD_LEVELSHIFT;
+                string dir = Path.Combine(f.Files, "places");
+                Directory.CreateDirectory(Path.Combine(dir, "0"));
+                File.WriteAllText(Path.Combine(dir, "X.bin"), "Name=Tirol\r\n");
+                File.WriteAllBytes(Path.Combine(dir, "0.bin"), Node(-1, 1, "Matrei", leaf1, leaf2));
+                File.WriteAllBytes(Path.Combine(dir, "0", "1.bin"), Node(-1, 2, "Innsbruck", v("(47.26;11.39)"), "Matrei", v("(47.0;12.53)"), leaf2));
+                // the last leaf holds a single place, then its (empty) next pointer
+                File.WriteAllBytes(Path.Combine(dir, "0", "2.bin"), Node(leaf1, 1, "Zell", v("(47.23;11.88)"), -1));
+                try
+                {
+                    FileRecordEnumeration e = FileRecordEnumerationFactory.create("file:///root1/places/", "Ze");
+                    FileRecord zell = e.getNextRecord();
+                    Assert.Equal("Zell", zell.getKey());
+                    Assert.Equal("(47.23;11.88)", Encoding.ASCII.GetString(zell.getValue()));
+                    Assert.False(e.hasNextElement());
+                }
+                finally
+                {
+                    FileRecordStore.initStatic();
+                }
+            }
+        }
     }
 }
