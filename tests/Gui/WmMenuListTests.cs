@@ -87,6 +87,29 @@ namespace Tests.Gui
             }
         }
 
+        [Fact]
+        public void TheRightSoftKeyOfAListWithOneCommandRunsTheSelectCommandItShows()
+        {
+            GuiFixture.Master();
+            var list = new WmList("Wegpunkte");
+            var heard = new List<string>();
+            list.setCommandListener(new Commands(heard));
+            list.addCommand(new javax.microedition.lcdui.Command("Zurück", javax.microedition.lcdui.Command.BACK, 1));
+            list.setSelectCommand(new javax.microedition.lcdui.Command("Anzeigen", javax.microedition.lcdui.Command.OK, 1));
+            // the bar labels the left key with the command and the right key with the select command
+            list.keyPressed(ICanvasLayerImpl.SOFT2);
+            Assert.Equal(new[] { "Anzeigen" }, heard);
+            list.keyPressed(ICanvasLayerImpl.SOFT1);
+            Assert.Equal(new[] { "Anzeigen", "Zurück" }, heard);
+        }
+
+        private class Commands : javax.microedition.lcdui.CommandListener
+        {
+            private readonly List<string> mHeard;
+            public Commands(List<string> heard) { mHeard = heard; }
+            public void commandAction(javax.microedition.lcdui.Command c, javax.microedition.lcdui.Displayable d) { mHeard.Add(c.getLabel()); }
+        }
+
         private class Listener : IWmItemSelectListener
         {
             private readonly List<string> mHeard;
