@@ -24,7 +24,7 @@ namespace Tests.Runtime
                 Assert.True(StringTableManager.switchLanguage("EN"));
                 Assert.Equal("Break off", StringTable.mCancel);
                 // an unknown language falls back to English
-                StringTable.mCancel = null;
+                Assert.True(StringTableManager.switchLanguage("it"));
                 Assert.True(StringTableManager.switchLanguage("XX"));
                 Assert.Equal("Break off", StringTable.mCancel);
             }
