@@ -55,6 +55,16 @@ namespace Tests.Runtime
         }
 
         [Fact]
+        public void TarStreamParserGoesOnAfterAnEmptyFileAndAFolder()
+        {
+            var parser = new CollectingTar();
+            parser.process(new java.io.ByteArrayInputStream(Tar(true, ("empty.txt", new byte[0]), ("d/", new byte[0]), ("d/x.txt", Encoding.ASCII.GetBytes("x")))));
+            Assert.Empty(parser.Files["empty.txt"]);
+            Assert.Equal("x", Encoding.ASCII.GetString(parser.Files["d/x.txt"]));
+            Assert.False(parser.Files.ContainsKey("d/"));
+        }
+
+        [Fact]
         public void TarStreamCutShortAfterAFileNamesTheLastFileRead()
         {
             var parser = new CollectingTar();
