@@ -429,6 +429,28 @@ namespace Tests.Start
         }
 
         [Fact]
+        public void HistoryOpensATourAgainAndOnlyNotesATrackDeletedSince()
+        {
+            Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Again"), "Again", 256, 256, 11.0, 11.015, 1, 1);
+            Tests.Map.MapFixture.writePackage(Path.Combine(mProgram.Data, "touren", "Gipfel_3.pk"), new[] { "@files", "tour.trk" }, new[]
+                { Encoding.ASCII.GetBytes("1\n/tour.trk\n"), Encoding.ASCII.GetBytes("[track]\r\nname=Gipfel\r\n[points]\r\n47.001;11.001;600;1300000000\r\n47.002;11.002;610;1300000060\r\n") });
+            string tour = mApp.getDirectory(Application.DIR_TOUR) + "Gipfel_3.pk";
+            RunningProgram.onUi(() => mApp.openMap(MapAtlas.findMapByNickname(MapAtlas.getMaps(3), "Again"), new Coordinate(47.0, 11.0, 0f), IMapLayerImpl.EMapType.MAP_TYPE_2D));
+
+            RunningProgram.onUi(() => new TourEntry(tour).replay());
+            Assert.Equal(tour + "/tour.trk", mApp.getOpenedTrackApp().getName());
+            RunningProgram.onUi(() => new TrackEntry(mApp.getDirectory(Application.DIR_TRACKS) + "gone.trk").replay());
+            RunningProgram.waitFor(() => RunningProgram.current() is Alert, "the note that the file is gone");
+            Assert.Equal(tour + "/tour.trk", mApp.getOpenedTrackApp().getName());
+            RunningProgram.onUi(() => GuiMaster.setLayerCanvasDisplay());
+            // "two#2.gpx" names the second track of two.gpx
+            File.WriteAllText(Path.Combine(mProgram.Data, "tracks", "two.gpx"), "<gpx version=\"1.1\"><trk><trkseg><trkpt lat=\"47.001\" lon=\"11.001\"/></trkseg></trk>"
+                + "<trk><trkseg><trkpt lat=\"47.002\" lon=\"11.002\"/></trkseg></trk></gpx>");
+            RunningProgram.onUi(() => new TrackEntry(mApp.getDirectory(Application.DIR_TRACKS) + "two#2.gpx").replay());
+            Assert.Equal(47.002, mApp.getOpenedTrackApp().getTrackPoint(0).getLatitude(), 5);
+        }
+
+        [Fact]
         public void OpenedTrackDrawsItsLineOnTheMapAlsoWhenRepainted()
         {
             Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Line"), "Line", 256, 256, 11.0, 11.015, 1, 1);
