@@ -174,13 +174,13 @@ namespace pelvabex.map {
     public virtual int getAltitude(int x, int y, bool useNet) {
       string fn = mDetails.getImageNameFromXY(mMapPath, x, y, true);
       if((mMapName != fn) || (mBuf == null)) {
-        mMapName = fn;
         int requestMode = useNet && pelvabex.apps.common.Application.hasNet() ? 16 : 0;
         pelvabex.io.FileInputStream f = (pelvabex.io.FileInputStream)pelvabex.io.FileDB.getFile(fn, null, requestMode);
         if(f == null)
           throw new System.Exception("File Not found!");
 
         mBuf = f.readFully();
+        mMapName = fn;
       }
       int w = mMap.getDetail().mTiledWidth;
       return getAltValue(x, y, w);
