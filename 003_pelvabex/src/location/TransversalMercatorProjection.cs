@@ -439,6 +439,10 @@ namespace pelvabex.location
                 int idx1 = easting / 100000;
                 char c_easting = CharactersEsting[zoneNumber % 3][idx1 - 1];
                 int easting2 = easting - idx1 * 100000;
+                if (northing < 0)
+                {
+                    northing = northing + 10000000;
+                }
                 int idx2 = (int)(northing / 100000);
                 int offset = (zoneNumber % 2 == 0) ? 5 : 0;
                 char c_northing = CharactersNorthing[(idx2 + offset) % 20];
