@@ -222,7 +222,7 @@ namespace pelvabex.location
         {
             int index;
             index = ch - 'C';
-            if (index >= 14)
+            if (index >= 13)
             {
                 index = index - 2;
             }
