@@ -100,5 +100,30 @@ namespace Tests.Poi
             Assert.Equal(names.Length - 1, list.mWaypoints.size());
             goTo(0);
         }
+
+        [Fact]
+        public void AddPointDialogShowsASouthernPointInMgrsAndReadsItBack()
+        {
+            // WP > Add Waypoint: 4 S 39 36 E (DDMMSS), the format switched to MGRS and back, then Back
+            TrackJobsTests.execute(mApp.mWpMenu, HelpInfo.HelpPois_Add.mName);
+            var dialog = (TrackManagementDialog.AddPointDialog)RunningProgram.current();
+            string mgrs = null, lat = null, lon = null;
+            RunningProgram.onUi(() =>
+            {
+                dialog.mLat.setString("-40000");
+                dialog.mLon.setString("393600");
+                dialog.mCoordinateFormat.setSelectedIndex(Coordinate.UTMREF_MGRS - 1, true);
+                dialog.itemStateChanged(dialog.mCoordinateFormat);
+                mgrs = dialog.mLat.getString();
+                dialog.mCoordinateFormat.setSelectedIndex(Coordinate.DD_MM_SS - 1, true);
+                dialog.itemStateChanged(dialog.mCoordinateFormat);
+                lat = dialog.mLat.getString();
+                lon = dialog.mLon.getString();
+                dialog.commandAction(CoordinateDialog.CMD_BACK, dialog);
+            });
+            Assert.StartsWith("37M", mgrs);
+            Assert.InRange(CoordinateDialog.convertString2Coordinate(lat, Coordinate.DD_MM_SS), -4.001, -3.999);
+            Assert.InRange(CoordinateDialog.convertString2Coordinate(lon, Coordinate.DD_MM_SS), 39.599, 39.601);
+        }
     }
 }
