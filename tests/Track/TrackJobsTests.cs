@@ -206,6 +206,22 @@ namespace Tests.Track
         }
 
         [Fact]
+        public void InfoPaneKeepsEveryWordOfAWideText()
+        {
+            // wide letters need more lines than the count of characters suggests
+            string txt = string.Join(" ", System.Linq.Enumerable.Repeat("WWWW", 20));
+            string[] lines = null;
+            RunningProgram.onUi(() =>
+            {
+                mApp.mGui.setInfoPaneText(txt, 1, false);
+                lines = mApp.mGui.getInfoPaneText(1);
+                mApp.mGui.setInfoPaneText(null, 1, false);
+            });
+            Assert.True(lines.Length > 2);
+            Assert.Equal(txt, string.Join("", lines));
+        }
+
+        [Fact]
         public void RouteSearchCollectsTappedPoints()
         {
             execute(mApp.mSearchMenu, StringTable.mCmdSearchTour);
