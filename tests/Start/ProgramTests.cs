@@ -451,6 +451,24 @@ namespace Tests.Start
         }
 
         [Fact]
+        public void ArrowKeyScrollsAgainAfterTheMapWasClosedWhileTheKeyWasHeld()
+        {
+            Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Keys"), "Keys", 256, 256, 11.0, 11.015, 1, 1);
+            LayerCanvas canvas = GuiMaster.getInstance().mLayerCanvas;
+            MapLayer2DBase layer = (MapLayer2DBase)mApp.mMapLayer;
+            Action open = () => mApp.openMap(MapAtlas.findMapByNickname(MapAtlas.getMaps(3), "Keys"), new Coordinate(47.005, 11.007, 0f), IMapLayerImpl.EMapType.MAP_TYPE_2D);
+            RunningProgram.onUi(open);
+            // the right arrow held down, and the map closed before it is let go
+            RunningProgram.onUi(() => canvas.keyRepeated(-4));
+            RunningProgram.onUi(() => mApp.closeMap());
+            RunningProgram.onUi(() => canvas.keyReleased(-4));
+            RunningProgram.onUi(open);
+            RunningProgram.onUi(() => canvas.keyRepeated(-4));
+            Assert.NotNull(layer.mKeyTask);
+            RunningProgram.onUi(() => canvas.keyReleased(-4));
+        }
+
+        [Fact]
         public void OpenedTrackDrawsItsLineOnTheMapAlsoWhenRepainted()
         {
             Tests.Map.MapFixture.writeMap(Path.Combine(mProgram.Data, "maps", "Line"), "Line", 256, 256, 11.0, 11.015, 1, 1);
