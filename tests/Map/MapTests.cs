@@ -130,6 +130,28 @@ namespace Tests.Map
         }
 
         [Fact]
+        public void GroupDialogOkWithoutNameOrTickedGroupSetsNoGroup()
+        {
+            var groups = new pelvabex.util.VectorNS();
+            groups.addElement("Online");
+            var dialog = new GroupDialog(groups);
+            // nothing typed and no group ticked
+            dialog.commandAction(MapGroupDialog.CMD_OK, dialog);
+            Assert.Null(dialog.mGroup);
+            dialog.mGroups.setSelectedIndex(0, true);
+            dialog.commandAction(MapGroupDialog.CMD_OK, dialog);
+            Assert.Equal("Online", dialog.mGroup);
+        }
+
+        private class GroupDialog : MapGroupDialog
+        {
+            public string mGroup;
+            public GroupDialog(pelvabex.util.VectorNS groups) : base(groups) { }
+            public override void hide() { }
+            public override void setGroup(string group) { mGroup = group; }
+        }
+
+        [Fact]
         public void UnlicensedMapIsBlockedAboveZoomLevelOne()
         {
             MapAtlas atlas = mFix.findAtlas();
