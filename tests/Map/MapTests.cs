@@ -160,5 +160,36 @@ namespace Tests.Map
             Assert.False(Permissions.getPERMISSION_isMapAnchorBlocked(atlas.getMapDescriptor(1), atlas.getMapDescriptor(1).mMapZoomIndex, 10, 10));
             Assert.True(Permissions.getPERMISSION_isMapAnchorBlocked(atlas.getMapDescriptor(2), atlas.getMapDescriptor(2).mMapZoomIndex, 10, 10));
         }
+
+        [Fact]
+        public void ShapefilePointWithABlankNumberFieldIsRead()
+        {
+            // one point record; its dBase row has the name "Hut" and the numeric field ELEV left blank
+            var shp = new MemoryStream();
+            var w = new BinaryWriter(shp);
+            w.Write(new byte[] { 0, 0, 0x27, 0x0a }); w.Write(new byte[20]); w.Write(new byte[] { 0, 0, 0, 64 });
+            w.Write(1000); w.Write(1); w.Write(11.005); w.Write(47.005); w.Write(11.005); w.Write(47.005); w.Write(new byte[32]);
+            w.Write(new byte[] { 0, 0, 0, 1, 0, 0, 0, 10 }); w.Write(1); w.Write(11.005); w.Write(47.005);
+            File.WriteAllBytes(Path.Combine(mFix.Files, "overlays", "huts.shp"), shp.ToArray());
+            var dbf = new MemoryStream();
+            w = new BinaryWriter(dbf);
+            w.Write((byte)3); w.Write(new byte[3]); w.Write(1); w.Write((short)97); w.Write((short)17); w.Write(new byte[20]);
+            foreach (var f in new[] { Tuple.Create("NAME", 'C', 10), Tuple.Create("ELEV", 'N', 6) })
+            {
+                byte[] name = new byte[11];
+                System.Text.Encoding.ASCII.GetBytes(f.Item1).CopyTo(name, 0);
+                w.Write(name); w.Write((byte)f.Item2); w.Write(new byte[4]); w.Write((byte)f.Item3); w.Write((byte)0); w.Write(new byte[14]);
+            }
+            w.Write((byte)0x0d);
+            w.Write(System.Text.Encoding.ASCII.GetBytes(" Hut             "));
+            w.Write((byte)0x1a);
+            File.WriteAllBytes(Path.Combine(mFix.Files, "overlays", "huts.dbf"), dbf.ToArray());
+
+            var reader = pelvabex.map.overlay.importexport.OverlayReaderFactory.createOverlayReader("file:///root1/overlays/huts.shp", null);
+            pelvabex.map.overlay.AOverlay hut = reader.readNext();
+            Assert.NotNull(hut);
+            Assert.Contains("NAME: Hut", hut.mInfo);
+            Assert.Null(reader.readNext());
+        }
     }
 }
