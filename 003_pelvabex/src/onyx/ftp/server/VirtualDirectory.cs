@@ -346,10 +346,10 @@ namespace onyx.ftp.server
                     }
 
                     out2.write(NEWLINE);
-
-                    // Each entry's connection is closed after its line is written.
-                    fileItem.close();
                 }
+
+                // Each entry's connection is closed, hidden or not.
+                fileItem.close();
             }
 
             return true;
