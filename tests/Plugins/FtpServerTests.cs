@@ -48,6 +48,21 @@ f.quit()
 ";
 
         [Fact]
+        public void ListingOneFileShowsOnlyThatFile()
+        {
+            File.WriteAllText(Path.Combine(mTracks, "tour.trk"), "track data");
+            File.WriteAllText(Path.Combine(mTracks, "other.trk"), "other");
+            VirtualDirectory dir = new FtpConfig(0, "file:///root1/data").createVirtualDirectory();
+            java.io.ByteArrayOutputStream bytes = new java.io.ByteArrayOutputStream();
+            java.io.OutputStreamWriter listing = new java.io.OutputStreamWriter(bytes);
+            Assert.True(dir.printList("tracks/tour.trk", listing));
+            listing.flush();
+            string text = System.Text.Encoding.UTF8.GetString(bytes.toByteArray());
+            Assert.Contains("tour.trk", text);
+            Assert.DoesNotContain("other.trk", text);
+        }
+
+        [Fact]
         public void ClientLogsInListsDownloadsAndUploads()
         {
             File.WriteAllText(Path.Combine(mTracks, "tour.trk"), "track data");
