@@ -22,6 +22,24 @@ namespace Tests.Map
         }
 
         [Fact]
+        public void AWideIconOnAScaledMapIsShiftedByItsOwnCentre()
+        {
+            javax.microedition.lcdui.Image icon = javax.microedition.lcdui.Image.createImage(10, 2);
+            javax.microedition.lcdui.Graphics ig = icon.getGraphics();
+            ig.setColor(0xFF0000);
+            ig.fillRect(0, 0, 10, 2);
+            javax.microedition.lcdui.Image target = javax.microedition.lcdui.Image.createImage(40, 40);
+            onyx.microedition.lcdui.GraphicsScaleAdapter adapter = new onyx.microedition.lcdui.GraphicsScaleAdapter();
+            adapter.ScaleFactor = 2f;
+            adapter.setTargetGraphics(target.getGraphics());
+            // centre (5, 1) scaled by 2 moves the icon to (5, 1)
+            adapter.drawImage(icon, 0, 0, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
+            int[] px = new int[1];
+            target.getRGB(px, 0, 1, 5, 1, 1, 1);
+            Assert.Equal(0xFF0000, px[0] & 0xFFFFFF);
+        }
+
+        [Fact]
         public void AtlasListsLevelsAndFindsMapsByCoordinate()
         {
             MapDescriptorBase[] all = MapAtlas.getMaps(MapDescriptorBase.TYPE_MAP | MapDescriptorBase.TYPE_ATLAS);
