@@ -40,5 +40,25 @@ namespace Tests.Plugins
             Assert.StartsWith("Innsbruck", list.getString(0));
             History.uninit(app);
         }
+
+        [Fact]
+        public void DeletingTheRowAfterAnUnnamedEntryDeletesThatRowsEntry()
+        {
+            GuiFixture.Master();
+            pelvabex.history.HistoryManager history = pelvabex.history.HistoryManager.mInstance;
+            history.removeAll();
+            history.add(new pelvabex.history.LocationEntry("Innsbruck", new Coordinate(47.2692, 11.4041, 574f)));
+            // an entry stored without a name comes first and gets no row
+            history.add(new pelvabex.history.LocationEntry("null", new Coordinate(47.0, 11.0, 0f)));
+
+            HistoryList list = new HistoryList();
+            Assert.Equal(1, list.size());
+            list.setSelectedIndex(0, true);
+            list.commandAction(HistoryList.CMD_DELETE, list);
+
+            Assert.Equal(1, history.getEntryCount());
+            Assert.Equal("null", history.getEntry(0).getName());
+            history.removeAll();
+        }
     }
 }
