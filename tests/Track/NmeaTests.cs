@@ -29,5 +29,17 @@ namespace Tests.Track
             handler.readSentence(new string[] { bad });
             Assert.Equal(1, handler.mChecksumCounter);
         }
+
+        [Fact]
+        public void ATruncatedChecksumIsCountedAndTheNextSentenceIsRead()
+        {
+            ProtocolHandler handler = new ProtocolHandler();
+            string cut = sentence("GPRMC,010203,A,1000.000,N,01000.000,E,0.0,0.0,010120,,");
+            handler.readSentence(new string[] { cut.Substring(0, cut.Length - 1) });
+            Assert.Equal(1, handler.mChecksumCounter);
+
+            SentenceBase s = handler.readSentence(new string[] { sentence("GPRMC,010203,A,4716.152,N,01124.246,E,0.0,0.0,010120,,") });
+            Assert.Equal(47 + 16.152 / 60, s.getLocation().getLatitude(), 4);
+        }
     }
 }
