@@ -93,14 +93,15 @@ namespace pelvabex.statistic.values
       public override void update(ILocation _location, int state)
         {
             // Before the provider has started, and while nothing is shown yet, the opened track's
-            // stored maximum is used instead. The method then returns without calling
-            // valueChanged() and leaves mMaxAltitude untouched.
+            // stored maximum is used instead and kept as the maximum for later updates.
             if (!mStatisticProvider.isStarted() && mUpdateValueInt == UNDEFINED)
             {
                 Track openedTrack = Application.getInstance().getTrack().getOpenedTrackApp();
                 if (openedTrack != null && openedTrack.mMaxAltTrackPoint != null)
                 {
                     mUpdateValueInt = (int) openedTrack.mMaxAltTrackPoint.getAltitude();
+                    mMaxAltitude = mUpdateValueInt;
+                    valueChanged();
                     return;
                 }
             }
