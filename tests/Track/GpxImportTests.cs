@@ -72,5 +72,23 @@ namespace Tests.Track
             Assert.Equal("Aufstieg", again.getPrintName());
             Assert.Equal("Hütte - Einkehr", again.getWayPoint(0).getMetaInfoText());
         }
+
+        [Fact]
+        public void ANameWithAnAmpersandIsExportedAsGpxThatOpensAgain()
+        {
+            pelvabex.track.Track track = new pelvabex.track.Track(false, "file:///root1/tracks/tal.trk");
+            for (int i = 0; i < 3; i++)
+            {
+                track.addTrackPoint(new TrackPoint(new pelvabex.location.Coordinate(47.0 + i * 0.001, 11.0, 600), null, null));
+            }
+            track.setPrintName("Berg & Tal");
+
+            java.io.ByteArrayOutputStream gpx = new java.io.ByteArrayOutputStream();
+            new TrackExporterGpx().saveToGPXStream(track, gpx);
+            File.WriteAllBytes(Path.Combine(mRoot, "files", "root1", "tracks", "tal.gpx"), gpx.toByteArray());
+            pelvabex.track.Track again = new pelvabex.track.Track("file:///root1/tracks/tal.gpx");
+            Assert.Equal(3, again.getTrackPointCount());
+            Assert.Equal("Berg & Tal", again.getPrintName());
+        }
     }
 }
