@@ -240,5 +240,25 @@ namespace Tests.Track
                 RunningProgram.onUi(() => mApp.mMap2D.enableOffLineRoutingDemo(false));
             }
         }
+
+        [Fact]
+        public void ClippingKeepsEachPointOfTheTrackInTheWindowOnce()
+        {
+            // 12 points 100 pixels apart on a line; the window holds x 0..250, and the step to
+            // x 300 leaves it
+            pelvabex.util.VectorNS points = new pelvabex.util.VectorNS();
+            for (int i = 0; i < 12; i++)
+            {
+                TrackPoint tp = new TrackPoint();
+                tp.mPixelPosX = 100 * i;
+                tp.mPixelPosY = 50;
+                points.addElement(tp);
+            }
+            pelvabex.util.VectorNS result = new pelvabex.util.VectorNS();
+            TrackClipping.clipTrackInternal2(new pelvabex.track.Track(false), points, 0, 250, 0, 100, result, null);
+            Assert.Equal(4, result.size());
+            for (int i = 0; i < 4; i++)
+                Assert.Same(points.elementAt(i), result.elementAt(i));
+        }
     }
 }
