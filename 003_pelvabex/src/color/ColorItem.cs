@@ -64,14 +64,14 @@ namespace pelvabex.color {
 
 		public class ColorSelectionView__1 : ColorSelectionView
 		{
-			private ColorItem This_xx_ColorItem_0;
-			public ColorSelectionView__1(ColorItem This_xx_ColorItem_0)
+			private ColorItem outerInstance;
+			public ColorSelectionView__1(ColorItem outerInstance)
 			{
-				this.This_xx_ColorItem_0 = This_xx_ColorItem_0;
+				this.outerInstance = outerInstance;
 			}
 			public override void onColorSelected(ColorEntry color)
 			{
-				This_xx_ColorItem_0.setColor(color);
+				outerInstance.setColor(color);
 			}
 		}
 

@@ -96,16 +96,16 @@ namespace pelvabex.color {
 		public class ButtonItem__1 : ButtonItem
 		{
 			private ColorEntry colorEntry;
-			private ColorSelectionView This_xx_ColorSelectionView_0;
-			public ButtonItem__1(string p0,ColorEntry colorEntry, ColorSelectionView This_xx_ColorSelectionView_0):base(p0)
+			private ColorSelectionView outerInstance;
+			public ButtonItem__1(string p0,ColorEntry colorEntry, ColorSelectionView outerInstance):base(p0)
 			{
 				this.colorEntry = colorEntry;
-				this.This_xx_ColorSelectionView_0 = This_xx_ColorSelectionView_0;
+				this.outerInstance = outerInstance;
 			}
-			public ButtonItem__1(string p0,string p1, ColorEntry colorEntry, ColorSelectionView This_xx_ColorSelectionView_0):base(p0,p1)
+			public ButtonItem__1(string p0,string p1, ColorEntry colorEntry, ColorSelectionView outerInstance):base(p0,p1)
 			{
 				this.colorEntry = colorEntry;
-				this.This_xx_ColorSelectionView_0 = This_xx_ColorSelectionView_0;
+				this.outerInstance = outerInstance;
 			}
 			public override void commandAction(Command c, Item item)
 			{
@@ -114,13 +114,13 @@ namespace pelvabex.color {
 				if( c == CmdDeleteColor )
 				{
 					ColorManager.getInstance().unregisterColor(colorEntry);
-					This_xx_ColorSelectionView_0.fill();
+					outerInstance.fill();
 					return;
 				}
 				// Hide runs before the callback, so a screen the callback shows is not replaced by
 				// the previous display.
-				This_xx_ColorSelectionView_0.hide();
-				This_xx_ColorSelectionView_0.onColorSelected(colorEntry);
+				outerInstance.hide();
+				outerInstance.onColorSelected(colorEntry);
 			}
 		}
 		
@@ -128,16 +128,16 @@ namespace pelvabex.color {
 		
 		public class ColorComposeView__1 : ColorComposeView
 		{
-			private ColorSelectionView This_xx_ColorSelectionView_0;
-			public ColorComposeView__1(ColorSelectionView This_xx_ColorSelectionView_0)
+			private ColorSelectionView outerInstance;
+			public ColorComposeView__1(ColorSelectionView outerInstance)
 			{
-				this.This_xx_ColorSelectionView_0 = This_xx_ColorSelectionView_0;
+				this.outerInstance = outerInstance;
 			}
 			public override void onColorComposed(ColorEntry color)
 			{
 				// The new color is added to the list and shown, but it is not selected.
 				ColorManager.getInstance().registerColor(color);
-				This_xx_ColorSelectionView_0.fill();
+				outerInstance.fill();
 			}
 		}
 		

@@ -720,30 +720,30 @@ namespace pelvabex.gui
 			private AnimationValueTranslator value_translator;
 			private bool value_needBg;
 			private WmList This;
-			private WmList This_xx_WmList_0;
+			private WmList outerInstance;
 			
-			public Animation__1(int p0, int p1, int p2, int p3, int p4, AnimationValueTranslator value_translator, bool value_needBg, WmList This, WmList This_xx_WmList_0) : base(p0, p1, p2, p3, p4)
+			public Animation__1(int p0, int p1, int p2, int p3, int p4, AnimationValueTranslator value_translator, bool value_needBg, WmList This, WmList outerInstance) : base(p0, p1, p2, p3, p4)
 			{
 				this.value_translator = value_translator;
 				this.value_needBg = value_needBg;
 				this.This = This;
-				this.This_xx_WmList_0 = This_xx_WmList_0;
+				this.outerInstance = outerInstance;
 			}
 			
-			public Animation__1(int p0, int p1, int p2, int p3, int p4, int p5, int p6, bool p7, AnimationValueTranslator value_translator, bool value_needBg, WmList This, WmList This_xx_WmList_0) : base(p0, p1, p2, p3, p4, p5, p6, p7)
+			public Animation__1(int p0, int p1, int p2, int p3, int p4, int p5, int p6, bool p7, AnimationValueTranslator value_translator, bool value_needBg, WmList This, WmList outerInstance) : base(p0, p1, p2, p3, p4, p5, p6, p7)
 			{
 				this.value_translator = value_translator;
 				this.value_needBg = value_needBg;
 				this.This = This;
-				this.This_xx_WmList_0 = This_xx_WmList_0;
+				this.outerInstance = outerInstance;
 			}
 			
-			public Animation__1(int p0, int p1, int p2, int p3, int p4, int p5, int p6, int p7, bool p8, AnimationValueTranslator value_translator, bool value_needBg, WmList This, WmList This_xx_WmList_0) : base(p0, p1, p2, p3, p4, p5, p6, p7, p8)
+			public Animation__1(int p0, int p1, int p2, int p3, int p4, int p5, int p6, int p7, bool p8, AnimationValueTranslator value_translator, bool value_needBg, WmList This, WmList outerInstance) : base(p0, p1, p2, p3, p4, p5, p6, p7, p8)
 			{
 				this.value_translator = value_translator;
 				this.value_needBg = value_needBg;
 				this.This = This;
-				this.This_xx_WmList_0 = This_xx_WmList_0;
+				this.outerInstance = outerInstance;
 			}
 			
 			public  virtual bool needBg(Graphics g)
@@ -766,7 +766,7 @@ namespace pelvabex.gui
 				double prog = me.getProgressCos();
 
 				
-				This_xx_WmList_0.mOffsetY = value_translator.getValue(prog);
+				outerInstance.mOffsetY = value_translator.getValue(prog);
 				
 				This.paint(g);
 			}

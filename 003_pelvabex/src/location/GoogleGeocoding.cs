@@ -223,40 +223,40 @@ namespace pelvabex.location
         public class FileIo__1 : pelvabex.io.FileIo
         {
             GoogleGeocoding.NamedLocationVector ret_namedLocations;
-            private readonly GoogleGeocoding This_xx_GoogleGeocoding_0;
+            private readonly GoogleGeocoding outerInstance;
 
-            public FileIo__1(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__1(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__1(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__1(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__1(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__1(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__1(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__1(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
         
             public override void process(java.io.InputStream istream, java.io.OutputStream ostream, object context)
             {
-                this.This_xx_GoogleGeocoding_0.parseGoogleResult(istream, null, this.ret_namedLocations);
+                this.outerInstance.parseGoogleResult(istream, null, this.ret_namedLocations);
             }
 
         }
@@ -264,40 +264,40 @@ namespace pelvabex.location
         public class FileIo__2 : pelvabex.io.FileIo
         {
             private GoogleGeocoding.NamedLocationVector ret_namedLocations;
-            private readonly GoogleGeocoding This_xx_GoogleGeocoding_0;
+            private readonly GoogleGeocoding outerInstance;
 
-            public FileIo__2(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__2(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__2(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__2(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__2(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__2(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__2(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__2(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
       
             public override void process(java.io.InputStream istream, java.io.OutputStream ostream, object context)
             {
-                this.This_xx_GoogleGeocoding_0.parseGoogleResult(istream, null, this.ret_namedLocations);
+                this.outerInstance.parseGoogleResult(istream, null, this.ret_namedLocations);
             }
 
         }
@@ -306,40 +306,40 @@ namespace pelvabex.location
         public class FileIo__3 : pelvabex.io.FileIo
         {
             private GoogleGeocoding.NamedLocationVector ret_namedLocations;
-            private readonly GoogleGeocoding This_xx_GoogleGeocoding_0;
+            private readonly GoogleGeocoding outerInstance;
 
-            public FileIo__3(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__3(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__3(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__3(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__3(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__3(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__3(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__3(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
         
             public override void process(java.io.InputStream istream, java.io.OutputStream ostream, object context)
             {
-                this.This_xx_GoogleGeocoding_0.parseGoogleResult(istream, null, this.ret_namedLocations);
+                this.outerInstance.parseGoogleResult(istream, null, this.ret_namedLocations);
             }
         }
 
@@ -347,40 +347,40 @@ namespace pelvabex.location
         public class FileIo__4 : pelvabex.io.FileIo
         {
             private GoogleGeocoding.NamedLocationVector ret_namedLocations;
-            private readonly GoogleGeocoding This_xx_GoogleGeocoding_0;
+            private readonly GoogleGeocoding outerInstance;
 
-            public FileIo__4(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__4(String p0, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__4(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__4(String p0, int p1, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__4(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__4(String p0, int p1, int p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__4(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public FileIo__4(String p0, int p1, Object p2, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
         : base(p0, p1, p2)
             {
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
   
             public override void process(java.io.InputStream istream, java.io.OutputStream ostream, object context)
             {
-                this.This_xx_GoogleGeocoding_0.parseGoogleResult(istream, null, this.ret_namedLocations);
+                this.outerInstance.parseGoogleResult(istream, null, this.ret_namedLocations);
             }
         }
 
@@ -393,13 +393,13 @@ namespace pelvabex.location
         {
             String[] country_codes;
             GoogleGeocoding.NamedLocationVector ret_namedLocations;
-            private readonly GoogleGeocoding This_xx_GoogleGeocoding_0;
+            private readonly GoogleGeocoding outerInstance;
 
-            public DefaultHandler__1(String[] country_codes, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding This_xx_GoogleGeocoding_0)
+            public DefaultHandler__1(String[] country_codes, GoogleGeocoding.NamedLocationVector ret_namedLocations, GoogleGeocoding outerInstance)
             {
                 this.country_codes = country_codes;
                 this.ret_namedLocations = ret_namedLocations;
-                this.This_xx_GoogleGeocoding_0 = This_xx_GoogleGeocoding_0;
+                this.outerInstance = outerInstance;
             }
 
         
@@ -407,22 +407,22 @@ namespace pelvabex.location
             {
                 // Resetting the buffer here drops any text collected before a child element, so
                 // only leaf elements such as lat or long_name give usable text.
-                This_xx_GoogleGeocoding_0.curChars = new java.lang.StringBuffer();
+                outerInstance.curChars = new java.lang.StringBuffer();
                 if (qName.Equals("result"))
                 {
-                    This_xx_GoogleGeocoding_0.mCurrentLocation = new GoogleGeocoding.NamedLocation();
+                    outerInstance.mCurrentLocation = new GoogleGeocoding.NamedLocation();
                     return;
                 }
 
                 if (qName.Equals("location"))
                 {
-                    This_xx_GoogleGeocoding_0.mInLocation = true;
+                    outerInstance.mInLocation = true;
                     return;
                 }
 
                 if (qName.Equals("address_component"))
                 {
-                    This_xx_GoogleGeocoding_0.mAddressComponent = new GoogleGeocoding.AddressComponent();
+                    outerInstance.mAddressComponent = new GoogleGeocoding.AddressComponent();
                 }
             }
 
@@ -431,64 +431,64 @@ namespace pelvabex.location
             {
                 if (qName.Equals("formatted_address"))
                 {
-                    if (This_xx_GoogleGeocoding_0.mCurrentLocation != null)
+                    if (outerInstance.mCurrentLocation != null)
                     {
-                        This_xx_GoogleGeocoding_0.mCurrentLocation.mAddress = This_xx_GoogleGeocoding_0.curChars.ToString();
+                        outerInstance.mCurrentLocation.mAddress = outerInstance.curChars.ToString();
                     }
                 }
                 else if (qName.Equals("location"))
                 {
-                    This_xx_GoogleGeocoding_0.mInLocation = false;
-                    if (This_xx_GoogleGeocoding_0.mCurrentLocation != null)
+                    outerInstance.mInLocation = false;
+                    if (outerInstance.mCurrentLocation != null)
                     {
                         // Altitude is not in the reply and is always set to 0.
-                        This_xx_GoogleGeocoding_0.mCurrentLocation.mLocation = new Coordinate(This_xx_GoogleGeocoding_0.mLatitude, This_xx_GoogleGeocoding_0.mLongitude, 0f);
+                        outerInstance.mCurrentLocation.mLocation = new Coordinate(outerInstance.mLatitude, outerInstance.mLongitude, 0f);
                     }
                 }
                 else if (qName.Equals("lat"))
                 {
-                    if (This_xx_GoogleGeocoding_0.mInLocation)
+                    if (outerInstance.mInLocation)
                     {
                         // Invariant culture so that "47.5" parses the same whatever the device
                         // locale; malformed text throws and aborts the parse.
-                        This_xx_GoogleGeocoding_0.mLatitude = double.Parse(This_xx_GoogleGeocoding_0.curChars.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
+                        outerInstance.mLatitude = double.Parse(outerInstance.curChars.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
                     }
                 }
                 else if (qName.Equals("lng"))
                 {
-                    if (This_xx_GoogleGeocoding_0.mInLocation)
+                    if (outerInstance.mInLocation)
                     {
-                        This_xx_GoogleGeocoding_0.mLongitude = double.Parse(This_xx_GoogleGeocoding_0.curChars.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
+                        outerInstance.mLongitude = double.Parse(outerInstance.curChars.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
                     }
                 }
-                else if (qName.Equals("result") && This_xx_GoogleGeocoding_0.mCurrentLocation != null && This_xx_GoogleGeocoding_0.mCurrentLocation.mLocation != null && This_xx_GoogleGeocoding_0.mCurrentLocation.mAddress != null && This_xx_GoogleGeocoding_0.mCurrentLocation.mAddress.Length > 0 && This_xx_GoogleGeocoding_0.testCountryCode(country_codes, This_xx_GoogleGeocoding_0.mCurrentLocation.mCountry))
+                else if (qName.Equals("result") && outerInstance.mCurrentLocation != null && outerInstance.mCurrentLocation.mLocation != null && outerInstance.mCurrentLocation.mAddress != null && outerInstance.mCurrentLocation.mAddress.Length > 0 && outerInstance.testCountryCode(country_codes, outerInstance.mCurrentLocation.mCountry))
                 {
-                    ret_namedLocations.addElement(This_xx_GoogleGeocoding_0.mCurrentLocation);
+                    ret_namedLocations.addElement(outerInstance.mCurrentLocation);
                 }
                 // Runs after the checks above on every closing tag, so component fields are filled
                 // while mAddressComponent is still set from the last address_component.
-                if (This_xx_GoogleGeocoding_0.mAddressComponent != null)
+                if (outerInstance.mAddressComponent != null)
                 {
                     if (qName.Equals("long_name"))
                     {
-                        This_xx_GoogleGeocoding_0.mAddressComponent.mLongName = This_xx_GoogleGeocoding_0.curChars.ToString();
+                        outerInstance.mAddressComponent.mLongName = outerInstance.curChars.ToString();
                         return;
                     }
                     if (qName.Equals("short_name"))
                     {
-                        This_xx_GoogleGeocoding_0.mAddressComponent.mShortName = This_xx_GoogleGeocoding_0.curChars.ToString();
+                        outerInstance.mAddressComponent.mShortName = outerInstance.curChars.ToString();
                         return;
                     }
                     // The component's short name becomes the result's country only if one of its
                     // type elements reads exactly "country".
-                    if (qName.Equals("type") && This_xx_GoogleGeocoding_0.curChars.ToString().Equals("country"))
+                    if (qName.Equals("type") && outerInstance.curChars.ToString().Equals("country"))
                     {
-                        This_xx_GoogleGeocoding_0.mAddressComponent.mIsCity = true;
+                        outerInstance.mAddressComponent.mIsCity = true;
                         return;
                     }
-                    if (qName.Equals("address_component") && This_xx_GoogleGeocoding_0.mCurrentLocation != null && This_xx_GoogleGeocoding_0.mAddressComponent.mIsCity)
+                    if (qName.Equals("address_component") && outerInstance.mCurrentLocation != null && outerInstance.mAddressComponent.mIsCity)
                     {
-                        This_xx_GoogleGeocoding_0.mCurrentLocation.mCountry = This_xx_GoogleGeocoding_0.mAddressComponent.mShortName;
+                        outerInstance.mCurrentLocation.mCountry = outerInstance.mAddressComponent.mShortName;
                     }
                 }
             }
@@ -500,11 +500,11 @@ namespace pelvabex.location
             /// </summary>
             public override void characters(char[] ch, int start, int Length)
             {
-                if (This_xx_GoogleGeocoding_0.curChars == null)
+                if (outerInstance.curChars == null)
                 {
-                    This_xx_GoogleGeocoding_0.curChars = new java.lang.StringBuffer();
+                    outerInstance.curChars = new java.lang.StringBuffer();
                 }
-                This_xx_GoogleGeocoding_0.curChars.append(new string(ch, start, Length));
+                outerInstance.curChars.append(new string(ch, start, Length));
             }
         }
 

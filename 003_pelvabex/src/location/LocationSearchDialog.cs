@@ -235,19 +235,19 @@ namespace pelvabex.location
         public class UITask__1 : UITask
         {
             string key;
-            LocationSearchDialog This_xx_LocationSearchDialog_0;
+            LocationSearchDialog outerInstance;
             public string path;
 
 
-            public UITask__1(string key, LocationSearchDialog This_xx_LocationSearchDialog_0) : base()
+            public UITask__1(string key, LocationSearchDialog outerInstance) : base()
             {
                 this.key = key;
-                this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                this.outerInstance = outerInstance;
             }
-            public UITask__1(bool p0, string key, LocationSearchDialog This_xx_LocationSearchDialog_0) : base(p0)
+            public UITask__1(bool p0, string key, LocationSearchDialog outerInstance) : base(p0)
             {
                 this.key = key;
-                this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
@@ -259,31 +259,31 @@ namespace pelvabex.location
                 {
                     // Uses the selected entry as a directory and adds a trailing "/", except for
                     // names ending in "pk"/"PK", which are kept as they are.
-                    string tmp_path = (string)This_xx_LocationSearchDialog_0.mDbEntries.elementAt(This_xx_LocationSearchDialog_0.mDBList.getSelectedIndex());
+                    string tmp_path = (string)outerInstance.mDbEntries.elementAt(outerInstance.mDBList.getSelectedIndex());
                     path = tmp_path.endsWith("/") || tmp_path.endsWith("pk") || tmp_path.endsWith("PK") ? tmp_path : tmp_path + "/";
 
                 }
                 // Get index directly from current set
                 {
-                    This_xx_LocationSearchDialog_0.currentEnumeration = FileRecordEnumerationFactory.create(path, key);
+                    outerInstance.currentEnumeration = FileRecordEnumerationFactory.create(path, key);
                 }
             }
             public override void show()
             {
-                This_xx_LocationSearchDialog_0.setTicker(null);
+                outerInstance.setTicker(null);
                 if (mErr == null)
                 {
-                    if (!This_xx_LocationSearchDialog_0.currentEnumeration.hasNextElement())
+                    if (!outerInstance.currentEnumeration.hasNextElement())
                     {
-                        This_xx_LocationSearchDialog_0.mResultsList.deleteAll();
-                        This_xx_LocationSearchDialog_0.mResultsList.append(pelvabex.lang.StringTable.mLocSearchDlg_NoResults + "'" + key + "'", null);
-                        GuiMaster.getDefaultDisplay().setCurrent(This_xx_LocationSearchDialog_0.mResultsList);
+                        outerInstance.mResultsList.deleteAll();
+                        outerInstance.mResultsList.append(pelvabex.lang.StringTable.mLocSearchDlg_NoResults + "'" + key + "'", null);
+                        GuiMaster.getDefaultDisplay().setCurrent(outerInstance.mResultsList);
                     }
                     else
                     {
                         try
                         {
-                            This_xx_LocationSearchDialog_0.appendNext(true);
+                            outerInstance.appendNext(true);
                     
                         }
                         catch (Exception e)
@@ -295,7 +295,7 @@ namespace pelvabex.location
                 
                 if (mErr != null)
                 {
-                    This_xx_LocationSearchDialog_0.hide();
+                    outerInstance.hide();
                     
                     // A path containing "net" has its failure logged as a network or connection
                     // error.
@@ -644,27 +644,27 @@ namespace pelvabex.location
         {
             MapList list;
             Coordinate coord;
-            LocationSearchDialog This_xx_LocationSearchDialog_0;
+            LocationSearchDialog outerInstance;
 
 
-            public UITask__3(MapList list, Coordinate coord, LocationSearchDialog This_xx_LocationSearchDialog_0) : base()
+            public UITask__3(MapList list, Coordinate coord, LocationSearchDialog outerInstance) : base()
             {
                 this.list = list;
                 this.coord = coord;
-                this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                this.outerInstance = outerInstance;
             }
-            public UITask__3(bool p0, MapList list, Coordinate coord, LocationSearchDialog This_xx_LocationSearchDialog_0) : base(p0)
+            public UITask__3(bool p0, MapList list, Coordinate coord, LocationSearchDialog outerInstance) : base(p0)
             {
                 this.list = list;
                 this.coord = coord;
-                this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             public override void init()
             {
                 // Runs off the UI thread: it collects the maps covering coord, with the currently
                 // opened map passed as well.
-                list.initMaps(coord, This_xx_LocationSearchDialog_0.getOpenedMap());
+                list.initMaps(coord, outerInstance.getOpenedMap());
             }
 
             public override void show()
@@ -684,13 +684,13 @@ namespace pelvabex.location
 		public class MapList__1 : MapList
 		{
 			Coordinate coord;
-			LocationSearchDialog This_xx_LocationSearchDialog_0;
+			LocationSearchDialog outerInstance;
 
 
-			public MapList__1(Coordinate coord, LocationSearchDialog This_xx_LocationSearchDialog_0)
+			public MapList__1(Coordinate coord, LocationSearchDialog outerInstance)
 			{
 				this.coord = coord;
-				this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+				this.outerInstance = outerInstance;
 			}
 
             /// <summary>
@@ -702,9 +702,9 @@ namespace pelvabex.location
                 var This = this;
                 if (map != null)
                 {
-                    This_xx_LocationSearchDialog_0.This.showProgress();
+                    outerInstance.This.showProgress();
 
-                    Executor.exec(new LocationSearchDialog.MapList__1.UITask__2(map, coord, This_xx_LocationSearchDialog_0));
+                    Executor.exec(new LocationSearchDialog.MapList__1.UITask__2(map, coord, outerInstance));
                 }
                 else
                 {
@@ -716,20 +716,20 @@ namespace pelvabex.location
             {
                 MapDescriptorBase map;
                 Coordinate coord;
-                LocationSearchDialog This_xx_LocationSearchDialog_0;
+                LocationSearchDialog outerInstance;
 
 
-                public UITask__2(MapDescriptorBase map, Coordinate coord, LocationSearchDialog This_xx_LocationSearchDialog_0) : base()
+                public UITask__2(MapDescriptorBase map, Coordinate coord, LocationSearchDialog outerInstance) : base()
                 {
                     this.map = map;
                     this.coord = coord;
-                    this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                    this.outerInstance = outerInstance;
                 }
-                public UITask__2(bool p0, MapDescriptorBase map, Coordinate coord, LocationSearchDialog This_xx_LocationSearchDialog_0) : base(p0)
+                public UITask__2(bool p0, MapDescriptorBase map, Coordinate coord, LocationSearchDialog outerInstance) : base(p0)
                 {
                     this.map = map;
                     this.coord = coord;
-                    this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
                 public override void init()
@@ -741,18 +741,18 @@ namespace pelvabex.location
                         ((MapAtlas)map).setMapIndex(coord);
                     }
 
-                    This_xx_LocationSearchDialog_0.This.openMap(map, coord);
+                    outerInstance.This.openMap(map, coord);
                 }
                 public override void show()
                 {
 
-                    This_xx_LocationSearchDialog_0.mResultsList.setTicker(null);
+                    outerInstance.mResultsList.setTicker(null);
                     if (mErr == null)
                     {
 
                         // The dialog is hidden only after the map opened without error; on failure
                         // the result list stays up with its ticker cleared.
-                        This_xx_LocationSearchDialog_0.This.hide();
+                        outerInstance.This.hide();
                     }
                     else
                     {
@@ -764,7 +764,7 @@ namespace pelvabex.location
 
 			public override void  hide()
 			{
-				This_xx_LocationSearchDialog_0.This.showDisplayable();
+				outerInstance.This.showDisplayable();
 			}
 		}
 
@@ -777,16 +777,16 @@ namespace pelvabex.location
 
         public class CoordinateDialog__1 : CoordinateDialog
         {
-            LocationSearchDialog This_xx_LocationSearchDialog_0;
+            LocationSearchDialog outerInstance;
 
 
-            public CoordinateDialog__1(string p0, Coordinate p1, LocationSearchDialog This_xx_LocationSearchDialog_0) : base(p0, p1)
+            public CoordinateDialog__1(string p0, Coordinate p1, LocationSearchDialog outerInstance) : base(p0, p1)
             {
-                this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                this.outerInstance = outerInstance;
             }
-            public CoordinateDialog__1(string p0, Coordinate p1, int p2, LocationSearchDialog This_xx_LocationSearchDialog_0) : base(p0, p1, p2)
+            public CoordinateDialog__1(string p0, Coordinate p1, int p2, LocationSearchDialog outerInstance) : base(p0, p1, p2)
             {
-                this.This_xx_LocationSearchDialog_0 = This_xx_LocationSearchDialog_0;
+                this.outerInstance = outerInstance;
             }
 
 
@@ -796,7 +796,7 @@ namespace pelvabex.location
 
                 if (c == CoordinateDialog.CMD_BACK)
                 {
-                    This_xx_LocationSearchDialog_0.This.showDisplayable();
+                    outerInstance.This.showDisplayable();
                 }
                 else if (c == CoordinateDialog.CMD_OK)
                 {
@@ -807,11 +807,11 @@ namespace pelvabex.location
 
                     if (This.getCoordinate() != null)
                     {
-                        This_xx_LocationSearchDialog_0.This.gotoLocation(null, This.getCoordinate());
+                        outerInstance.This.gotoLocation(null, This.getCoordinate());
                     }
                     else
                     {
-                        This_xx_LocationSearchDialog_0.This.showDisplayable();
+                        outerInstance.This.showDisplayable();
                     }
                 }
             }

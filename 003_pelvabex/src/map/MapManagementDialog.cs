@@ -371,7 +371,6 @@ namespace pelvabex.map {
 		/// is the one the row shows.
 		/// </summary>
 		public virtual void commandAction(Command c, Displayable d) {
-            MapManagementDialog This_xx_MapManagementDialog_0 = this;
 			int selIdx = base.getSelectedIndex();
 			if (mLockUI) {
 				return;
@@ -382,7 +381,7 @@ namespace pelvabex.map {
 				return;
 			}
 			if (c == mAddMapToGroupCommand) {
-                mMapGroupDialog = new MapGroupDialog__1(getMapGroups(), selIdx, This_xx_MapManagementDialog_0);
+                mMapGroupDialog = new MapGroupDialog__1(getMapGroups(), selIdx, this);
 				GuiMaster.getDefaultDisplay().setCurrent(mMapGroupDialog);
 				return;
 			}
@@ -404,7 +403,7 @@ namespace pelvabex.map {
 				// same listener runs, directly with NO when no question is asked.
 				bool hasNet = Application.hasNet();
 				bool askToDelUnused = hasNet && MapLoader.getUnusedMapsPath() != null;
-				javax.microedition.lcdui.CommandListener mapLoaderAlertBoxListener = new CommandListener__1(hasNet, This_xx_MapManagementDialog_0);
+				javax.microedition.lcdui.CommandListener mapLoaderAlertBoxListener = new CommandListener__1(hasNet, this);
 				if (askToDelUnused) {
 					AlertBox.showYesNo(pelvabex.lang.StringTable.mQuestion, pelvabex.lang.StringTable.mClearNotUsedMaps, mapLoaderAlertBoxListener);
 				} else {
@@ -438,7 +437,7 @@ namespace pelvabex.map {
                     // Deletion runs on the executor after the dialog is hidden, so the list is not
                     // shown while files and mGpsMaps change.
                     hide();
-                    Executor.exec(new UITask__1(mapDesc, This_xx_MapManagementDialog_0));
+                    Executor.exec(new UITask__1(mapDesc, this));
                 } else if (c == mDownloadCommand) {
                     if (mapDesc is MapAtlas) {
 						MapAtlas atlas = (MapAtlas)mapDesc;
@@ -446,7 +445,7 @@ namespace pelvabex.map {
 						if (!MapLoader.checkForDownload(mapDesc, true)) {
 							return;
 						} else {
-							Executor.exec(new UITask__2(mapDesc, This_xx_MapManagementDialog_0));
+							Executor.exec(new UITask__2(mapDesc, this));
 							return;
 						}
 					} else {
@@ -459,7 +458,7 @@ namespace pelvabex.map {
 					scaleChoice.append(pelvabex.lang.StringTable.mCmdMapScale + " x4", null);
 					scaleChoice.setSelectedIndex(mapDesc.getPreScale(), true);
 
-					javax.microedition.lcdui.CommandListener cmd = new CommandListener__2(mapDesc, scaleChoice, This_xx_MapManagementDialog_0);
+					javax.microedition.lcdui.CommandListener cmd = new CommandListener__2(mapDesc, scaleChoice, this);
 
 					javax.microedition.lcdui.Item[] items = new javax.microedition.lcdui.Item[] {
 						scaleChoice
@@ -495,7 +494,7 @@ namespace pelvabex.map {
                             // The licence id shown to the user is the first int decoded from the
                             // licence id bytes.
                             licenseId = ApplicationKeyBase.byte2int(m.getDetail().mLicenseId)[0];
-                            cmd = new CommandListener__3(m, This_xx_MapManagementDialog_0);
+                            cmd = new CommandListener__3(m, this);
                             return;
 						} else if (canOpen == 3){
 							err = new Exception(pelvabex.lang.StringTable.mError_0125);
@@ -537,8 +536,7 @@ namespace pelvabex.map {
 		}
 
 		public virtual void closeMap(bool hide) {
-			MapManagementDialog This_xx_MapManagementDialog_0 = this;
-			Executor.exec(new UITask__3(hide, This_xx_MapManagementDialog_0));
+			Executor.exec(new UITask__3(hide, this));
 		}
 
         public virtual void showProgress() {
@@ -612,8 +610,7 @@ namespace pelvabex.map {
 		/// unlocked here, even when update is false.
 		/// </summary>
 		public virtual void show(bool update) {
-            MapManagementDialog This_xx_MapManagementDialog_0;
-            Monitor.Enter(This_xx_MapManagementDialog_0 = this);
+            Monitor.Enter(this);
 			try {
 				mLockUI = false;
 				if (update) {
@@ -626,7 +623,7 @@ namespace pelvabex.map {
 				}
 				GuiMaster.getDefaultDisplay().setCurrent(this);
 			} finally {
-                Monitor.Exit(This_xx_MapManagementDialog_0);
+                Monitor.Exit(this);
 			}
 		}
 
@@ -636,7 +633,6 @@ namespace pelvabex.map {
 		/// started.
 		/// </summary>
 		public virtual void realoadAsync(bool online, bool show_progress_in_form, bool show_dialog, bool clean_unused) {
-			MapManagementDialog This_xx_MapManagementDialog_0 = this;
             if (show_progress_in_form) {
                 showProgress();
                 this.setTicker(LoadMapsTicker);
@@ -644,7 +640,7 @@ namespace pelvabex.map {
                 GuiMaster.startProgressAnimationTicker(true, StringTable.mCmdLoadMaps);
             }
 			Executor.exec(new UITask__4(show_progress_in_form, online, show_dialog, 
-				clean_unused, This_xx_MapManagementDialog_0));
+				clean_unused, this));
 		}
 
 		/// <summary>
@@ -688,9 +684,8 @@ namespace pelvabex.map {
 		/// group pass runs only when mThis is set.
 		/// </summary>
 		public virtual void checkValidItems() {
-            MapManagementDialog This_xx_MapManagementDialog_0 = this;
 			bool use_multiline = (mThis != null);
-			Executor.exec(new UITask__5(use_multiline, This_xx_MapManagementDialog_0));
+			Executor.exec(new UITask__5(use_multiline, this));
 		}
         public Ticker LoadMapsTicker;
 
@@ -701,19 +696,19 @@ namespace pelvabex.map {
 
             private int idx;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public MapGroupDialog__1(VectorNS p0, int idx, MapManagementDialog This_xx_MapManagementDialog_0)
+            public MapGroupDialog__1(VectorNS p0, int idx, MapManagementDialog outerInstance)
                 : base(p0) {
                 this.idx = idx;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
             /// Returns to the management dialog without rebuilding the list.
             /// </summary>
             public override void hide() {
-                GuiMaster.getDefaultDisplay().setCurrent(This_xx_MapManagementDialog_0.mThis);
+                GuiMaster.getDefaultDisplay().setCurrent(outerInstance.mThis);
             }
 
             /// <summary>
@@ -721,8 +716,8 @@ namespace pelvabex.map {
             /// works only if the list has not changed since.
             /// </summary>
             public override void setGroup(string group) {
-                This_xx_MapManagementDialog_0.addGroup(group, This_xx_MapManagementDialog_0.getString(idx));
-                This_xx_MapManagementDialog_0.mThis.show(true);
+                outerInstance.addGroup(group, outerInstance.getString(idx));
+                outerInstance.mThis.show(true);
             }
         }
 
@@ -730,11 +725,11 @@ namespace pelvabex.map {
 
             private bool hasNet;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public CommandListener__1(bool hasNet, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public CommandListener__1(bool hasNet, MapManagementDialog outerInstance) {
                 this.hasNet = hasNet;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
@@ -742,11 +737,11 @@ namespace pelvabex.map {
             /// it. YES also deletes unused maps, which only matters for an online reload.
             /// </summary>
             public virtual void commandAction(javax.microedition.lcdui.Command c, javax.microedition.lcdui.Displayable d) {
-                GuiMaster.getDefaultDisplay().setCurrent(This_xx_MapManagementDialog_0.mThis);
+                GuiMaster.getDefaultDisplay().setCurrent(outerInstance.mThis);
                 if (c == AlertBox.YES) {
-                    This_xx_MapManagementDialog_0.realoadAsync(hasNet, true, true, true);
+                    outerInstance.realoadAsync(hasNet, true, true, true);
                 } else {
-                    This_xx_MapManagementDialog_0.realoadAsync(hasNet, true, true, false);
+                    outerInstance.realoadAsync(hasNet, true, true, false);
                 }
             }
         }
@@ -755,17 +750,17 @@ namespace pelvabex.map {
 
             private MapDescriptorBase map;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public UITask__1(MapDescriptorBase map, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public UITask__1(MapDescriptorBase map, MapManagementDialog outerInstance) {
                 this.map = map;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
-            public UITask__1(bool p0, MapDescriptorBase map, MapManagementDialog This_xx_MapManagementDialog_0)
+            public UITask__1(bool p0, MapDescriptorBase map, MapManagementDialog outerInstance)
                 : base(p0) {
                 this.map = map;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
@@ -778,9 +773,9 @@ namespace pelvabex.map {
                 int nl = System.StringEx.lastIndexOf(path, '/');
                 if (nl != -1) {
                     java.lang.StringBuffer errorMaps = new java.lang.StringBuffer();
-                    lock (This_xx_MapManagementDialog_0.mThis) {
+                    lock (outerInstance.mThis) {
                         FileIo.delete(System.StringEx.substring(path, 0, nl + 1), true);
-                        This_xx_MapManagementDialog_0.mGpsMaps = MapAtlas.getMaps(7, errorMaps);
+                        outerInstance.mGpsMaps = MapAtlas.getMaps(7, errorMaps);
                         PropertyManagerMe.getInstance().setProperty(MapManagementDialog.PROPERTY_MAPS_HASH, MapAtlas.getMapsHash().ToString());
                     }
                     if (errorMaps.Length() > 0) {
@@ -800,31 +795,31 @@ namespace pelvabex.map {
 
             private MapDescriptorBase map;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public UITask__2(MapDescriptorBase map, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public UITask__2(MapDescriptorBase map, MapManagementDialog outerInstance) {
                 this.map = map;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
-            public UITask__2(bool p0, MapDescriptorBase map, MapManagementDialog This_xx_MapManagementDialog_0)
+            public UITask__2(bool p0, MapDescriptorBase map, MapManagementDialog outerInstance)
                 : base(p0) {
                 this.map = map;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
             /// The map opens in init. download() runs in show only when opening did not fail.
             /// </summary>
             public override void init() {
-                This_xx_MapManagementDialog_0.openMap(this.map);
+                outerInstance.openMap(this.map);
             }
 
             public override void show() {
                 if (mErr == null) {
-                    This_xx_MapManagementDialog_0.download();
+                    outerInstance.download();
                 } else {
-                    This_xx_MapManagementDialog_0.hide();
+                    outerInstance.hide();
                     Log.logError(StringTable.mMapNotOpened, mErr);
                 }
             }
@@ -836,7 +831,7 @@ namespace pelvabex.map {
 
             private javax.microedition.lcdui.ChoiceGroup scale;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
             public javax.microedition.lcdui.Displayable prev;
 
@@ -844,10 +839,10 @@ namespace pelvabex.map {
             /// The current displayable is captured when the listener is created, so either button
             /// returns to the screen that was showing before the choice dialog.
             /// </summary>
-            public CommandListener__2(MapDescriptorBase map, javax.microedition.lcdui.ChoiceGroup scale, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public CommandListener__2(MapDescriptorBase map, javax.microedition.lcdui.ChoiceGroup scale, MapManagementDialog outerInstance) {
                 this.map = map;
                 this.scale = scale;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
                 initMembers();
             }
 
@@ -859,7 +854,7 @@ namespace pelvabex.map {
                 if (c == AlertBox.CONTINUING) {
                     // The map is closed without hiding the dialog before the new prescale index
                     // (0..2 for x1, x2, x4) is stored.
-                    This_xx_MapManagementDialog_0.closeMap(false);
+                    outerInstance.closeMap(false);
                     this.map.setPreScale(scale.getSelectedIndex());
                     GuiMaster.getDefaultDisplay().setCurrent(prev);
                 } else {
@@ -872,19 +867,19 @@ namespace pelvabex.map {
 
             private MapDescriptor m;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public CommandListener__3(MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public CommandListener__3(MapDescriptor m, MapManagementDialog outerInstance) {
                 this.m = m;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             public virtual void commandAction(javax.microedition.lcdui.Command c, javax.microedition.lcdui.Displayable d) {
                 if (c == AlertBox.YES) {
                     AlertBox.showInfo(StringTable.mLicenceMgr_Title, StringTable.mLicenceMgr_Sent);
-                    new ThreadLight__1(StringTable.mError_0135, m, This_xx_MapManagementDialog_0).start();
+                    new ThreadLight__1(StringTable.mError_0135, m, outerInstance).start();
                 } else {
-                    This_xx_MapManagementDialog_0.hide();
+                    outerInstance.hide();
                 }
             }
 
@@ -892,29 +887,29 @@ namespace pelvabex.map {
 
                 private MapDescriptor m;
 
-                private MapManagementDialog This_xx_MapManagementDialog_0;
+                private MapManagementDialog outerInstance;
 
-                public ThreadLight__1(MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0) {
+                public ThreadLight__1(MapDescriptor m, MapManagementDialog outerInstance) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
-                public ThreadLight__1(bool p0, MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0)
+                public ThreadLight__1(bool p0, MapDescriptor m, MapManagementDialog outerInstance)
                     : base(p0) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
-                public ThreadLight__1(string p0, MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0)
+                public ThreadLight__1(string p0, MapDescriptor m, MapManagementDialog outerInstance)
                     : base(p0) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
-                public ThreadLight__1(string p0, bool p1, MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0)
+                public ThreadLight__1(string p0, bool p1, MapDescriptor m, MapManagementDialog outerInstance)
                     : base(p0, p1) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
                 /// <summary>
@@ -926,7 +921,7 @@ namespace pelvabex.map {
                     LicenseRequest request = new LicenseRequest(m.getContentId().mContentId, m.getDetail().mLicenseId, m.getDetail().mRemotekeynr);
                     byte[] ba = request.getBytes();
                     NmsManager.getInstance().sendMessage(LicenseMimeContainer.packageData(LicenseMimeContainer.MIME_LICENSE_REQUEST, ba), "+15550100000");
-                    This_xx_MapManagementDialog_0.hide();
+                    outerInstance.hide();
                 }
             }
 
@@ -934,36 +929,36 @@ namespace pelvabex.map {
 
                 private MapDescriptor m;
 
-                private MapManagementDialog This_xx_MapManagementDialog_0;
+                private MapManagementDialog outerInstance;
 
-                public ThreadLight__2(MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0) {
+                public ThreadLight__2(MapDescriptor m, MapManagementDialog outerInstance) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
-                public ThreadLight__2(bool p0, MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0)
+                public ThreadLight__2(bool p0, MapDescriptor m, MapManagementDialog outerInstance)
                     : base(p0) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
-                public ThreadLight__2(string p0, MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0)
+                public ThreadLight__2(string p0, MapDescriptor m, MapManagementDialog outerInstance)
                     : base(p0) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
-                public ThreadLight__2(string p0, bool p1, MapDescriptor m, MapManagementDialog This_xx_MapManagementDialog_0)
+                public ThreadLight__2(string p0, bool p1, MapDescriptor m, MapManagementDialog outerInstance)
                     : base(p0, p1) {
                     this.m = m;
-                    this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
                 public override void runProtected() {
                     LicenseRequest request = new LicenseRequest(m.getContentId().mContentId, m.getDetail().mLicenseId, m.getDetail().mRemotekeynr);
                     byte[] ba = request.getBytes();
                     NmsManager.getInstance().sendMessage(LicenseMimeContainer.packageData(LicenseMimeContainer.MIME_LICENSE_REQUEST, ba), "+15550100000");
-                    This_xx_MapManagementDialog_0.hide();
+                    outerInstance.hide();
                 }
             }
 
@@ -973,29 +968,29 @@ namespace pelvabex.map {
 
             private bool hide;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public UITask__3(bool hide, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public UITask__3(bool hide, MapManagementDialog outerInstance) {
                 this.hide = hide;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
-            public UITask__3(bool p0, bool hide, MapManagementDialog This_xx_MapManagementDialog_0)
+            public UITask__3(bool p0, bool hide, MapManagementDialog outerInstance)
                 : base(p0) {
                 this.hide = hide;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
             /// The map is switched in init and the dialog is hidden in show only when requested.
             /// </summary>
             public override void init() {
-                This_xx_MapManagementDialog_0.lastMap();
+                outerInstance.lastMap();
             }
 
             public override void show() {
                 if (hide) {
-                    This_xx_MapManagementDialog_0.hide();
+                    outerInstance.hide();
                 }
             }
         }
@@ -1010,23 +1005,23 @@ namespace pelvabex.map {
 
             private bool clean_unused;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
-            public UITask__4(bool show_progress_in_form, bool online, bool show_dialog, bool clean_unused, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public UITask__4(bool show_progress_in_form, bool online, bool show_dialog, bool clean_unused, MapManagementDialog outerInstance) {
                 this.show_progress_in_form = show_progress_in_form;
                 this.online = online;
                 this.show_dialog = show_dialog;
                 this.clean_unused = clean_unused;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
-            public UITask__4(bool p0, bool show_progress_in_form, bool online, bool show_dialog, bool clean_unused, MapManagementDialog This_xx_MapManagementDialog_0)
+            public UITask__4(bool p0, bool show_progress_in_form, bool online, bool show_dialog, bool clean_unused, MapManagementDialog outerInstance)
                 : base(p0) {
                 this.show_progress_in_form = show_progress_in_form;
                 this.online = online;
                 this.show_dialog = show_dialog;
                 this.clean_unused = clean_unused;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             /// <summary>
@@ -1039,18 +1034,18 @@ namespace pelvabex.map {
                 java.lang.StringBuffer errorMaps = new java.lang.StringBuffer();
                 if (online && (!PhoneInfo.isVendor(1))) {
                     FileDB.clear();
-                    This_xx_MapManagementDialog_0.mGpsMaps = MapAtlas.getMaps(39, errorMaps);
+                    outerInstance.mGpsMaps = MapAtlas.getMaps(39, errorMaps);
                     string new_groups = NetContentLoader.getInstance().getMapGroups(online);
-                    This_xx_MapManagementDialog_0.getMapGroups(new_groups);
+                    outerInstance.getMapGroups(new_groups);
                     if (clean_unused) {
                         MapLoader.deleteUnusedMaps();
                     }
-                    This_xx_MapManagementDialog_0.requestReOpenMapsToEnsureThatNewInstanceIsOpened(This_xx_MapManagementDialog_0.mGpsMaps);
+                    outerInstance.requestReOpenMapsToEnsureThatNewInstanceIsOpened(outerInstance.mGpsMaps);
                 } else {
-                    This_xx_MapManagementDialog_0.mGpsMaps = MapAtlas.getMaps(7, errorMaps);
-                    if ((This_xx_MapManagementDialog_0.mMapGroups == null) || (This_xx_MapManagementDialog_0.mMapGroups.size() == 0)) {
+                    outerInstance.mGpsMaps = MapAtlas.getMaps(7, errorMaps);
+                    if ((outerInstance.mMapGroups == null) || (outerInstance.mMapGroups.size() == 0)) {
                         string new_groups = NetContentLoader.getInstance().getMapGroups(online);
-                        This_xx_MapManagementDialog_0.getMapGroups(new_groups);
+                        outerInstance.getMapGroups(new_groups);
                     }
                 }
                 if (errorMaps.Length() > 0) {
@@ -1061,24 +1056,24 @@ namespace pelvabex.map {
             public override void show() {
                 // The cancel state is read before the progress animation is stopped, which may
                 // reset it.
-                This_xx_MapManagementDialog_0.mCanceled = GuiMaster.isProgressAnimationCanceled();
+                outerInstance.mCanceled = GuiMaster.isProgressAnimationCanceled();
                 if (!show_progress_in_form) {
                     GuiMaster.startProgressAnimationTicker(false, null);
                 } else {
-                    This_xx_MapManagementDialog_0.mThis.setTicker(null);
+                    outerInstance.mThis.setTicker(null);
                 }
                 // The maps that loaded are listed also when some descriptors were faulty; the
                 // error about those is shown over the list.
                 if (show_dialog) {
-                    This_xx_MapManagementDialog_0.mThis.show(true);
+                    outerInstance.mThis.show(true);
                 } else if (mErr != null) {
-                    This_xx_MapManagementDialog_0.hide();
+                    outerInstance.hide();
                 }
                 if (mErr != null) {
                     Log.logError(mErr.ToString());
                 }
                 // A cancel is logged even after a successful load, with mErr possibly null.
-                if (This_xx_MapManagementDialog_0.mCanceled) {
+                if (outerInstance.mCanceled) {
                     Log.logError("Karten konnte nicht geladen werden, abgebrochen!", mErr);
                 }
             }
@@ -1088,22 +1083,22 @@ namespace pelvabex.map {
 
             private bool use_multiline;
 
-            private MapManagementDialog This_xx_MapManagementDialog_0;
+            private MapManagementDialog outerInstance;
 
             public Hashtable groups;
 
             public int s;
 
-            public UITask__5(bool use_multiline, MapManagementDialog This_xx_MapManagementDialog_0) {
+            public UITask__5(bool use_multiline, MapManagementDialog outerInstance) {
                 this.use_multiline = use_multiline;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
                 initMembers();
             }
 
-            public UITask__5(bool p0, bool use_multiline, MapManagementDialog This_xx_MapManagementDialog_0)
+            public UITask__5(bool p0, bool use_multiline, MapManagementDialog outerInstance)
                 : base(p0) {
                 this.use_multiline = use_multiline;
-                this.This_xx_MapManagementDialog_0 = This_xx_MapManagementDialog_0;
+                this.outerInstance = outerInstance;
                 initMembers();
             }
 
@@ -1118,29 +1113,29 @@ namespace pelvabex.map {
             /// active icon when found by name.
             /// </summary>
             public override void init() {
-                if (This_xx_MapManagementDialog_0.mGpsMaps == null) {
+                if (outerInstance.mGpsMaps == null) {
                     return;
                 }
-                MapManagementDialog m = This_xx_MapManagementDialog_0.mThis;
+                MapManagementDialog m = outerInstance.mThis;
                 groups = new Hashtable();
                 // The selection is saved before rows are reset and restored in show, unless it was
                 // -1.
-                s = This_xx_MapManagementDialog_0.getSelectedIndex();
-                for (int i = 0; i < This_xx_MapManagementDialog_0.mGpsMaps.Length; i++) {
-                    MapDescriptorBase adsMapStub = This_xx_MapManagementDialog_0.mGpsMaps[i];
+                s = outerInstance.getSelectedIndex();
+                for (int i = 0; i < outerInstance.mGpsMaps.Length; i++) {
+                    MapDescriptorBase adsMapStub = outerInstance.mGpsMaps[i];
                     bool contains = false;
-                    bool selected = adsMapStub.Equals(This_xx_MapManagementDialog_0.getOpenedMap());
-                    if (This_xx_MapManagementDialog_0.mCoor != null) {
-                        contains = adsMapStub.containsLocation(This_xx_MapManagementDialog_0.mCoor);
+                    bool selected = adsMapStub.Equals(outerInstance.getOpenedMap());
+                    if (outerInstance.mCoor != null) {
+                        contains = adsMapStub.containsLocation(outerInstance.mCoor);
                     }
                     string name = adsMapStub.getMapName();
-                    int row = This_xx_MapManagementDialog_0.getMapRow(i);
+                    int row = outerInstance.getMapRow(i);
                     if (row >= 0) {
-                        This_xx_MapManagementDialog_0.set(row, name, Icons.getMapDialogIcon(false, contains, selected));
+                        outerInstance.set(row, name, Icons.getMapDialogIcon(false, contains, selected));
                     }
                     if (groups != null) {
                         if (contains) {
-                            string mGroup = This_xx_MapManagementDialog_0.getMapGroupsStr(name);
+                            string mGroup = outerInstance.getMapGroupsStr(name);
                             if (mGroup != null) {
                                 groups.put(mGroup, java.lang.BooleanJava.createBoolean(contains));
                             }
@@ -1154,7 +1149,7 @@ namespace pelvabex.map {
                         bool active = (bool)groups.get(gname);
                         int groupindex = m.getItemIdByItemNameExt(gname);
                         if (groupindex >= 0) {
-                            This_xx_MapManagementDialog_0.set(groupindex, gname, Icons.getMapDialogIcon(true, System.BoolEx.booleanValue(active), false));
+                            outerInstance.set(groupindex, gname, Icons.getMapDialogIcon(true, System.BoolEx.booleanValue(active), false));
                         }
                     }
                 }
@@ -1163,7 +1158,7 @@ namespace pelvabex.map {
             public override void show() {
                 if (mErr == null) {
                     if (s != -1) {
-                        This_xx_MapManagementDialog_0.setSelectedIndex(s, true);
+                        outerInstance.setSelectedIndex(s, true);
                     }
                 }
             }

@@ -1456,11 +1456,11 @@ namespace pelvabex.map
 
 		public class Runnable__1:java.lang.Runnable
 		{
-			public Runnable__1(TrackPane This, IMapComponentHost mMapComponentHost,pelvabex.location.Coordinate[] pointsToRoute, Track mTrack, int mCurIdx, bool appendAtEnd, TrackPane This_xx_TrackPane_0)
+			public Runnable__1(TrackPane This, IMapComponentHost mMapComponentHost,pelvabex.location.Coordinate[] pointsToRoute, Track mTrack, int mCurIdx, bool appendAtEnd, TrackPane outerInstance)
 			{
-				InitBlock(This,mMapComponentHost,pointsToRoute,mTrack,mCurIdx,appendAtEnd, This_xx_TrackPane_0);
+				InitBlock(This,mMapComponentHost,pointsToRoute,mTrack,mCurIdx,appendAtEnd, outerInstance);
 			}
-			private void InitBlock(TrackPane This, IMapComponentHost mMapComponentHost,pelvabex.location.Coordinate[] pointsToRoute, Track mTrack, int mCurIdx, bool appendAtEnd, TrackPane This_xx_TrackPane_0)
+			private void InitBlock(TrackPane This, IMapComponentHost mMapComponentHost,pelvabex.location.Coordinate[] pointsToRoute, Track mTrack, int mCurIdx, bool appendAtEnd, TrackPane outerInstance)
 			{
 				this.This = This;
 				this.mMapComponentHost = mMapComponentHost;
@@ -1468,7 +1468,7 @@ namespace pelvabex.map
 				this.mTrack = mTrack;
 				this.mCurIdx = mCurIdx;
 				this.appendAtEnd = appendAtEnd;
-				this.This_xx_TrackPane_0 = This_xx_TrackPane_0;
+				this.outerInstance = outerInstance;
 			}
 			private TrackPane This;
 			private IMapComponentHost mMapComponentHost;
@@ -1476,7 +1476,7 @@ namespace pelvabex.map
 			private Track mTrack;
 			private int mCurIdx;
 			private bool appendAtEnd;
-			private TrackPane This_xx_TrackPane_0;
+			private TrackPane outerInstance;
 			public virtual void run()
 			{
 				IRoutingService rs = ServiceManager.me().getRoutingService();
@@ -1490,12 +1490,12 @@ namespace pelvabex.map
 						// segment, and the temporary second point is moved into the route so that
 						// deleting the route also removes it.
 						Track		route = rs.getRoute(pointsToRoute,StringTable.mLanguage,
-                            This_xx_TrackPane_0.mUsedRoutingMode);
+                            outerInstance.mUsedRoutingMode);
 
 						// remove index one
                         ((TrackPoint)pointsToRoute[1]).mMetaInfo = null;
 
-                        lock(This_xx_TrackPane_0)
+                        lock(outerInstance)
                         {
 							// index one to be sure not deleted
 	                        int		tpIdx = mTrack.indexOfTrackPointFromLast((TrackPoint)pointsToRoute[1]);
@@ -1514,9 +1514,9 @@ namespace pelvabex.map
 
             		        // The plain add pushed by edit() is popped and replaced by one route
             		        // command, so a single undo removes the whole computed route.
-            		        This_xx_TrackPane_0.mUndoStack.popCommand();
+            		        outerInstance.mUndoStack.popCommand();
 
-            		        This_xx_TrackPane_0.mUndoStack.pushCommand(new UndoAddRouteCommand(This, mTrack, route));
+            		        outerInstance.mUndoStack.pushCommand(new UndoAddRouteCommand(This, mTrack, route));
                         }
 					}
 					catch(System.Exception e)

@@ -126,11 +126,11 @@ public class ApemapAnalytics : ObjectJava
 	
 	public class Runnable__1:Runnable
 	{
-		private ApemapAnalytics This_xx_ApemapAnalytics_0;
+		private ApemapAnalytics outerInstance;
 
-		public Runnable__1(ApemapAnalytics This_xx_ApemapAnalytics_0)
+		public Runnable__1(ApemapAnalytics outerInstance)
 		{
-			this.This_xx_ApemapAnalytics_0 = This_xx_ApemapAnalytics_0;
+			this.outerInstance = outerInstance;
 		}
 		
 		public virtual void run()
@@ -143,7 +143,7 @@ public class ApemapAnalytics : ObjectJava
 				{
 					// The payload is appended to the query string without encoding, so its commas
 					// and any characters from the model name go out as they are.
-					conn = (HttpConnection)Connector.open("http://stats.example/app/aset.jsp?set=" + This_xx_ApemapAnalytics_0.toSend());
+					conn = (HttpConnection)Connector.open("http://stats.example/app/aset.jsp?set=" + outerInstance.toSend());
 					conn.setRequestMethod(HttpConnection.GET);
 					@is = conn.openInputStream();
 					// The response is never read. Failures are swallowed so statistics can never

@@ -45,16 +45,16 @@ namespace pelvabex.util
 
         public class CommandListener__1 : javax.microedition.lcdui.CommandListener {
 	        private javax.microedition.lcdui.Displayable prev;
-	        private pelvabex.util.UITaskYesNo This_xx_UITaskYesNo_0;
-	        public CommandListener__1(javax.microedition.lcdui.Displayable prev, pelvabex.util.UITaskYesNo This_xx_UITaskYesNo_0) {
+	        private pelvabex.util.UITaskYesNo outerInstance;
+	        public CommandListener__1(javax.microedition.lcdui.Displayable prev, pelvabex.util.UITaskYesNo outerInstance) {
 		        this.prev = prev;
-		        this.This_xx_UITaskYesNo_0 = This_xx_UITaskYesNo_0;
+		        this.outerInstance = outerInstance;
 	        }
 	        public virtual void commandAction(javax.microedition.lcdui.Command c, javax.microedition.lcdui.Displayable d) {
 		        if (c == pelvabex.gui.AlertBox.YES) {
-			        this.This_xx_UITaskYesNo_0.manualNext();
+			        this.outerInstance.manualNext();
 		        } else {
-			        this.This_xx_UITaskYesNo_0.canceled();
+			        this.outerInstance.canceled();
 		        }
 		        // The previous screen is restored after either answer, once the callback has run.
 		        pelvabex.gui.GuiMaster.getDefaultDisplay().setCurrent((javax.microedition.lcdui.Displayable)this.prev);

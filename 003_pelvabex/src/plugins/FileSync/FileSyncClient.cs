@@ -381,15 +381,15 @@ namespace pelvabex.plugins.FileSync
 			private String[] lastSucessFullyReadFile;
 			private String relativFoldername;
 			private HttpConnectionHelper tl;
-			private FileSyncClient This_xx_FileSyncClient_0;
-			public TarStreamParser__1( long[] bytesRead,long[] bytesTotal,String[] lastSucessFullyReadFile,String relativFoldername,HttpConnectionHelper tl,FileSyncClient This_xx_FileSyncClient_0)
+			private FileSyncClient outerInstance;
+			public TarStreamParser__1( long[] bytesRead,long[] bytesTotal,String[] lastSucessFullyReadFile,String relativFoldername,HttpConnectionHelper tl,FileSyncClient outerInstance)
 			{
 				this.bytesRead = bytesRead;
 				this.bytesTotal = bytesTotal;
 				this.lastSucessFullyReadFile = lastSucessFullyReadFile;
 				this.relativFoldername = relativFoldername;
 				this.tl = tl;
-				this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+				this.outerInstance = outerInstance;
 			}
 			public override void processOneFile( java.io.DataInputStream is2,String fileName,long fileSize)
 			{
@@ -404,7 +404,7 @@ namespace pelvabex.plugins.FileSync
 				itemRelativFullFileName = StringEx.replace(itemRelativFullFileName, '\\', '/');
 
 				
-				String fullFileName = This_xx_FileSyncClient_0.CreateFullPath(itemRelativFullFileName);
+				String fullFileName = outerInstance.CreateFullPath(itemRelativFullFileName);
 				
 
 				// fullFileName kann auch im Client nen '\' enthalten wenn die vom PC kommt...
@@ -416,7 +416,7 @@ namespace pelvabex.plugins.FileSync
 				bytesRead[0] += 512;
 
 				// Und da wir die Serveranwort einfach so eingelesen haben ....
-				new FileSyncClient.TarStreamParser__1.FileIo__1(fullFileName, 3,fileSize,is2,bytesTotal,bytesRead,This_xx_FileSyncClient_0).process() ;
+				new FileSyncClient.TarStreamParser__1.FileIo__1(fullFileName, 3,fileSize,is2,bytesTotal,bytesRead,outerInstance).process() ;
 
 				lastSucessFullyReadFile[0] = fileName;
 
@@ -427,7 +427,7 @@ namespace pelvabex.plugins.FileSync
 					bytesRead[0] += (512 - dvTarBlockLen);
 				}
 
-				This_xx_FileSyncClient_0.progressReadData(bytesRead[0], bytesTotal[0]);
+				outerInstance.progressReadData(bytesRead[0], bytesTotal[0]);
 			}
 			public class FileIo__1 : FileIo
 			{
@@ -435,38 +435,38 @@ namespace pelvabex.plugins.FileSync
 				private java.io.DataInputStream is2;
 				private long[] bytesTotal;
 				private long[] bytesRead;
-				private FileSyncClient This_xx_FileSyncClient_0;
-				public FileIo__1( String p0,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0)
+				private FileSyncClient outerInstance;
+				public FileIo__1( String p0,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
-				public FileIo__1( String p0,int p1,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0,p1)
+				public FileIo__1( String p0,int p1,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0,p1)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
-				public FileIo__1( String p0,int p1,int p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0,p1,p2)
+				public FileIo__1( String p0,int p1,int p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0,p1,p2)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
-				public FileIo__1( String p0,int p1,Object p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0,p1,p2)
+				public FileIo__1( String p0,int p1,Object p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0,p1,p2)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
 				public override void process( java.io.InputStream istream,java.io.OutputStream ostream,Object context)
 				{
@@ -503,7 +503,7 @@ namespace pelvabex.plugins.FileSync
 							// on every read.
 							if (count % 10 == 0)
 							{
-								This_xx_FileSyncClient_0.progressReadData(bytesRead[0],bytesTotal[0]);
+								outerInstance.progressReadData(bytesRead[0],bytesTotal[0]);
 							}
 						}
 					}
@@ -520,38 +520,38 @@ namespace pelvabex.plugins.FileSync
 				private java.io.DataInputStream is2;
 				private long[] bytesTotal;
 				private long[] bytesRead;
-				private FileSyncClient This_xx_FileSyncClient_0;
-				public FileIo__2( String p0,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0)
+				private FileSyncClient outerInstance;
+				public FileIo__2( String p0,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
-				public FileIo__2( String p0,int p1,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0,p1)
+				public FileIo__2( String p0,int p1,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0,p1)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
-				public FileIo__2( String p0,int p1,int p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0,p1,p2)
+				public FileIo__2( String p0,int p1,int p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0,p1,p2)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
-				public FileIo__2( String p0,int p1,Object p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient This_xx_FileSyncClient_0):base(p0,p1,p2)
+				public FileIo__2( String p0,int p1,Object p2,long fileSize, java.io.DataInputStream is2,long[] bytesTotal,long[] bytesRead,FileSyncClient outerInstance):base(p0,p1,p2)
 				{
 					this.fileSize = fileSize;
 					this.is2 = is2;
 					this.bytesTotal = bytesTotal;
 					this.bytesRead = bytesRead;
-					this.This_xx_FileSyncClient_0 = This_xx_FileSyncClient_0;
+					this.outerInstance = outerInstance;
 				}
 				public override void process( java.io.InputStream istream,java.io.OutputStream ostream,Object context)
 				{
@@ -583,7 +583,7 @@ namespace pelvabex.plugins.FileSync
 							count++;
 							if (count % 10 == 0)
 							{
-								This_xx_FileSyncClient_0.progressReadData(bytesRead[0],bytesTotal[0]);
+								outerInstance.progressReadData(bytesRead[0],bytesTotal[0]);
 							}
 						}
 					}

@@ -151,11 +151,11 @@ namespace pelvabex.plugins.FileSync {
 
             private FileSyncDialog localThis;
 
-            private FileSyncDialog This_xx_FileSyncDialog_0;
+            private FileSyncDialog outerInstance;
 
-            public LoginDataDialog__1(FileSyncDialog localThis, FileSyncDialog This_xx_FileSyncDialog_0) {
+            public LoginDataDialog__1(FileSyncDialog localThis, FileSyncDialog outerInstance) {
                 this.localThis = localThis;
-                this.This_xx_FileSyncDialog_0 = This_xx_FileSyncDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             public override void hideDisplayable(LoginData login) {
@@ -165,7 +165,7 @@ namespace pelvabex.plugins.FileSync {
                 if (login != null && login.isValid()) {
                     pelvabex.gui.GuiMaster.getDefaultDisplay().setCurrent(this.localThis);
                     try {
-                        this.This_xx_FileSyncDialog_0.startSync(login);
+                        this.outerInstance.startSync(login);
                     } catch (System.Exception e) {
                         pelvabex.util.Log.logError("#startSync failed!", e);
                     }
@@ -177,17 +177,17 @@ namespace pelvabex.plugins.FileSync {
 
         public class FileSyncClient__1 : FileSyncClient {
 
-            private FileSyncDialog This_xx_FileSyncDialog_0;
+            private FileSyncDialog outerInstance;
 
-            public FileSyncClient__1(string p0, string p1, string p2, string p3, int p4, FileSyncDialog This_xx_FileSyncDialog_0) : base(p0, p1, p2, p3, p4) {
-                this.This_xx_FileSyncDialog_0 = This_xx_FileSyncDialog_0;
+            public FileSyncClient__1(string p0, string p1, string p2, string p3, int p4, FileSyncDialog outerInstance) : base(p0, p1, p2, p3, p4) {
+                this.outerInstance = outerInstance;
             }
 
             public override void progressCurrentItem(int level, string item) {
                 FileSyncClient that = this;
                 // The client runs through Executor, off the UI thread, so form updates are queued
                 // with callSerially instead of done here.
-                pelvabex.gui.GuiMaster.callSerially(new Runnable__1(that, item, level, This_xx_FileSyncDialog_0));
+                pelvabex.gui.GuiMaster.callSerially(new Runnable__1(that, item, level, outerInstance));
             }
 
             public class Runnable__1 : java.lang.Runnable {
@@ -198,13 +198,13 @@ namespace pelvabex.plugins.FileSync {
 
                 private int level;
 
-                private FileSyncDialog This_xx_FileSyncDialog_0;
+                private FileSyncDialog outerInstance;
 
-                public Runnable__1(FileSyncClient client, string item, int level, FileSyncDialog This_xx_FileSyncDialog_0) {
+                public Runnable__1(FileSyncClient client, string item, int level, FileSyncDialog outerInstance) {
                     this.client = client;
                     this.item = item;
                     this.level = level;
-                    this.This_xx_FileSyncDialog_0 = This_xx_FileSyncDialog_0;
+                    this.outerInstance = outerInstance;
                 }
 
                 /// <summary>
@@ -214,10 +214,10 @@ namespace pelvabex.plugins.FileSync {
                 /// item's text. Any other level only makes sure that item exists.
                 /// </summary>
                 public virtual void run() {
-                    if (this.level == 2 && This_xx_FileSyncDialog_0.mThis.mText != null) {
-                        this.This_xx_FileSyncDialog_0.mThis.mText = null;
+                    if (this.level == 2 && outerInstance.mThis.mText != null) {
+                        this.outerInstance.mThis.mText = null;
                     } else if (this.level == 3) {
-                        ((javax.microedition.lcdui.Displayable)this.This_xx_FileSyncDialog_0.mThis).setTicker(null);
+                        ((javax.microedition.lcdui.Displayable)this.outerInstance.mThis).setTicker(null);
                         string txt = "Erfolgreich abgeschlossen.";
                         // A stored async result means the sync failed; it is logged and a failure
                         // text replaces the success text.
@@ -225,24 +225,24 @@ namespace pelvabex.plugins.FileSync {
                             pelvabex.util.Log.logError("Fehler beim Daten Abgleichen.\n\n", client.mLastAsyncResult);
                             txt = "Fehler, Vorgang abgebrochen!";
                         }
-                        this.This_xx_FileSyncDialog_0.mThis.insert(0, new javax.microedition.lcdui.StringItem(null, txt));
+                        this.outerInstance.mThis.insert(0, new javax.microedition.lcdui.StringItem(null, txt));
                         // Local changes are recorded only here, so onHide reports them only for a
                         // sync that reached level 3.
-                        this.This_xx_FileSyncDialog_0.mLocalFileChanges = (this.client.getLocalModifiedFileCount() > 0);
+                        this.outerInstance.mLocalFileChanges = (this.client.getLocalModifiedFileCount() > 0);
                         // Clearing this marks the sync as finished, so Back then closes the dialog
                         // without asking.
-                        if (this.This_xx_FileSyncDialog_0.mCurrentFileSync == this.client) {
-                            this.This_xx_FileSyncDialog_0.mCurrentFileSync = null;
+                        if (this.outerInstance.mCurrentFileSync == this.client) {
+                            this.outerInstance.mCurrentFileSync = null;
                         }
                     } else {
-                        if (this.This_xx_FileSyncDialog_0.mThis.mText == null) {
-                            this.This_xx_FileSyncDialog_0.mThis.mText = new javax.microedition.lcdui.StringItem(null, null);
-                            this.This_xx_FileSyncDialog_0.mThis.insert(0, this.This_xx_FileSyncDialog_0.mThis.mText);
+                        if (this.outerInstance.mThis.mText == null) {
+                            this.outerInstance.mThis.mText = new javax.microedition.lcdui.StringItem(null, null);
+                            this.outerInstance.mThis.insert(0, this.outerInstance.mThis.mText);
                         }
                         if (this.level == 0) {
-                            this.This_xx_FileSyncDialog_0.mThis.mText.setText(item);
+                            this.outerInstance.mThis.mText.setText(item);
                         } else if (this.level == 1) {
-                            this.This_xx_FileSyncDialog_0.mThis.mText.setText(item);
+                            this.outerInstance.mThis.mText.setText(item);
                         }
                     }
                 }
@@ -283,19 +283,19 @@ namespace pelvabex.plugins.FileSync {
 
             private FileSyncDialog This;
 
-            private FileSyncDialog This_xx_FileSyncDialog_0;
+            private FileSyncDialog outerInstance;
 
-            public CommandListener__1(FileSyncDialog This, FileSyncDialog This_xx_FileSyncDialog_0) {
+            public CommandListener__1(FileSyncDialog This, FileSyncDialog outerInstance) {
                 this.This = This;
-                this.This_xx_FileSyncDialog_0 = This_xx_FileSyncDialog_0;
+                this.outerInstance = outerInstance;
             }
 
             public virtual void commandAction(javax.microedition.lcdui.Command c, javax.microedition.lcdui.Displayable d) {
                 if (c == pelvabex.gui.AlertBox.YES) {
                     // The sync may have finished while the question was shown, so cancel is called
                     // only if a client is still set.
-                    if (this.This_xx_FileSyncDialog_0.mCurrentFileSync != null) {
-                        this.This_xx_FileSyncDialog_0.mCurrentFileSync.cancel();
+                    if (this.outerInstance.mCurrentFileSync != null) {
+                        this.outerInstance.mCurrentFileSync.cancel();
                     }
                 }
                 // Both answers return to this dialog; the dialog stays open after a cancel.

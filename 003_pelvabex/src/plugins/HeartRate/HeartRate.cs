@@ -62,10 +62,10 @@ namespace pelvabex.plugins.HeartRate {
         
         public class CommandListener__1 : javax.microedition.lcdui.CommandListener {
             private Displayable previousDisplayable;
-            private HeartRate This_xx_HeartRate_0;
-            public CommandListener__1(Displayable previousDisplayable, HeartRate This_xx_HeartRate_0) {
+            private HeartRate outerInstance;
+            public CommandListener__1(Displayable previousDisplayable, HeartRate outerInstance) {
                 this.previousDisplayable = previousDisplayable;
-                this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                this.outerInstance = outerInstance;
             }
             /// <summary>
             /// SELECT stores and applies the picked device; any other command (BACK) stops
@@ -74,21 +74,21 @@ namespace pelvabex.plugins.HeartRate {
             public void commandAction(javax.microedition.lcdui.Command c, Displayable d) {
                 try {
                     if (c == javax.microedition.lcdui.List.SELECT_COMMAND) {
-                        int index = This_xx_HeartRate_0.mDeviceChoiceList.getSelectedIndex();
+                        int index = outerInstance.mDeviceChoiceList.getSelectedIndex();
                         // The vector and the list are filled in step by Runnable__3, so the list
                         // index maps straight to the vector index.
-                        IHeartRateChoice deviceChoice = (IHeartRateChoice)This_xx_HeartRate_0.mDeviceChoiceVector.elementAt(index);
+                        IHeartRateChoice deviceChoice = (IHeartRateChoice)outerInstance.mDeviceChoiceVector.elementAt(index);
                        Log.println("deviceChoice: " + deviceChoice);
                         if (deviceChoice != null) {
-                            ServiceManager.me().storeHeartRateServiceChoice(This_xx_HeartRate_0.mCurrentService, deviceChoice);
+                            ServiceManager.me().storeHeartRateServiceChoice(outerInstance.mCurrentService, deviceChoice);
                         }
-                        This_xx_HeartRate_0.mCurrentService.selectChoice(deviceChoice);
+                        outerInstance.mCurrentService.selectChoice(deviceChoice);
                     }
                     else {
-                        This_xx_HeartRate_0.mCurrentService.stopReceive();
+                        outerInstance.mCurrentService.stopReceive();
                     }
                     GuiMaster.getDefaultDisplay().setCurrent(previousDisplayable);
-                    This_xx_HeartRate_0.mDeviceChoiceList = null;
+                    outerInstance.mDeviceChoiceList = null;
                 }
                 catch(Exception e) {
                     Log.logError("#Chose Device failed!", e);
@@ -107,7 +107,6 @@ namespace pelvabex.plugins.HeartRate {
             //########################################
             //Begin show heart rate form
             //########################################
-            HeartRate This_xx_HeartRate_0 = this;
             Log.println("HeartRate - onMenuItemSelected");
             IHeartRateService[] services = ServiceManager.me().getHeartRateServices();
             Log.println("HearRateServices found: " + services.Length);
@@ -123,8 +122,8 @@ namespace pelvabex.plugins.HeartRate {
             main.append(currentValue);
             main.append(new SimpleButton__1(StringTable.mStart
                  , services, serviceChoice, currentValue
-                 , This_xx_HeartRate_0) );
-            main.append(new SimpleButton__2(StringTable.mStop, This_xx_HeartRate_0) );
+                 , this) );
+            main.append(new SimpleButton__2(StringTable.mStop, this) );
             GuiMaster.requestShowAsWidget(main);
             //########################################
             //END show heart rate form
@@ -139,27 +138,27 @@ namespace pelvabex.plugins.HeartRate {
             private IHeartRateService[] services;
             private ChoiceGroup serviceChoice;
             private StringItem currentValue ;
-            HeartRate This_xx_HeartRate_0;
+            HeartRate outerInstance;
             public SimpleButton__1(System.String p0
                  , IHeartRateService[] services
                  , ChoiceGroup serviceChoice
                  , StringItem currentValue
-                 , HeartRate This_xx_HeartRate_0):base(p0){
+                 , HeartRate outerInstance):base(p0){
                 this.services = services;
                 this.serviceChoice = serviceChoice;
                 this.currentValue  = currentValue ;
-                this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                this.outerInstance = outerInstance;
             }
            public SimpleButton__1(System.String p0
                  , System.String p1
                  , IHeartRateService[] services
                  , ChoiceGroup serviceChoice
                  , StringItem currentValue
-                 , HeartRate This_xx_HeartRate_0):base(p0,p1){
+                 , HeartRate outerInstance):base(p0,p1){
                 this.services = services;
                 this.serviceChoice = serviceChoice;
                 this.currentValue  = currentValue ;
-                this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                this.outerInstance = outerInstance;
             }            
         
 
@@ -171,13 +170,13 @@ namespace pelvabex.plugins.HeartRate {
             public override void onClick(){
                 int index = serviceChoice.getSelectedIndex();
                 if (index < 0) return;
-                This_xx_HeartRate_0.mCurrentService = services[index];
+                outerInstance.mCurrentService = services[index];
                 try{
                     // Starts with no device; the service reports candidates through
                     // onHeartRateAddingChoice, and the user picks one from the device list.
                     IHeartRateChoice device = null;
 
-                    This_xx_HeartRate_0.mCurrentService.startReceive(new IHeartRateReceiver__1(currentValue, This_xx_HeartRate_0), device);
+                    outerInstance.mCurrentService.startReceive(new IHeartRateReceiver__1(currentValue, outerInstance), device);
                 }catch(Exception e){
                     Log.logError("startReceive", e);
                 }
@@ -190,10 +189,10 @@ namespace pelvabex.plugins.HeartRate {
             /// </summary>
             public class IHeartRateReceiver__1 : IHeartRateReceiver {
                 private StringItem currentValue ;
-                private HeartRate This_xx_HeartRate_0;
-                public IHeartRateReceiver__1(StringItem currentValue , HeartRate This_xx_HeartRate_0) {
+                private HeartRate outerInstance;
+                public IHeartRateReceiver__1(StringItem currentValue , HeartRate outerInstance) {
                     this.currentValue  = currentValue ;
-                    this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                    this.outerInstance = outerInstance;
                 }
                 public void onHeartRateStateChanged(bool ok, string errorInfo) {
                     GuiMaster.callSerially(new Runnable__1(ok, currentValue , errorInfo));
@@ -205,7 +204,7 @@ namespace pelvabex.plugins.HeartRate {
                         IHeartRateChoice       choice,
                         bool             isLast) {
                     GuiMaster.callSerially(new Runnable__3(choice, isLast,
-                This_xx_HeartRate_0)) ;
+                outerInstance)) ;
                 }
                 public class Runnable__1 : java.lang.Runnable {
                     private bool ok;
@@ -236,21 +235,21 @@ namespace pelvabex.plugins.HeartRate {
                 public class Runnable__3 : java.lang.Runnable {
                     private IHeartRateChoice choice;
                     private bool isLast;
-                    private HeartRate This_xx_HeartRate_0;
-                    public Runnable__3(IHeartRateChoice choice, bool isLast, HeartRate This_xx_HeartRate_0) {
+                    private HeartRate outerInstance;
+                    public Runnable__3(IHeartRateChoice choice, bool isLast, HeartRate outerInstance) {
                         this.choice = choice;
                         this.isLast = isLast;
-                        this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                        this.outerInstance = outerInstance;
                     }
                     /// <summary>
                     /// The first reported device opens the device list; a null choice with isLast
                     /// only ends the search ticker.
                     /// </summary>
                     public void run() {
-                        javax.microedition.lcdui.List List = (choice != null) ? This_xx_HeartRate_0.getDeviceChoiceList() : This_xx_HeartRate_0.mDeviceChoiceList;
+                        javax.microedition.lcdui.List List = (choice != null) ? outerInstance.getDeviceChoiceList() : outerInstance.mDeviceChoiceList;
                         if (List == null) return;
                         if (choice != null) {
-                            This_xx_HeartRate_0.mDeviceChoiceVector.addElement(choice);
+                            outerInstance.mDeviceChoiceVector.addElement(choice);
                             List.append(choice.getName(), null);
                         }
                         if (isLast) {
@@ -262,16 +261,16 @@ namespace pelvabex.plugins.HeartRate {
 }
         
         public class SimpleButton__2 : onyx.microedition.lcdui.SimpleButton {
-            HeartRate This_xx_HeartRate_0;
+            HeartRate outerInstance;
             public SimpleButton__2(System.String p0
-                 , HeartRate This_xx_HeartRate_0):base(p0){
-                this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                 , HeartRate outerInstance):base(p0){
+                this.outerInstance = outerInstance;
             }
 
            public SimpleButton__2(System.String p0
                  , System.String p1
-                 , HeartRate This_xx_HeartRate_0):base(p0,p1){
-                this.This_xx_HeartRate_0 = This_xx_HeartRate_0;
+                 , HeartRate outerInstance):base(p0,p1){
+                this.outerInstance = outerInstance;
             }
             
             
@@ -280,9 +279,9 @@ namespace pelvabex.plugins.HeartRate {
             /// Does nothing until Start has picked a service.
             /// </summary>
             public override void onClick(){
-                if (This_xx_HeartRate_0.mCurrentService != null) {
+                if (outerInstance.mCurrentService != null) {
                     try{
-                        This_xx_HeartRate_0.mCurrentService.stopReceive();
+                        outerInstance.mCurrentService.stopReceive();
                     }catch(Exception e){
                         Log.logError("Stop",e);
                     }

@@ -1216,7 +1216,7 @@ namespace pelvabex.statistic.gui
 
         public class MoveAnimation : Animation
         {
-            private StatisticOverlay This_xx_StatisticOverlay_0;
+            private StatisticOverlay outerInstance;
 
             public int mScrollPosX;
             public long mLastTime;
@@ -1237,11 +1237,11 @@ namespace pelvabex.statistic.gui
                 This = null;
             }
 
-            public MoveAnimation(StatisticOverlay _overlay, int _x, int _y, int _width, int _height, int _duration, int _mode, StatisticOverlay This_xx_StatisticOverlay_0)
+            public MoveAnimation(StatisticOverlay _overlay, int _x, int _y, int _width, int _height, int _duration, int _mode, StatisticOverlay outerInstance)
                 : base(_x, _y, _width, _height, PhoneInfo.getPhone().IsFlagSet(PhoneInfo.TS500_BLOCKDRAW) ? 15 : 30, _duration, _mode, true)
             {
                 initMembers();
-                this.This_xx_StatisticOverlay_0 = This_xx_StatisticOverlay_0;
+                this.outerInstance = outerInstance;
                 This = _overlay;
                 mHasFg = false;
                 mDragEnabled = true;
@@ -1272,7 +1272,7 @@ namespace pelvabex.statistic.gui
                 }
 
                 // Same window as draw, shifted by the drag distance.
-                _g.drawRegion(This_xx_StatisticOverlay_0.mStatisticImage, This_xx_StatisticOverlay_0.mStatisticPageIdx[This_xx_StatisticOverlay_0.mCurrentPage - 1][1] - This_xx_StatisticOverlay_0.mPage_Width - mScrollPosX, 0, This_xx_StatisticOverlay_0.mPage_Width, This_xx_StatisticOverlay_0.mPage_Height, Sprite.TRANS_NONE, This.mInnerRect[0], This.mInnerRect[1], Graphics.TOP | Graphics.LEFT);
+                _g.drawRegion(outerInstance.mStatisticImage, outerInstance.mStatisticPageIdx[outerInstance.mCurrentPage - 1][1] - outerInstance.mPage_Width - mScrollPosX, 0, outerInstance.mPage_Width, outerInstance.mPage_Height, Sprite.TRANS_NONE, This.mInnerRect[0], This.mInnerRect[1], Graphics.TOP | Graphics.LEFT);
             }
 
             public override java.lang.Runnable release()
@@ -1296,7 +1296,7 @@ namespace pelvabex.statistic.gui
             {
                 StatisticOverlay.MoveAnimation self = this;
                 mCurrTime = time();
-                mScrollPosX = _x - This_xx_StatisticOverlay_0.mDraggedX;
+                mScrollPosX = _x - outerInstance.mDraggedX;
                 int delta = _x - mXDrawLast;
                 // Redraws are throttled to once per 30 ms, or sooner if the finger moved more than
                 // 6 px.
@@ -1315,9 +1315,9 @@ namespace pelvabex.statistic.gui
                 int newX = 0;
                 // The target is the full width of the neighbouring page, so it slides in
                 // completely. A target of 0 snaps back at the first or last page.
-                if (mScrollPosX < 0 && This_xx_StatisticOverlay_0.mCurrentPage != This_xx_StatisticOverlay_0.mNumberOfPages)
+                if (mScrollPosX < 0 && outerInstance.mCurrentPage != outerInstance.mNumberOfPages)
                     newX = -(This.mStatisticPageIdx[This.mCurrentPage][1] - This.mStatisticPageIdx[This.mCurrentPage][0]);
-                else if (mScrollPosX > 0 && This_xx_StatisticOverlay_0.mCurrentPage != 1)
+                else if (mScrollPosX > 0 && outerInstance.mCurrentPage != 1)
                     newX = This.mStatisticPageIdx[This.mCurrentPage - 1][1] - This.mStatisticPageIdx[This.mCurrentPage - 1][0];
 
                 mValueTranslator = new AnimationValueTranslator(curX, newX);
@@ -1360,17 +1360,17 @@ namespace pelvabex.statistic.gui
 
         public class TimerTask__1 : java.util.TimerTask
         {
-            private StatisticOverlay This_xx_StatisticOverlay_0;
+            private StatisticOverlay outerInstance;
 
-            public TimerTask__1(StatisticOverlay This_xx_StatisticOverlay_0)
+            public TimerTask__1(StatisticOverlay outerInstance)
             {
-                this.This_xx_StatisticOverlay_0 = This_xx_StatisticOverlay_0;
+                this.outerInstance = outerInstance;
             }
 
             public override void run()
             {
                 // This runs on the timer thread, not the UI thread.
-                This_xx_StatisticOverlay_0.process();
+                outerInstance.process();
             }
         }
     }

@@ -155,78 +155,78 @@ namespace pelvabex.track.importexport
         public class FileIo__1 : pelvabex.io.FileIo
         {
             private Track track;
-            private TrackExporterGpx This_xx_TrackExporterGpx_0;
+            private TrackExporterGpx outerInstance;
 
-            public FileIo__1(string p0, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__1(string p0, Track track, TrackExporterGpx outerInstance)
                 : base(p0)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__1(string p0, int p1, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__1(string p0, int p1, Track track, TrackExporterGpx outerInstance)
                 : base(p0, p1)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__1(string p0, int p1, int p2, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__1(string p0, int p1, int p2, Track track, TrackExporterGpx outerInstance)
                 : base(p0, p1, p2)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__1(string p0, int p1, object p2, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__1(string p0, int p1, object p2, Track track, TrackExporterGpx outerInstance)
                 : base(p0, p1, p2)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
             public override void process(InputStream istream, OutputStream ostream, object context)
             {
-                This_xx_TrackExporterGpx_0.saveToGPXStream(track, ostream);
+                outerInstance.saveToGPXStream(track, ostream);
             }
         }
 
         public class FileIo__2 : pelvabex.io.FileIo
         {
             private Track track;
-            private TrackExporterGpx This_xx_TrackExporterGpx_0;
+            private TrackExporterGpx outerInstance;
 
-            public FileIo__2(string p0, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__2(string p0, Track track, TrackExporterGpx outerInstance)
                 : base(p0)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__2(string p0, int p1, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__2(string p0, int p1, Track track, TrackExporterGpx outerInstance)
                 : base(p0, p1)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__2(string p0, int p1, int p2, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__2(string p0, int p1, int p2, Track track, TrackExporterGpx outerInstance)
                 : base(p0, p1, p2)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
-            public FileIo__2(string p0, int p1, object p2, Track track, TrackExporterGpx This_xx_TrackExporterGpx_0)
+            public FileIo__2(string p0, int p1, object p2, Track track, TrackExporterGpx outerInstance)
                 : base(p0, p1, p2)
             {
                 this.track = track;
-                this.This_xx_TrackExporterGpx_0 = This_xx_TrackExporterGpx_0;
+                this.outerInstance = outerInstance;
             }
 
             public override void process(InputStream istream, OutputStream ostream, object context)
             {
-                This_xx_TrackExporterGpx_0.saveToGPXStream(track, ostream);
+                outerInstance.saveToGPXStream(track, ostream);
             }
         }
 

@@ -283,8 +283,7 @@ namespace onyx.ftp.server
         /// <returns></returns>
         public virtual bool printList(String argument, Writer out2)
         {
-            VirtualDirectory This_xx_VirtualDirectory_0 = this;
-            FileLister fl = new FileLister(argument, This_xx_VirtualDirectory_0);
+            FileLister fl = new FileLister(argument, this);
             String[] files = fl.getFiles();
             // files is null when the target directory was not found.
             if (files == null)
@@ -320,8 +319,7 @@ namespace onyx.ftp.server
         /// <returns></returns>
         public virtual bool printNList(String argument, Writer out2)
         {
-            VirtualDirectory This_xx_VirtualDirectory_0 = this;
-            FileLister fl = new FileLister(argument, This_xx_VirtualDirectory_0);
+            FileLister fl = new FileLister(argument, this);
             String[] files = fl.getFiles();
             if (files == null)
             {
@@ -642,7 +640,7 @@ namespace onyx.ftp.server
         /// </summary>
         public class FileLister : ObjectJava
         {
-            private VirtualDirectory This_xx_VirtualDirectory_0;
+            private VirtualDirectory outerInstance;
             /// <summary>
             /// The filename under that directory
             /// </summary>
@@ -669,10 +667,10 @@ namespace onyx.ftp.server
             /// a constructor
             /// </summary>
             /// <param name="argument">argument like -a or -l</param>
-            public FileLister(String argument, VirtualDirectory This_xx_VirtualDirectory_0)
+            public FileLister(String argument, VirtualDirectory outerInstance)
             {
                 initMembers();
-                this.This_xx_VirtualDirectory_0 = This_xx_VirtualDirectory_0;
+                this.outerInstance = outerInstance;
                 // With no path argument, the current directory is listed.
                 String dirToList = "./";
                 String strSwitch = "";
@@ -715,7 +713,7 @@ namespace onyx.ftp.server
                  * when there is only one file/directory abcd is present 
                  * under the current working directory.                 */
 
-                dirToList = This_xx_VirtualDirectory_0.getPhysicalName(dirToList);
+                dirToList = outerInstance.getPhysicalName(dirToList);
 
                 FileConnection fl = (FileConnection)Connector.open(dirToList);
 

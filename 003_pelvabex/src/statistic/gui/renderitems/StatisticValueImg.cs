@@ -824,7 +824,7 @@ namespace pelvabex.statistic.gui.renderitems
         public class MoveAnimation : Animation
         {
             private pelvabex.statistic.helper.Position mFrame;
-            private StatisticValueImg This_xx_StatisticValueImg_0;
+            private StatisticValueImg outerInstance;
 
             /// <summary>
             /// Holds the current scroll position.
@@ -897,14 +897,14 @@ namespace pelvabex.statistic.gui.renderitems
             /// <param name="_mode">
             /// the mode, is one of the constants from <code>Animation</code>.
             /// </param>
-            public MoveAnimation(StatisticValueImg _image, int _x, int _y, int _width, int _height, int _duration, int _mode, pelvabex.statistic.helper.Position mFrame, StatisticValueImg This_xx_StatisticValueImg_0)
+            public MoveAnimation(StatisticValueImg _image, int _x, int _y, int _width, int _height, int _duration, int _mode, pelvabex.statistic.helper.Position mFrame, StatisticValueImg outerInstance)
                 : base(_x, _y, _width, _height, PhoneInfo.getPhone().IsFlagSet(16) ? 15 : 30, _duration, _mode, true)
             {
                 initMembers();
                 this.mFrame = mFrame;
-                // In the only shown construction, _image and This_xx_StatisticValueImg_0 are the
+                // In the only shown construction, _image and outerInstance are the
                 // same StatisticValueImg.
-                this.This_xx_StatisticValueImg_0 = This_xx_StatisticValueImg_0;
+                this.outerInstance = outerInstance;
                 This = _image;
                 mHasFg = false;
                 mDragEnabled = true;
@@ -965,7 +965,7 @@ namespace pelvabex.statistic.gui.renderitems
                 }
                 // Subtracting the scroll offset makes the content follow the finger. A drag to the
                 // right (positive offset) reveals the area to the left of the current page.
-                _g.drawRegion(This.mImage, This_xx_StatisticValueImg_0.mPageMarker[This_xx_StatisticValueImg_0.mPageIdx] - mScrollPosX, 0, This.mFrame.mWidth, mFrame.mHeight, 4, This.mFrame.mStart_XPosition, This.mFrame.mStart_YPosition, 5);
+                _g.drawRegion(This.mImage, outerInstance.mPageMarker[outerInstance.mPageIdx] - mScrollPosX, 0, This.mFrame.mWidth, mFrame.mHeight, 4, This.mFrame.mStart_XPosition, This.mFrame.mStart_YPosition, 5);
             }
 
             /// <summary>
@@ -981,13 +981,13 @@ namespace pelvabex.statistic.gui.renderitems
                 // current page.
                 if (mScrollPosX < 0 && (This.mPageIdx < (This.mNumberOfPages - 1)))
                 {
-                    This_xx_StatisticValueImg_0.mPageIdx++;
-                    This_xx_StatisticValueImg_0.notifyPageObserver(false);
+                    outerInstance.mPageIdx++;
+                    outerInstance.notifyPageObserver(false);
                 }
                 else if (mScrollPosX > 0 && (This.mPageIdx > 0))
                 {
-                    This_xx_StatisticValueImg_0.mPageIdx--;
-                    This_xx_StatisticValueImg_0.notifyPageObserver(false);
+                    outerInstance.mPageIdx--;
+                    outerInstance.notifyPageObserver(false);
                 }
 
                 // Cleared so that the outer isAnimated() reports false once the animation is
@@ -1039,7 +1039,7 @@ namespace pelvabex.statistic.gui.renderitems
                     slotPos = This.mTableBegin + ((This.mPageIdx + 1) * This.mFrame.mWidth);
                     if (((slotPos + This.mFrame.mWidth) >= (This.mTableEnd + 10)))
                     {// this is the last page, see if it fits in...
-                        if (slotPos < (This_xx_StatisticValueImg_0.mTableEnd - 10))
+                        if (slotPos < (outerInstance.mTableEnd - 10))
                         {
                             stopScrollPos = 0;
                             stopScrollPos -= This.mTableEnd - slotPos;
@@ -1053,7 +1053,7 @@ namespace pelvabex.statistic.gui.renderitems
                     slotPos = (This.mPageIdx + 1) * This.mFrame.mWidth;
                     if (((slotPos + This.mFrame.mWidth) >= (This.mTableEnd + 10)))
                     {// this is the first page, see if it fits in...
-                        if (slotPos < (This_xx_StatisticValueImg_0.mTableEnd - 10))
+                        if (slotPos < (outerInstance.mTableEnd - 10))
                         {
                             stopScrollPos = 0;
                             stopScrollPos += This.mTableEnd - slotPos;
