@@ -133,7 +133,6 @@ namespace pelvabex.location
         /// </summary>
         public virtual void reverseSearch(Coordinate location, GoogleGeocoding.NamedLocationVector ret_namedLocations)
         {
-            GoogleGeocoding _this = this;
             string url = string.Concat(new object[]
             {
                 GOOGLE_URL_INVERSE_1,
@@ -144,7 +143,7 @@ namespace pelvabex.location
             });
             // process() fetches the URL and hands the stream to parseGoogleResult, which appends
             // matches to ret_namedLocations.
-            new GoogleGeocoding.FileIo__1(url, ret_namedLocations, _this).process();
+            new GoogleGeocoding.FileIo__1(url, ret_namedLocations, this).process();
         }
 
         public virtual void search(String name_to_search, GoogleGeocoding.NamedLocationVector ret_namedLocations)
@@ -158,20 +157,18 @@ namespace pelvabex.location
         /// </summary>
         public virtual void search(String name_to_search, String[] country_codes, GoogleGeocoding.NamedLocationVector ret_namedLocations)
         {
-            GoogleGeocoding _this = this;
             // An asterisk is appended to every query before encoding, e.g. "Bern" is sent as
             // "Bern*".
             name_to_search += '*';
             string url = GOOGLE_URL + encodeString(name_to_search);
-            new GoogleGeocoding.FileIo__3(url, ret_namedLocations, _this).process();
+            new GoogleGeocoding.FileIo__3(url, ret_namedLocations, this).process();
         }
 
         public virtual void parseGoogleResult(java.io.InputStream istr, String[] country_codes, GoogleGeocoding.NamedLocationVector ret_namedLocations)
         {
-            GoogleGeocoding _this = this;
             // Parsing is streamed; results are added to ret_namedLocations as each result element
             // closes, so a parse error leaves the results found before it in the vector.
-            javax.xml.parsers.SAXParserFactory.newInstance().newSAXParser().parse(istr, new GoogleGeocoding.DefaultHandler__1(country_codes, ret_namedLocations, _this));
+            javax.xml.parsers.SAXParserFactory.newInstance().newSAXParser().parse(istr, new GoogleGeocoding.DefaultHandler__1(country_codes, ret_namedLocations, this));
         }
 
      

@@ -183,16 +183,14 @@ public abstract class TrackManagementDialog : java.lang.ObjectJava
 	
 	public virtual void onTrackEditingEnabled(Track track, bool en)
 	{
-		TrackManagementDialog my_this = this;
 		// With no settings host there is nothing to show or hide, so the widget update is skipped.
 		// The work is queued with callSerially so it runs on the UI thread.
 		if(mTrackDrawingSettingsHost==null)return;
-		GuiMaster.callSerially(new EditingEnabledRunnable(track, en, my_this));
+		GuiMaster.callSerially(new EditingEnabledRunnable(track, en, this));
 	}
 
 	public virtual void commandAction(Command c, object d)
 	{
-		TrackManagementDialog my_this = this;
 		if(c == mSelCommand)
 		{
 			// While the UI is locked, select commands are dropped without consuming any pending
@@ -237,7 +235,7 @@ public abstract class TrackManagementDialog : java.lang.ObjectJava
 				// Append after the user selects a file.
 				int idx = sel_idx;
 
-				TrackSelectDialog fileSelectDlg = new TrackFileSelectDialog(fullpath, new Command[]{CMD_ADJUST_ALT, CMD_SAVE_GPX, CMD_MIRROR_TRACK}, idx, my_this);
+				TrackSelectDialog fileSelectDlg = new TrackFileSelectDialog(fullpath, new Command[]{CMD_ADJUST_ALT, CMD_SAVE_GPX, CMD_MIRROR_TRACK}, idx, this);
 
 				fileSelectDlg.showDisplayable();
 			}
@@ -354,10 +352,9 @@ public abstract class TrackManagementDialog : java.lang.ObjectJava
     }
     
     public virtual void startRecordTrack() {
-		TrackManagementDialog my_this = this;
 		Displayable curDisp = GuiMaster.getDefaultDisplay().getCurrent();
 		MyGetValueDialog getValDlg = new StartTrackDialog(StringTable.mTrackDlg_StartTrack, StringTable.mTrackDlg_StartTrackName, TrackUtil.getDefaultTrackName(),
-								StringTable.mCmdContinueTrack, 128, TextField.ANY, curDisp, my_this);
+								StringTable.mCmdContinueTrack, 128, TextField.ANY, curDisp, this);
 		getValDlg.showDisplayable();
 	    
     }
