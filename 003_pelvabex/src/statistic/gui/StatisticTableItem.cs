@@ -93,8 +93,8 @@ namespace pelvabex.statistic.gui
         public override void openOptions()
         {
             javax.microedition.lcdui.TextField textField = new javax.microedition.lcdui.TextField(StringTable.mPrioValueStatItemInfo, "", 4, javax.microedition.lcdui.TextField.DECIMAL);
-            javax.microedition.lcdui.CommandListener commandListener = (javax.microedition.lcdui.CommandListener)new CommandListener__1(textField, this);
-            javax.microedition.lcdui.ItemStateListener itemStateListener = (javax.microedition.lcdui.ItemStateListener)new ItemStateListener__1(textField, this);
+            javax.microedition.lcdui.CommandListener commandListener = new CommandListener__1(textField, this);
+            javax.microedition.lcdui.ItemStateListener itemStateListener = new ItemStateListener__1(textField, this);
             javax.microedition.lcdui.ChoiceGroup prioChoice = new javax.microedition.lcdui.ChoiceGroup(StringTable.mPrioStatItemInfo, javax.microedition.lcdui.ChoiceGroup.EXCLUSIVE);
             prioChoice.append(StringTable.mPrioRange1StatItemInfo, (javax.microedition.lcdui.Image)null);
             prioChoice.append(StringTable.mPrioRange2StatItemInfo, (javax.microedition.lcdui.Image)null);
