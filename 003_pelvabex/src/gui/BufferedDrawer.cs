@@ -60,9 +60,9 @@ namespace pelvabex.gui {
                     this.BufferedImageSelected = selectedImg;
                 }
                 if (selected && (selectedImg != null)) {
-                    graphics.drawImage(selectedImg, x, y, 5);
+                    graphics.drawImage(selectedImg, x, y, Graphics.TOP | Graphics.LEFT);
                 } else {
-                    graphics.drawImage(normalImg, x, y, 5);
+                    graphics.drawImage(normalImg, x, y, Graphics.TOP | Graphics.LEFT);
                 }
             } catch (System.Exception) {
                 BufferedImageNormal = null;

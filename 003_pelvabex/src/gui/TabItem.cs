@@ -330,14 +330,14 @@ namespace pelvabex.gui
 					int w_sel = max_text_width + ((tDotWidth == 0)?w:0);
 					left += 1;
 					
-					g.drawImage(mDotImage, left + 3, (mH - mDotImage.getHeight()) / 2, 5);
+					g.drawImage(mDotImage, left + 3, (mH - mDotImage.getHeight()) / 2, Graphics.TOP | Graphics.LEFT);
 					g.drawLine(left, top + 5, left, bottom);
 					
 					g.drawLine(0, bottom, left, bottom);
 					
 					g.drawArc(left, top, 9, 9, 90, 90);
 					g.drawLine(left + 5, top, left + w_sel - 5, top);
-					g.drawString(mTabs[i], left + mDotImage.getWidth() + 4, (mH - text_height) / 2, 5);
+					g.drawString(mTabs[i], left + mDotImage.getWidth() + 4, (mH - text_height) / 2, Graphics.TOP | Graphics.LEFT);
 					left += w_sel;
 					g.drawArc(left - 9, top, 9, 9, 0, 90);
 					g.drawLine(left, top + 5, left, bottom);

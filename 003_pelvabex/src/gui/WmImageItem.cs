@@ -394,15 +394,13 @@ namespace pelvabex.gui {
 					else {
 						additionalOffset += (imageWidth - mImage.getWidth()) / 2;
 					}
-					// Anchor 5 is TOP | LEFT in LCDUI.
-					g.drawImage(mImage, x + additionalOffset, y + mImgOffsetY, 5);
+					g.drawImage(mImage, x + additionalOffset, y + mImgOffsetY, Graphics.TOP | Graphics.LEFT);
 
 				}
 
 				String textToDraw = (mTextToDraw != null) ? mTextToDraw : mText;
-				// Anchor 33 is BASELINE | LEFT, so the baseline sits at the vertical middle of the
-				// item.
-				g.drawString(textToDraw, x + imageWidth + IMAGE_TEXT_DISTANCE, y + mHeight / 2, 33);
+				// The text is centred vertically on the middle of the item.
+				g.drawString(textToDraw, x + imageWidth + IMAGE_TEXT_DISTANCE, y + mHeight / 2, Graphics.VCENTER | Graphics.LEFT);
 			
 			} catch(System.Exception e) {
 				ExceptionEx.printStackTrace(e);

@@ -436,14 +436,13 @@ namespace pelvabex.gui
 
 			if (text1 != null)
 			{
-				// Anchors 5 and 6 are this platform's values for top combined with left or right; the
-				// left label is drawn from its left edge and the right one ends at its right edge.
-				g.drawString(text1, xPos + 10, yPos + 7, 5);
+				// The left label is drawn from its left edge and the right one ends at its right edge.
+				g.drawString(text1, xPos + 10, yPos + 7, Graphics.TOP | Graphics.LEFT);
 			}
 
 			if (text2 != null)
 			{
-				g.drawString(text2, xPos + width2 - 10, yPos + 7, 6);
+				g.drawString(text2, xPos + width2 - 10, yPos + 7, Graphics.TOP | Graphics.RIGHT);
 			}
 
 			// Each half of the bar becomes a tap region for one soft key, refreshed on every paint

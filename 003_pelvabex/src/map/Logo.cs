@@ -157,7 +157,7 @@ namespace pelvabex.map
 
                 if (mImage != null)
                 {
-                    g.drawImage(mImage, x, y, 48);
+                    g.drawImage(mImage, x, y, Graphics.HCENTER | Graphics.VCENTER);
                     yTxt = y + mImage.getHeight() / 2 + 16;
                 }
 
@@ -172,7 +172,7 @@ namespace pelvabex.map
                         g.setFont(GuiMaster.FONT_SMALL);
                     }
                     g.setColor(0x0064CA);
-                    g.drawString(mTxt, x, yTxt, 20);
+                    g.drawString(mTxt, x, yTxt, Graphics.TOP | Graphics.HCENTER);
                 }
 
                 // A zero (black) background suppresses the licence line entirely.
@@ -191,11 +191,11 @@ namespace pelvabex.map
 
                     if (Application.mHasCommercialLicenses)
                     {
-                        g.drawString(StringTable.mLicenseV, x, yTxt, 20);
+                        g.drawString(StringTable.mLicenseV, x, yTxt, Graphics.TOP | Graphics.HCENTER);
                     }
                     else
                     {
-                        g.drawString(StringTable.mLicenseS, x, yTxt, 20);
+                        g.drawString(StringTable.mLicenseS, x, yTxt, Graphics.TOP | Graphics.HCENTER);
                     }
                 }
                 g.setFont(f);
@@ -507,7 +507,7 @@ namespace pelvabex.map
                 }
                 else
                 {
-                    g.drawImage(mImgBg, 0, 0, 5);
+                    g.drawImage(mImgBg, 0, 0, Graphics.TOP | Graphics.LEFT);
                 }
 
                 // Stepping stops after STEPS frames so mScale lands on mScaleTo, apart from float

@@ -1645,7 +1645,7 @@ namespace pelvabex.map
 						{
 							g.drawLine(0, y, mWidth, y);
 						}
-						g.drawString("Ende", x + 7, y + 7, 5);
+						g.drawString("Ende", x + 7, y + 7, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 					}
 					
 					// A target at zero or a negative coordinate counts as unset and draws nothing.
@@ -1820,7 +1820,7 @@ namespace pelvabex.map
 								// The text size follows the screen size. For example, 320 + 480 at
 								// scale 1 gives 800 / 50 = 16.
 								int txtScale = (int) ((mWidth + mHeight) / (50 * localScale));
-								pelvabex.gui.GraphicsEx.drawString(g, buf.ToString(), txtScale, mXY[0], mXY[1], angle, 48);
+								pelvabex.gui.GraphicsEx.drawString(g, buf.ToString(), txtScale, mXY[0], mXY[1], angle, javax.microedition.lcdui.Graphics.HCENTER | javax.microedition.lcdui.Graphics.VCENTER);
 							}
 						}
 					}

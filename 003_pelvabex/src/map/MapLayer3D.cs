@@ -1367,11 +1367,11 @@ namespace pelvabex.map
                 // draw logo
                 Font f = g.getFont();
                 Image logo = Icons.getIcon("l_logo.png");
-                g.drawImage(logo, xCentOffset, yCentOffset, 48);
+                g.drawImage(logo, xCentOffset, yCentOffset, Graphics.HCENTER | Graphics.VCENTER);
                 nameYOffset = yCentOffset + logo.getHeight() / 2 + 16;
                 g.setFont(GuiMaster.FONT_LARGE);
                 g.setColor(0x0064CA);
-                g.drawString("3D", xCentOffset, nameYOffset, 20);
+                g.drawString("3D", xCentOffset, nameYOffset, Graphics.TOP | Graphics.HCENTER);
                 g.setFont(f);
             }
         }

@@ -122,7 +122,7 @@ namespace pelvabex.map
 					// Selected items are drawn fully opaque.
 					gx.setAlpha(selected ? 255 : 208);
 				}
-				g.drawImage(image, mPosX + dx, mPosY + dy, 5);
+				g.drawImage(image, mPosX + dx, mPosY + dy, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 			}
 		}
 

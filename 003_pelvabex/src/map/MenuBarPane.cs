@@ -583,7 +583,7 @@ namespace pelvabex.map
 							img = pelvabex.util.Icons.getIcon(selected ? item.getIconName() : item.getIconNameDeselected());
 							if (g != null)
 							{
-								g.drawImage(img, width - 4, selected ? mHeight - 6 : mHeight - 2, 10);
+								g.drawImage(img, width - 4, selected ? mHeight - 6 : mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.RIGHT);
 							}
 
 							initClickRegion(item, width - 3 - img.getWidth(), mHeight - 6 - img.getHeight(), width, mHeight);
@@ -607,14 +607,14 @@ namespace pelvabex.map
 							{
 								if (g != null)
 								{
-									g.drawRegion(img, 0, 0, img.getWidth(), img.getHeight(), 5, width - 4, selected ? mHeight - 6 : mHeight - 2, 10);
+									g.drawRegion(img, 0, 0, img.getWidth(), img.getHeight(), 5, width - 4, selected ? mHeight - 6 : mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.RIGHT);
 								}
 							}
 							else
 							{
 								if (g != null)
 								{
-									g.drawImage(img, width - 4, selected ? mHeight - 6 : mHeight - 2, 10);
+									g.drawImage(img, width - 4, selected ? mHeight - 6 : mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.RIGHT);
 								}
 							}
 						}
@@ -643,14 +643,14 @@ namespace pelvabex.map
 								{
 									if (g != null)
 									{
-										g.drawImage(img, x + 3 + mScrollPosX + mWidth, mHeight - 2, 9);
+										g.drawImage(img, x + 3 + mScrollPosX + mWidth, mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.LEFT);
 									}
 								}
 								else
 								{
 									if (g != null)
 									{
-										g.drawImage(img, x + 3 + mScrollPosX, mHeight - 2, 9);
+										g.drawImage(img, x + 3 + mScrollPosX, mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.LEFT);
 									}
 								}
 							}
@@ -660,14 +660,14 @@ namespace pelvabex.map
 								{
 									if (g != null)
 									{
-										g.drawImage(img, x + 3 + mScrollPosX, mHeight - 2, 9);
+										g.drawImage(img, x + 3 + mScrollPosX, mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.LEFT);
 									}
 								}
 								else
 								{
 									if (g != null)
 									{
-										g.drawImage(img, x + 3 + mScrollPosX - mWidth, mHeight - 2, 9);
+										g.drawImage(img, x + 3 + mScrollPosX - mWidth, mHeight - 2, javax.microedition.lcdui.Graphics.BOTTOM | javax.microedition.lcdui.Graphics.LEFT);
 									}
 								}
 							}

@@ -411,11 +411,11 @@ namespace pelvabex.map
 			GraphicsEx.setScalingCenter(g, px, py);
 			if (selected)
 			{
-				g.drawImage(mPoiImageSelected, (px - mPoiImageOffsetX), (py - mPoiImageOffsetY), 5);
+				g.drawImage(mPoiImageSelected, (px - mPoiImageOffsetX), (py - mPoiImageOffsetY), javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 			}
 			else
 			{
-				g.drawImage(mPoiImage, (px - mPoiImageOffsetX), (py - mPoiImageOffsetY), 5);
+				g.drawImage(mPoiImage, (px - mPoiImageOffsetX), (py - mPoiImageOffsetY), javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 			}
 			GraphicsEx.clearScalingCenter(g);
 		}

@@ -105,7 +105,7 @@ namespace pelvabex.map
 				int xSat = MapComponentAdapter.mWidth - mImageHeight;
 				int ySat = MapComponentAdapter.mHeight - mImageHeight - 5;
 
-				g.drawImage(mImage, xSat, ySat, 5);
+				g.drawImage(mImage, xSat, ySat, Graphics.TOP | Graphics.LEFT);
 
 				// paint REC and PAUSE
 				if (mRecording)
@@ -114,11 +114,11 @@ namespace pelvabex.map
 					g.setFont(GuiMaster.FONT_SMALL_BOLD);
 					if (mPause)
 					{
-						g.drawString("PAU", MapComponentAdapter.mWidth - 2, ySat, 66);
+						g.drawString("PAU", MapComponentAdapter.mWidth - 2, ySat, Graphics.BASELINE | Graphics.RIGHT);
 					}
 					else
 					{
-						g.drawString("REC", MapComponentAdapter.mWidth - 2, ySat, 66);
+						g.drawString("REC", MapComponentAdapter.mWidth - 2, ySat, Graphics.BASELINE | Graphics.RIGHT);
 					}
 				}
 

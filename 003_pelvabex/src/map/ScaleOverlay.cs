@@ -388,14 +388,14 @@ namespace pelvabex.map {
             
             if (mBgDrawer != null)
             {
-                g.drawImage(mBgDrawer, x + h2, y, 5);
+                g.drawImage(mBgDrawer, x + h2, y, Graphics.TOP | Graphics.LEFT);
             }
             
             if (GuiMaster.TOUCH_SUPPORT)
             {
                 GraphicsEx.setAlphaColor(g, 0);
-                g.drawImage(img1, x, y, 5);
-                g.drawImage(img2, x + w - h, y, 5);
+                g.drawImage(img1, x, y, Graphics.TOP | Graphics.LEFT);
+                g.drawImage(img2, x + w - h, y, Graphics.TOP | Graphics.LEFT);
             }
 
             // A bar under 10 px falls back to a quarter of the short side, so the label may not
@@ -418,7 +418,7 @@ namespace pelvabex.map {
             
             g.setColor(GuiMaster.MENU_COLOR);
             g.drawRect(xf, yf, w * 4, 6);
-            g.drawString(mText, xf + breite / 2, yf, 24);
+            g.drawString(mText, xf + breite / 2, yf, Graphics.BOTTOM | Graphics.HCENTER);
             
             
             return true;

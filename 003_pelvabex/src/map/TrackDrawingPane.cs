@@ -484,7 +484,7 @@ namespace pelvabex.map
 							// have meta info.
 							if (hasMetaInfo && (i == 0 || i == limit-1))
 							{
-								g.drawImage(MapSymbols.POINT_RED, x - pointoff, y - pointoff, 5);
+								g.drawImage(MapSymbols.POINT_RED, x - pointoff, y - pointoff, Graphics.TOP | Graphics.LEFT);
 							}
 							else if (mEditable)
 							{
@@ -536,7 +536,7 @@ namespace pelvabex.map
 				transform(mXY);
 				x = mXY[0];
 				y = mXY[1];
-				g.drawImage(MapSymbols.POINT_BLUE, x - pointoff, y - pointoff, 5);
+				g.drawImage(MapSymbols.POINT_BLUE, x - pointoff, y - pointoff, Graphics.TOP | Graphics.LEFT);
 			}
 			// Cleared on every draw. It is set again only while the guide line from mStartPathIdx
 			// is drawn.

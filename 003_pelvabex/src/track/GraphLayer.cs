@@ -73,20 +73,20 @@ namespace pelvabex.track
             g.fillRect(left, top, boxWidth, this.mIH);
             g.setColor(37119);
             g.setFont(GuiMaster.FONT_LARGE);
-            g.drawString(StringTable.mTrackStatistic_AltModel, left + 4, top + (this.mIH - GuiMaster.FONT_LARGE.getHeight()) / 2, 5);
+            g.drawString(StringTable.mTrackStatistic_AltModel, left + 4, top + (this.mIH - GuiMaster.FONT_LARGE.getHeight()) / 2, Graphics.TOP | Graphics.LEFT);
             // Scroll arrows: only one arrow at either end of the range, both arrows in between.
             if (this.mGraph.mOffset == 0)
             {
-                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_ROT270, boxWidth - this.mIH, top, 5);
+                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_ROT270, boxWidth - this.mIH, top, Graphics.TOP | Graphics.LEFT);
             }
             else if (this.mGraph.mOffset == maxOffset)
             {
-                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_MIRROR_ROT90, boxWidth - this.mIH, top, 5);
+                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_MIRROR_ROT90, boxWidth - this.mIH, top, Graphics.TOP | Graphics.LEFT);
             }
             else
             {
-                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_ROT270, boxWidth - this.mIH, top, 5);
-                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_MIRROR_ROT90, boxWidth - this.mIH * 2, top, 5);
+                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_ROT270, boxWidth - this.mIH, top, Graphics.TOP | Graphics.LEFT);
+                g.drawRegion(icon, 0, 0, this.mIH, this.mIH, javax.microedition.lcdui.Sprite.TRANS_MIRROR_ROT90, boxWidth - this.mIH * 2, top, Graphics.TOP | Graphics.LEFT);
             }
             // The graph is drawn below the title bar, inset 12 pixels inside the box.
             this.mGraph.draw(12, this.mIH + 12, g);

@@ -7,8 +7,8 @@ namespace javax.microedition.lcdui
 {
     public class Graphics
     {
-        // The anchor bits of the platform the program was converted for, whose values its code
-        // passes as numbers (5 is LEFT | TOP, 9 LEFT | BOTTOM, 48 HCENTER | VCENTER).
+        // The anchor bits of the platform the program was converted for (5 is LEFT | TOP,
+        // 9 LEFT | BOTTOM, 48 HCENTER | VCENTER).
         public const int LEFT = 1;
         public const int RIGHT = 2;
         public const int TOP = 4;

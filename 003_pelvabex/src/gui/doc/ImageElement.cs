@@ -28,8 +28,7 @@ namespace pelvabex.gui.doc
 		
 		public override void draw(int x, int y, javax.microedition.lcdui.Graphics g)
 		{
-			// Anchor 5 is top-left.
-			g.drawImage(mImage, mX + x, mY + y, 5);
+			g.drawImage(mImage, mX + x, mY + y, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 		}
 	}
 }

@@ -38,8 +38,8 @@ namespace pelvabex.gui.doc
 		{
 			g.setColor(mColor);
 			g.setFont(mFont);
-			// Anchor 5 is top-left, 2 pixels in from the element x.
-			g.drawString(mTxt, mX + 2 + x, mY + y, 5);
+			// Drawn 2 pixels in from the element x.
+			g.drawString(mTxt, mX + 2 + x, mY + y, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 		}
 		
 		public virtual bool Equals(TxtElement elm)

@@ -168,19 +168,19 @@ namespace pelvabex.plugins.TrackStatistic
 			if (mLabel != null)
 			{
 			    g.setFont(mLabelFont);
-			    g.drawString(mLabel, x + BORDER, y + BORDER, 5);
+			    g.drawString(mLabel, x + BORDER, y + BORDER, Graphics.TOP | Graphics.LEFT);
 			    if (mLabelLine2 != null)
 			    {
-			        g.drawString(mLabelLine2, x + BORDER, y + mLabelFont.getBaselinePosition() + BORDER, 5);
+			        g.drawString(mLabelLine2, x + BORDER, y + mLabelFont.getBaselinePosition() + BORDER, Graphics.TOP | Graphics.LEFT);
 			    }
 			}
 			
 			g.setColor(0);
 			g.setFont(mValueFont);
 			if (mLabel != null)
-                g.drawString(mValue, x + mLabelWidth + BORDER + LABEL_VALUE_DISTANCE, y + BORDER, 5);
+                g.drawString(mValue, x + mLabelWidth + BORDER + LABEL_VALUE_DISTANCE, y + BORDER, Graphics.TOP | Graphics.LEFT);
 			else
-                g.drawString(mValue, x + BORDER, y + BORDER, 5);
+                g.drawString(mValue, x + BORDER, y + BORDER, Graphics.TOP | Graphics.LEFT);
 		}
 
 		public override int keyAction(int key)

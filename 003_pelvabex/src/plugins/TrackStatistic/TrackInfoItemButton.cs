@@ -31,7 +31,7 @@ namespace pelvabex.plugins.TrackStatistic
 			int FG_COLOR = 0xFFFFFF;
 
 			g.setColor(FG_COLOR);
-			g.drawString(mValue, x + mWidth / 2, y + BORDER, 20);
+			g.drawString(mValue, x + mWidth / 2, y + BORDER, Graphics.TOP | Graphics.HCENTER);
 		}
 	}
 }

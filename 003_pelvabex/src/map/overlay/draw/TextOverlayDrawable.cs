@@ -33,8 +33,8 @@ namespace pelvabex.map.overlay.draw
 			int xx = mX + x, yy = mY + y;
 			
 			gr.setColor(mOverlay.mColor);
-			// 48 is TOP|HCENTER in LCDUI, so the text hangs centred below its anchor point.
-			gr.drawString(mOverlay.mText, xx, yy, 48);
+			// The text is centred on its anchor point.
+			gr.drawString(mOverlay.mText, xx, yy, javax.microedition.lcdui.Graphics.HCENTER | javax.microedition.lcdui.Graphics.VCENTER);
 		}
 	}
 }

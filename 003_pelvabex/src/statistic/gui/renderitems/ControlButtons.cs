@@ -93,7 +93,7 @@ namespace pelvabex.statistic.gui.renderitems
 					int yposition = (mSelected && mCurButtonIdx == 2?mControlPosition.mStart_YPosition - 2:mControlPosition.mStart_YPosition + 2);
 					// A pressed button is drawn 2 px above its rest position and an unpressed one
 					// 2 px below, so a press lifts it by 4 px in total.
-					_g.drawImage(mStartImage, mControlPosition.mStart_XPosition, yposition, 5);
+					_g.drawImage(mStartImage, mControlPosition.mStart_XPosition, yposition, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 				}
 			}
 			else
@@ -103,7 +103,7 @@ namespace pelvabex.statistic.gui.renderitems
 				{
 					// relief effect
 					int yposition = (mSelected && mCurButtonIdx == 2?mControlPosition.mStart_YPosition - 2:mControlPosition.mStart_YPosition + 2);
-					_g.drawImage(mStopImage, mControlPosition.mStart_XPosition, yposition, 5);
+					_g.drawImage(mStopImage, mControlPosition.mStart_XPosition, yposition, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 				}
 			}
 			
@@ -114,7 +114,7 @@ namespace pelvabex.statistic.gui.renderitems
 				int yposition = (mSelected && mCurButtonIdx == 1?mControlPosition.mStart_YPosition - 2:mControlPosition.mStart_YPosition + 2);
 				// Uses the property area for x only; y comes from the same value as the control
 				// button, so both share one row.
-				_g.drawImage(mPropertyImage, mPropertyPosition.mStart_XPosition, yposition, 5);
+				_g.drawImage(mPropertyImage, mPropertyPosition.mStart_XPosition, yposition, javax.microedition.lcdui.Graphics.TOP | javax.microedition.lcdui.Graphics.LEFT);
 			}
 		}
 		

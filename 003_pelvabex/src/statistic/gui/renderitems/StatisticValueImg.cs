@@ -321,7 +321,7 @@ namespace pelvabex.statistic.gui.renderitems
                 }
             }
             // copy image region, to the canvas...
-            _g.drawRegion(mImage, mPageMarker[mPageIdx], 0, mFrame.mWidth, mFrame.mHeight, 4, mFrame.mStart_XPosition, mFrame.mStart_YPosition, 5);
+            _g.drawRegion(mImage, mPageMarker[mPageIdx], 0, mFrame.mWidth, mFrame.mHeight, 4, mFrame.mStart_XPosition, mFrame.mStart_YPosition, Graphics.TOP | Graphics.LEFT);
         }
 
         /// <summary>
@@ -965,7 +965,7 @@ namespace pelvabex.statistic.gui.renderitems
                 }
                 // Subtracting the scroll offset makes the content follow the finger. A drag to the
                 // right (positive offset) reveals the area to the left of the current page.
-                _g.drawRegion(This.mImage, outerInstance.mPageMarker[outerInstance.mPageIdx] - mScrollPosX, 0, This.mFrame.mWidth, mFrame.mHeight, 4, This.mFrame.mStart_XPosition, This.mFrame.mStart_YPosition, 5);
+                _g.drawRegion(This.mImage, outerInstance.mPageMarker[outerInstance.mPageIdx] - mScrollPosX, 0, This.mFrame.mWidth, mFrame.mHeight, 4, This.mFrame.mStart_XPosition, This.mFrame.mStart_YPosition, Graphics.TOP | Graphics.LEFT);
             }
 
             /// <summary>

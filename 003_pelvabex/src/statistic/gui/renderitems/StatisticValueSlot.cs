@@ -48,11 +48,11 @@ ValueX = NameX;
 ValueY = IconY;
 }
 public virtual  void draw(bool shortname, int fontsize, int x, int y, Graphics g) {
-g.drawImage(mValue.getImage(), x + IconX, y + IconY, 5);
+g.drawImage(mValue.getImage(), x + IconX, y + IconY, Graphics.TOP | Graphics.LEFT);
 g.setColor(GuiMaster.MENU_COLOR);
 GraphicsEx.drawString(g, (shortname) ? mValue.getShortName() : mValue.getName() , fontsize, x + NameX, y + NameY, 0);
 g.setFont(GuiMaster.FONT_LARGE_BOLD);
-g.drawString(mValue.getFromatedValue() , x + ValueX, y + ValueY, 5);
+g.drawString(mValue.getFromatedValue() , x + ValueX, y + ValueY, Graphics.TOP | Graphics.LEFT);
 }
 public virtual  void setImagePosition(int _x, int _y, int _width, int _height) {
 mImagePosition.setPosition(_x, _y, _x + _width, _y + _height);
