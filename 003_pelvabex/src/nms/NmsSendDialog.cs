@@ -127,7 +127,7 @@ namespace pelvabex.nms
             }
             mMessageField = new TextField(StringTable.mNmsSendDlg_Message, "", 120, TextField.ANY);
             
-            mResponsable = new ChoiceGroup(StringTable.mNmsAdrDlg_Type, 4, NMS.NMS_TYPES, null);
+            mResponsable = new ChoiceGroup(StringTable.mNmsAdrDlg_Type, Choice.POPUP, NMS.NMS_TYPES, null);
             // The MULTIPLE choice type lets the emergency box work as a single checkbox at
             // index 0.
             mEmergency = new ChoiceGroup(null, Choice.MULTIPLE, new string[]{StringTable.mNmsSendDlg_HelpCallCheck}, null);

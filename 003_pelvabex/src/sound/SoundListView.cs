@@ -120,9 +120,9 @@ namespace pelvabex.sound {
 		//-----------------------------------------------------------
 		public virtual Item[] convertSound2Item(bool soundDetailsAvailable, Sound sound) {
 		
-			// Type 2 (multiple) with a single entry acts as an on/off checkbox for the sound. Index 0 is what
+			// A MULTIPLE group with a single entry acts as an on/off checkbox for the sound. Index 0 is what
 			// itemStateChanged reads.
-			ChoiceGroup    checkbox = new ChoiceGroup("", 2, new String[] {sound.mName}, null);
+			ChoiceGroup    checkbox = new ChoiceGroup("", ChoiceGroup.MULTIPLE, new String[] {sound.mName}, null);
 			checkbox.setItemCommandListener(this);
 			
 			if (sound.mEnabled) {

@@ -29,7 +29,7 @@ namespace pelvabex.track {
             append(mTrackName);
             // The choice type is passed as the raw value 4. The list is filled in the same order
             // as mAvailableRoutingModes, so a selected index maps directly into that array.
-            mRoutingMode = new ChoiceGroup("", 4);
+            mRoutingMode = new ChoiceGroup("", ChoiceGroup.POPUP);
             int i;
             for (i = 0; i < mAvailableRoutingModes.Length; i++) {
                 mRoutingMode.append(mAvailableRoutingModes[i].getName(), (Image)null);

@@ -44,8 +44,8 @@ namespace pelvabex.plugins.Download
 		
 		public virtual javax.microedition.lcdui.ChoiceGroup createItem(IDownloadableItem item)
 		{
-			// Type 2 is MULTIPLE: a single checkbox, read with isSelected(0).
-			javax.microedition.lcdui.ChoiceGroup cg = new javax.microedition.lcdui.ChoiceGroup("", 2, new System.String[]{item.getName()}, null);
+			// A single checkbox, read with isSelected(0).
+			javax.microedition.lcdui.ChoiceGroup cg = new javax.microedition.lcdui.ChoiceGroup("", javax.microedition.lcdui.ChoiceGroup.MULTIPLE, new System.String[]{item.getName()}, null);
 			return cg;
 		}
 		

@@ -4,7 +4,7 @@ using javax.microedition.lcdui;
 namespace onyx.microedition.lcdui
 {
 	/// <summary>
-	/// Single-entry choice group; type 2 with one appended item acts as a checkbox.
+	/// Single-entry choice group; MULTIPLE with one appended item acts as a checkbox.
 	/// </summary>
 	public class CheckBoxItem : ChoiceGroup
 	{
@@ -13,7 +13,7 @@ namespace onyx.microedition.lcdui
 		public CheckBoxItem(string text):this(text, null)
 		{
 		}
-		public CheckBoxItem(string text, object tag):base("",2)
+		public CheckBoxItem(string text, object tag):base("",MULTIPLE)
 		{
 			append(text, null);
 			mTag = tag;
