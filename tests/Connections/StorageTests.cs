@@ -95,21 +95,28 @@ namespace Tests.Connections
             return bytes.toByteArray();
         }
 
+        private static readonly int Leaf1 = 1 << Protocol.THIRD_LEVELSHIFT, Leaf2 = 2 << Protocol.THIRD_LEVELSHIFT;
+
+        private static byte[] V(string s) => Encoding.ASCII.GetBytes(s);
+
+        /// <summary>The place index "Tirol": a root with keys up to "Matrei" in leaf 1, the rest in the given leaf 2.</summary>
+        private static void WritePlaces(string files, byte[] secondLeaf)
+        {
+            string dir = Path.Combine(files, "places");
+            Directory.CreateDirectory(Path.Combine(dir, "0"));
+            File.WriteAllText(Path.Combine(dir, "X.bin"), "Name=Tirol\r\n");
+            File.WriteAllBytes(Path.Combine(dir, "0.bin"), Node(-1, 1, "Matrei", Leaf1, Leaf2));
+            File.WriteAllBytes(Path.Combine(dir, "0", "1.bin"), Node(-1, 2, "Innsbruck", V("(47.26;11.39)"), "Matrei", V("(47.0;12.53)"), Leaf2));
+            File.WriteAllBytes(Path.Combine(dir, "0", "2.bin"), secondLeaf);
+        }
+
         [Fact]
         public void PlaceIndexFindsAKeyAcrossLeaves()
         {
             using (var f = new FilesFixture())
             {
                 FileRecordStore.initStatic();
-                byte[] v(string s) => Encoding.ASCII.GetBytes(s);
-                int leaf1 = 1 << Protocol.THIRD_LEVELSHIFT, leaf2 = 2 << Protocol.THIRD_LEVELSHIFT;
-                string dir = Path.Combine(f.Files, "places");
-                Directory.CreateDirectory(Path.Combine(dir, "0"));
-                File.WriteAllText(Path.Combine(dir, "X.bin"), "Name=Tirol\r\n");
-                // root: keys up to "Matrei" in leaf 1, the rest in leaf 2
-                File.WriteAllBytes(Path.Combine(dir, "0.bin"), Node(-1, 1, "Matrei", leaf1, leaf2));
-                File.WriteAllBytes(Path.Combine(dir, "0", "1.bin"), Node(-1, 2, "Innsbruck", v("(47.26;11.39)"), "Matrei", v("(47.0;12.53)"), leaf2));
-                File.WriteAllBytes(Path.Combine(dir, "0", "2.bin"), Node(leaf1, 2, "Mayrhofen", v("(47.16;11.86)"), "Zell", v("(47.23;11.88)"), -1));
+                WritePlaces(f.Files, Node(Leaf1, 2, "Mayrhofen", V("(47.16;11.86)"), "Zell", V("(47.23;11.88)"), -1));
                 try
                 {
                     FileRecordEnumeration e = FileRecordEnumerationFactory.create("file:///root1/places/", "Ma");
@@ -134,15 +141,8 @@ namespace Tests.Connections
             using (var f = new FilesFixture())
             {
                 FileRecordStore.initStatic();
-                byte[] v(string s) => Encoding.ASCII.GetBytes(s);
-                int leaf1 = 1 << Protocol.THIRD_LEVELSHIFT, leaf2 = 2 << Protocol.THIRD_LEVELSHIFT;
-                string dir = Path.Combine(f.Files, "places");
-                Directory.CreateDirectory(Path.Combine(dir, "0"));
-                File.WriteAllText(Path.Combine(dir, "X.bin"), "Name=Tirol\r\n");
-                File.WriteAllBytes(Path.Combine(dir, "0.bin"), Node(-1, 1, "Matrei", leaf1, leaf2));
-                File.WriteAllBytes(Path.Combine(dir, "0", "1.bin"), Node(-1, 2, "Innsbruck", v("(47.26;11.39)"), "Matrei", v("(47.0;12.53)"), leaf2));
                 // the last leaf holds a single place, then its (empty) next pointer
-                File.WriteAllBytes(Path.Combine(dir, "0", "2.bin"), Node(leaf1, 1, "Zell", v("(47.23;11.88)"), -1));
+                WritePlaces(f.Files, Node(Leaf1, 1, "Zell", V("(47.23;11.88)"), -1));
                 try
                 {
                     FileRecordEnumeration e = FileRecordEnumerationFactory.create("file:///root1/places/", "Ze");
