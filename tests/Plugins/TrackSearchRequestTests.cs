@@ -40,6 +40,8 @@ namespace Tests.Plugins
                 "Delta_1_3_1_900_9_100_471600112400_0.trk",    // hard
                 "Eps_1_2_2_1500_8_600_471600112400_0.trk",     // 10 h
                 "Far_1_2_2_1000_8_100_480000100000_0.trk",     // about 130 km away
+                "Steig_11_2_2_900_5_100_471600112400_0.trk", // via ferrata
+                "Rolli_12_2_2_100_5_100_471600112400_0.trk", // barrier-free
                 "Broken_x_2.trk", "notes.txt" })
             {
                 File.WriteAllText(Path.Combine(dir, f), "");
@@ -61,6 +63,12 @@ namespace Tests.Plugins
             Assert.Equal("Beta_1_2_4_1200_10_120_471700112500_0.pk", search.getItem(0).mUrl);
             Assert.Equal("Alpha", search.getItem(1).mName);
             Assert.Null(search.getItem(2));
+
+            // the barrier-free type is a bit of its own: it does not take in the via ferrata
+            search.mSearchType = TrackDB.TYPE_BARRIEREFREI;
+            search.searchOffline();
+            Assert.Equal(1, search.size());
+            Assert.Equal("Rolli", search.getItem(0).mName);
         }
     }
 }

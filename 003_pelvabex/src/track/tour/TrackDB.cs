@@ -67,11 +67,7 @@ namespace pelvabex.track.tour
 		public const int TYPE_SNOWBOARD = 256;
 		public const int TYPE_KLETTERN = 512;
 		public const int TYPE_KLETTERSTEIG = 1024;
-		/// <summary>
-		/// This value is not a power of two, so unlike the others it shares bits with other types
-		/// when used in a mask.
-		/// </summary>
-		public const int TYPE_BARRIEREFREI = 2028;
+		public const int TYPE_BARRIEREFREI = 2048;
 		
 		public static System.String[] SEARCH_MODE_STRINGS = new System.String[]{StringTable.mSearchModeAktuelleKartenPos, StringTable.mSearchModeAktuelleGpsPos, StringTable.mSearchModeTourenName, StringTable.mSearchModeOrtsName};
 		/// <summary>
