@@ -116,7 +116,7 @@ namespace Tests.Connections
             using (var f = new FilesFixture())
             {
                 FileRecordStore.initStatic();
-                WritePlaces(f.Files, Node(Leaf1, 2, "Mayrhofen", V("(47.16;11.86)"), "Zell", V("(47.23;11.88)"), -1));
+                WritePlaces(f.Files, Node(Leaf1, 3, "Mayrhofen", V("(47.16;11.86)"), "Otztal", V("(47.10;10.86)"), "Zell", V("(47.23;11.88)"), -1));
                 try
                 {
                     FileRecordEnumeration e = FileRecordEnumerationFactory.create("file:///root1/places/", "Ma");
@@ -127,6 +127,8 @@ namespace Tests.Connections
                     Assert.Equal("(47.16;11.86)", Encoding.ASCII.GetString(second.getValue()));
                     Assert.False(e.hasNextElement());
                     Assert.False(FileRecordEnumerationFactory.create("file:///root1/places/", "Zz").hasNextElement());
+                    // the stored keys are written without umlauts
+                    Assert.Equal("Otztal", FileRecordEnumerationFactory.create("file:///root1/places/", "Ötz").getNextRecord().getKey());
                 }
                 finally
                 {

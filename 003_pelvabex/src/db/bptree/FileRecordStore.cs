@@ -275,8 +275,8 @@ namespace pelvabex.db.bptree
                     case 'ä': sb.Append('A'); break;
                     case 'Ü': sb.Append('U'); break;
                     case 'ü': sb.Append('u'); break;
-                    case 'Ö': sb.Append('Ö'); break;
-                    case 'ö': sb.Append('ö'); break;
+                    case 'Ö': sb.Append('O'); break;
+                    case 'ö': sb.Append('o'); break;
                     case 'ß': sb.Append('s'); break;
                     default: sb.Append(c); break;
                 }
