@@ -115,6 +115,21 @@ namespace Tests.Map
         }
 
         [Fact]
+        public void ALongOverlayLineIsFoundInEveryClusterItCrosses()
+        {
+            // one segment through five clusters of 0.01 degrees at level 0, from 11.0095 to 11.0494
+            string ovl = Path.Combine(mFix.Files, "overlays", "long.ovl");
+            File.WriteAllText(ovl, "[Symbol 1]\nTyp=3\nGroup=1\nCol=3\nZoom=1\nSize=103\nArt=1\nPunkte=2\n" +
+                "XKoord0=11.0095\nYKoord0=47.005\nXKoord1=11.0494\nYKoord1=47.005\n[Overlay]\nSymbols=1\n");
+            var source = new pelvabex.map.overlay.InMemoryOverlaySource(new[] {
+                pelvabex.map.overlay.importexport.OverlayReaderFactory.createOverlayReader("file:///root1/overlays/long.ovl", null) });
+            for (double lon = 11.005; lon < 11.05; lon += 0.01)
+            {
+                Assert.NotNull(source.getOverlays(0, 47.004, 47.006, lon - 0.001, lon + 0.001)[0]);
+            }
+        }
+
+        [Fact]
         public void NetAtlasOnThePhoneIsListedWithoutItsLevelsAlsoWhereTheNetIsNotAskedFor()
         {
             // the net package in the net cache: a net atlas and its one level

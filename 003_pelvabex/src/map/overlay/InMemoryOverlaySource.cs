@@ -174,11 +174,10 @@ namespace pelvabex.map.overlay
                             double delX = dX / lenLine;
                             double delY = dY / lenLine;
                             // Despite its name, lat1 is the distance along the segment. Sampling
-                            // starts one delta in from the start and stops more than one delta
-                            // before the end. For example, with length 5 and delta 1 the samples
-                            // fall at 1, 2 and 3.
+                            // starts one delta in from the start and stops before the end. For
+                            // example, with length 5 and delta 1 the samples fall at 1, 2, 3 and 4.
                             double lat1 = delta;
-                            double max = lenLine - delta;
+                            double max = lenLine;
                             for (; lat1 < max;)
                             {
                                 double la = lat0 + delX * lat1;
