@@ -326,6 +326,17 @@ namespace Tests.Start
             Assert.Equal("Anna", got.getName());
             Assert.True(got.getLocation().isValid());
             Assert.Contains(NMS.load(), n => n.getMessage() == "Earlier today");
+
+            // a text with ';', one without a message, and the contact list cached beside them
+            java.util.Vector contacts = new java.util.Vector();
+            contacts.addElement(new NMS.Adr("Ann", "5550100"));
+            NMS.saveFileAdrList(contacts, new byte[] { 1, 2, 3 });
+            File.WriteAllText(Path.Combine(inbox, "2.txt"), "To: sms://:7500\nFrom: sms://+435550199\n\nt=1;\nname=Ben;\nmsg=Lunch; then up;\n");
+            File.WriteAllText(Path.Combine(inbox, "3.txt"), "To: sms://:7500\nFrom: sms://+435550188\n\nt=1;\nname=Cid;\n");
+            RunningProgram.waitFor(() => Array.Exists(NMS.load(), n => n.getName() == "Cid"), "the message without a text");
+            NMS[] all = NMS.load();
+            Assert.Contains(all, n => n.getMessage() == "Lunch; then up" && n.getName() == "Ben");
+            Assert.DoesNotContain(all, n => n.mNmsFilePath.EndsWith("list.txt"));
         }
 
         [Fact]

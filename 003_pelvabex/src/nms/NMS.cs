@@ -197,7 +197,11 @@ namespace pelvabex.nms {
                         mAddress = value;
                     }
                     if (line.startsWith(NAME_MESSAGE)) {
-                        mMessage = value;
+                        // The message is written last and may hold ';', so it runs to the last ';'.
+                        int start = text.indexOf(line) + line.indexOf(SEP) + 1;
+                        int end = text.lastIndexOf(END);
+                        mMessage = end >= start ? text.Substring(start, end - start) : text.Substring(start);
+                        break;
                     }
                     if (line.startsWith(NAME_CHOICE)) {
                         // Choices are split on ',' and given 10 as the limit.
@@ -316,14 +320,14 @@ namespace pelvabex.nms {
             if (lineSep) {
                 sb.Append(NAME_MESSAGE);
                 sb.Append(SEP);
-                sb.Append(mMessage.trim());
+                sb.Append(getMessage().trim());
                 sb.Append(END);
                 sb.Append(LINE);
             }
             else {
                 sb.Append(NAME_MESSAGE);
                 sb.Append(SEP);
-                sb.Append(mMessage.Replace(LINE, ' ').trim());
+                sb.Append(getMessage().Replace(LINE, ' ').trim());
                 sb.Append(END);
             }
             
@@ -835,13 +839,14 @@ namespace pelvabex.nms {
                 while (we.hasMoreElements()) {
 
                     String nextElem = we.nextElement().ToString();
+                    // The contact list cache is no message.
+                    if (nextElem.Equals("list.txt")) continue;
                     String fpath = bname + nextElem;
 
                     dir = (FileConnection)Connector.open(fpath, Connector.READ_WRITE);
                     din = dir.openDataInputStream();
 
-                    // Each file in the directory is parsed as one NMS. This includes list.txt,
-                    // since it is stored in the same directory.
+                    // Each other file in the directory is parsed as one NMS.
                     NMS nms = read(din, (int)dir.fileSize());
                     din.close();
                     dir.close();
