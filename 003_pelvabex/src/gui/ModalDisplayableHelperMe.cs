@@ -137,20 +137,25 @@ namespace pelvabex.gui
 		
 		public virtual int showModal()
 		{
-			showDisplayable();
+			// The lock is held from showing to waiting, so a command chosen in between waits for
+			// it and its notifyAll is not lost.
+			lock (this)
+			{
+				showDisplayable();
 			
-			try
-			{
-				lock (this)
+				try
 				{
-					// Blocks until processCommand or hide calls notifyAll; an interruption leaves
-					// the command null.
-					wait();
+					lock (this)
+					{
+						// Blocks until processCommand or hide calls notifyAll; an interruption leaves
+						// the command null.
+						wait();
+					}
 				}
-			}
-			catch(System.Exception)
-			{
-				mExecutedCommand = null;
+				catch(System.Exception)
+				{
+					mExecutedCommand = null;
+				}
 			}
 			
 			return convertCommand2Id(mExecutedCommand);
