@@ -324,7 +324,7 @@ namespace pelvabex.gui {
 
 
 		/// <summary>
-		/// Shown without a next view; NO only closes the listener path without running anything.
+		/// Either command returns to the screen shown before; YES then runs the runnable.
 		/// </summary>
 		public static void showYesNo_AndExecuteIfYes (string info, string msg, Runnable yesRunnable) {
 			javax.microedition.lcdui.Alert alert = new javax.microedition.lcdui.Alert (
@@ -334,18 +334,23 @@ namespace pelvabex.gui {
 				javax.microedition.lcdui.AlertType.CONFIRMATION);
 			alert.addCommand (YES);
 			alert.addCommand (NO);
-			alert.setCommandListener (new CommandListener__4(yesRunnable));
+			alert.setCommandListener (new CommandListener__4(yesRunnable, GuiMaster.getDefaultDisplay().getCurrent()));
 			alert.setTimeout (javax.microedition.lcdui.Alert.FOREVER);
 			GuiMaster.getDefaultDisplay().setCurrent ((object)alert);
 		}
 
 		public class CommandListener__4:javax.microedition.lcdui.CommandListener {
 			private java.lang.Runnable yesRunnable;
-			public CommandListener__4(java.lang.Runnable yesRunnable) {
+			private javax.microedition.lcdui.Displayable prev;
+			public CommandListener__4(java.lang.Runnable yesRunnable, javax.microedition.lcdui.Displayable prev) {
 				this.yesRunnable = yesRunnable;
+				this.prev = prev;
 			}
 			public virtual void commandAction(javax.microedition.lcdui.Command c, javax.microedition.lcdui.Displayable d) {
-				// The runnable runs in the command callback thread; NO does nothing.
+				if (prev != null) {
+					GuiMaster.getDefaultDisplay().setCurrent(prev);
+				}
+				// The runnable runs in the command callback thread.
 				if (c == AlertBox.YES && yesRunnable != null) {
 					yesRunnable.run();
 				}
