@@ -188,6 +188,33 @@ namespace Tests.Track
         }
 
         [Fact]
+        public void StatisticTableTurnsToEachOfItsPages()
+        {
+            // the values shown are those with an icon (the slopes have none)
+            var hidden = new System.Collections.Generic.List<pelvabex.statistic.AStatisticValue>();
+            foreach (pelvabex.statistic.AStatisticValue v in pelvabex.statistic.StatisticProvider.getInstance().getStatistcValues(1))
+                if (v.getImage() == null && v.enable(false))
+                    hidden.Add(v);
+            try
+            {
+                var table = new pelvabex.statistic.gui.renderitems.StatisticValueImg(null);
+                RunningProgram.onUi(() => table.setFrame(0, 0, 240, 100));
+                Assert.True(table.getNumberOfPages() > 1);
+                javax.microedition.lcdui.Graphics g = javax.microedition.lcdui.Image.createImage(240, 100).getGraphics();
+                for (int page = 1; page < table.getNumberOfPages(); page++)
+                {
+                    table.swap();
+                    Assert.Equal(page, table.mPageIdx);
+                    table.draw(g);
+                }
+            }
+            finally
+            {
+                hidden.ForEach(v => v.enable(true));
+            }
+        }
+
+        [Fact]
         public void TargetPointShowsLineAndDistance()
         {
             // WP > set target point at the map's centre, then the map moves away from it

@@ -439,13 +439,12 @@ namespace pelvabex.statistic.gui.renderitems
                 mTableWidth += mFrame.mWidth;
             }
 
-            // setPageMarker runs before the slots below are created. It therefore sees mSlots from
-            // the previous table, which is null on the first call and yields a single marker.
-            setPageMarker();
-            notifyPageObserver(false);
-
             // create Slots
             mSlots = StatisticValueSlotFactory.getInstance().createSlots(mSlots, values, slotPos);
+
+            // The markers are set after the slots, so the first table gets one for every page.
+            setPageMarker();
+            notifyPageObserver(false);
 
             // set image positions
             if (mCurViewMode == 1)
