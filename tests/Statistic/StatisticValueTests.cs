@@ -19,6 +19,23 @@ namespace Tests.Statistic
         }
 
         [Fact]
+        public void AltitudeIsShownFromTheFirstFix()
+        {
+            StatisticProvider p = StatisticProvider.getInstance();
+            object owner = new object();
+            p.start(owner);
+            try
+            {
+                p.locationUpdated(null, fix(0, 1f));
+                Assert.Equal(600, p.getStatistcValue(StatisticValueAltitude.KEY).getIntValue());
+            }
+            finally
+            {
+                p.stop(owner);
+            }
+        }
+
+        [Fact]
         public void SpeedAndMaximumFollowTheFixesAndPauseKeepsTheMaximum()
         {
             StatisticProvider p = StatisticProvider.getInstance();

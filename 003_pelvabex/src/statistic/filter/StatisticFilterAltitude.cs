@@ -105,7 +105,7 @@ namespace pelvabex.statistic.filter
                 {
                     mWindow.insertElement(_value);
                 }
-                return true;
+                return false;
             }
 
             mMean = calcMean;
