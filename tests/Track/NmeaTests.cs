@@ -31,6 +31,20 @@ namespace Tests.Track
         }
 
         [Fact]
+        public void EachGpsReadingWaitsForAFixParsedAfterTheLastOne()
+        {
+            string gsv = sentence("GPGSV,1,1,01,01,40,083,46") + "\r\n";
+            string text = sentence("GPRMC,010203,A,1000.000,N,01000.000,E,0.0,0.0,010120,,") + "\r\n" + gsv + gsv + gsv +
+                sentence("GPRMC,010204,A,2000.000,N,01000.000,E,0.0,0.0,010120,,") + "\r\n" + gsv + gsv + gsv + gsv + gsv;
+            ProtocolHandler handler = new ProtocolHandler();
+            handler.setInputStream(new java.io.ByteArrayInputStream(System.Text.Encoding.ASCII.GetBytes(text)));
+            Assert.Equal(10.0, ((SentenceBase)handler.readGpsInformation()).getLocation().getLatitude(), 4);
+            SentenceBase next = (SentenceBase)handler.readGpsInformation();
+            Assert.True(next.isNewGpRmc());
+            Assert.Equal(20.0, next.getLocation().getLatitude(), 4);
+        }
+
+        [Fact]
         public void ATruncatedChecksumIsCountedAndTheNextSentenceIsRead()
         {
             ProtocolHandler handler = new ProtocolHandler();

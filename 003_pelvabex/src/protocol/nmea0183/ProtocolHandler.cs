@@ -390,7 +390,8 @@ namespace pelvabex.protocol.nmea0183
 
 				// Allow to do transactions while waiting (maybe nothing on buffer..)
 				SentenceBase s = readSentence();
-				if (s != null)
+				// Only a fix parsed since the reset above is returned.
+				if (s != null && (s.isNewGpRmc() || s.isNewGpGga()))
 				{
 					return s.clone();
 				}
