@@ -29,6 +29,7 @@ namespace PortableDeviceTypesLib
         void GetStringValue(ref _tagpropertykey key, out string value);
         void GetSignedIntegerValue(ref _tagpropertykey key, out int value);
         void GetUnsignedIntegerValue(ref _tagpropertykey key, out uint value);
+        void GetUnsignedLargeIntegerValue(ref _tagpropertykey key, out ulong value);
         void GetGuidValue(ref _tagpropertykey key, out Guid value);
         void GetValue(ref _tagpropertykey key, out tag_inner_PROPVARIANT value);
         void GetCount(ref uint count);
@@ -74,6 +75,7 @@ namespace PortableDeviceTypesLib
         public void GetStringValue(ref _tagpropertykey key, out string value) { value = (string)get(key); }
         public void GetSignedIntegerValue(ref _tagpropertykey key, out int value) { value = unchecked((int)bits(get(key))); }
         public void GetUnsignedIntegerValue(ref _tagpropertykey key, out uint value) { value = unchecked((uint)bits(get(key))); }
+        public void GetUnsignedLargeIntegerValue(ref _tagpropertykey key, out ulong value) { value = bits(get(key)); }
         public void GetGuidValue(ref _tagpropertykey key, out Guid value) { value = (Guid)get(key); }
 
         public void GetValue(ref _tagpropertykey key, out tag_inner_PROPVARIANT value)

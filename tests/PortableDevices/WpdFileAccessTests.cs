@@ -82,6 +82,15 @@ namespace Tests.PortableDevices
         }
 
         [Fact]
+        public void GetFilesGivesTheFullSizeOfAFileOver4GB()
+        {
+            using (FileStream video = File.Create(path("a/Phone/DCIM/sub/v.mp4")))
+                video.SetLength(5L << 30);
+            WpdFileAccessImplementation wpd = open("a/Phone");
+            Assert.Equal(5L << 30, wpd.getFiles("/Phone/DCIM/sub").Single(f => f.Name == "v.mp4").FileSize);
+        }
+
+        [Fact]
         public void GetRootsRebuildsWhenADeviceIsPluggedInOrRemoved()
         {
             WpdFileAccessImplementation wpd = open("a/Phone", "c/Tablet");

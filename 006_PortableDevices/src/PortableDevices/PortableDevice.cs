@@ -130,7 +130,7 @@ namespace PortableDevices
             string name = string.Empty;
             string original_filename = string.Empty;
             _tagpropertykey key = new _tagpropertykey();
-            uint file_size = 0;
+            ulong file_size = 0;
             _tagpropertykey pkey = new _tagpropertykey();
 
             IPortableDeviceProperties properties = _properties;
@@ -160,7 +160,7 @@ namespace PortableDevices
                     if (pkey.Equals(PropertyKey.WPD_OBJECT_SIZE) && propVar.vt == 21)
                     {
                         key = PropertyKey.WPD_OBJECT_SIZE;
-                        values.GetUnsignedIntegerValue(ref key, out file_size);
+                        values.GetUnsignedLargeIntegerValue(ref key, out file_size);
                     }
                 }
                 if (has_name)
@@ -220,7 +220,7 @@ namespace PortableDevices
             // FileMode.Create replaces any existing file at saveToPath.
             FileStream outputFileStream = new FileStream(saveToPath, FileMode.Create, FileAccess.Write);
             long total_done = 0;
-            long total_target = file.Size;
+            long total_target = (long)file.Size;
             // Prepare buffer for data
             byte[] buffer = new byte[1024 * 4];
             int read;

@@ -15,7 +15,7 @@ namespace onyx.fileaccess
             // Files go by Filename and other objects by Name, the same value pathToEntry compares.
             this.Name = obj is PortableDeviceFile ? ((PortableDeviceFile)obj).Filename : obj.Name;
             this.IsDirectory = obj is PortableDeviceFolder;
-            this.FileSize = obj is PortableDeviceFile ? ((PortableDeviceFile)obj).Size : 0;
+            this.FileSize = obj is PortableDeviceFile ? (long)((PortableDeviceFile)obj).Size : 0;
             // An object named "DEVICE" adds no path segment, so its children sit directly under
             // the device path.
             if (this.Name == "DEVICE")
