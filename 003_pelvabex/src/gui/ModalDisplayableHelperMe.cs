@@ -145,12 +145,9 @@ namespace pelvabex.gui
 			
 				try
 				{
-					lock (this)
-					{
-						// Blocks until processCommand or hide calls notifyAll; an interruption leaves
-						// the command null.
-						wait();
-					}
+					// Blocks until processCommand or hide calls notifyAll; an interruption leaves
+					// the command null.
+					wait();
 				}
 				catch(System.Exception)
 				{
